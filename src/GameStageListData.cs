@@ -1,0 +1,22 @@
+using UnityScript.Lang;
+
+[System.Serializable]
+public class GameStageListData {
+	/// <summary>
+	/// Map node of one stage; descriptionList holds GameStageListDescriptionData entries.
+	/// </summary>
+	public int stageId;
+	public int type;
+	public int posX;
+	public int posY;
+	public int cloudFrame;
+	public int cloudCover;
+	public int percent;
+	public Array descriptionList = new Array();
+}
+
+[System.Serializable]
+public class GameStageListDescriptionData {
+	public int objectRule;
+	public int specialRule;
+}

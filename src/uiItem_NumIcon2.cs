@@ -1,0 +1,87 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// Two-digit counter built from sprite children named szName_10 and szName_1; digit textures are
+/// RES_NAME followed by the digit.
+/// </summary>
+[Serializable]
+public class uiItem_NumIcon2 : MonoBehaviour
+{
+    private string RES_NAME = "UI/Common/value";
+    private OTSprite iconNumber10;
+    private OTSprite iconNumber1;
+
+    public virtual void init(string szName)
+    {
+        iconNumber10 = (OTSprite)transform.Find(RuntimeServices.op_Addition(szName, "_10")).GetComponent(typeof(OTSprite));
+        iconNumber1 = (OTSprite)transform.Find(RuntimeServices.op_Addition(szName, "_1")).GetComponent(typeof(OTSprite));
+        setHide();
+    }
+
+    public virtual void setHide()
+    {
+        iconNumber10.alpha = 0;
+        iconNumber1.alpha = 0;
+    }
+
+    /// <summary>
+    /// If hide is true, a leading zero is hidden and the units digit is centred between the two
+    /// slots; otherwise the units digit is placed at x 0. Values of 100 or more load a tens texture
+    /// of two or more digits.
+    /// </summary>
+    public virtual void setNumber(int val, bool hide)
+    {
+        if (hide && val < 10)
+        {
+            float num = (iconNumber1.position.x + iconNumber10.position.x) / 2;
+            Vector2 vector = iconNumber1.position;
+            float num2 = vector.x = num;
+            Vector2 vector2 = iconNumber1.position = vector;
+        }
+        else
+        {
+            int num3 = 0;
+            Vector2 vector3 = iconNumber1.position;
+            float num4 = vector3.x = num3;
+            Vector2 vector4 = iconNumber1.position = vector3;
+        }
+
+        if (val >= 10)
+        {
+            iconNumber10.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, (val / 10).ToString()));
+            iconNumber10.alpha = 1;
+            val %= 10;
+        }
+        else
+        {
+            if (hide)
+            {
+                iconNumber10.alpha = 0;
+            }
+            else
+            {
+                iconNumber10.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, "0"));
+                iconNumber10.alpha = 1;
+            }
+
+            val %= 10;
+        }
+
+        // A negative value shows 0 in the units place; the tens branch above has already applied
+        // its own rule for negatives.
+        if (val < 0)
+        {
+            iconNumber1.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, "0"));
+        }
+        else
+        {
+            iconNumber1.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, val.ToString()));
+        }
+
+        iconNumber1.alpha = 1;
+    }
+
+    public virtual void Main() { }
+}

@@ -1,0 +1,96 @@
+using System;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class ui_RadeonCode : MonoBehaviour
+{
+	public ICallable cbFunc;
+
+	public GameObject uiHandler;
+
+	private OTSprite btnClose;
+
+	private OTSprite btnRadeon;
+
+	private OTSprite iconCodeField;
+
+	private TextMesh textCode;
+
+	private string szRadeonCode;
+
+	private TouchScreenKeyboard keyboard;
+
+	public ui_RadeonCode()
+	{
+	}
+
+	public virtual void init()
+	{
+		this.btnClose = OT.ObjectByName("BTN_CloseRadeon") as OTSprite;
+		this.btnRadeon = OT.ObjectByName("BTN_AcceptRadeon") as OTSprite;
+		this.iconCodeField = OT.ObjectByName("ICON_RadeonTextField") as OTSprite;
+		this.textCode = (TextMesh)this.uiHandler.transform.Find("TEXT_RadeonCode").GetComponent(typeof(TextMesh));
+		// Moves the panel one base screen width to the left of where it was placed, so repeated
+		// init calls keep shifting it further.
+		float single = this.uiHandler.transform.position.x - Constants.BASE_SCREEN_WIDTH;
+		Vector3 vector3 = this.uiHandler.transform.position;
+		float single1 = single;
+		Vector3 vector31 = vector3;
+		vector31.x = single1;
+		Vector3 vector32 = vector31;
+		this.uiHandler.transform.position = vector32;
+	}
+
+	public virtual void Main()
+	{
+	}
+
+	public virtual void Update()
+	{
+		// Callback arguments are (action, code): 0 with an empty string means closed, 1 with the
+		// current text means accept.
+		if (OT.Clicked(this.btnClose) && !RuntimeServices.EqualityOperator(this.cbFunc, null))
+		{
+			this.cbFunc.Call(new object[] { 0, string.Empty });
+		}
+		if (OT.Clicked(this.iconCodeField))
+		{
+			// Opens the on-screen keyboard seeded with the current code; its text is copied back
+			// only once the keyboard reports done.
+			this.keyboard = TouchScreenKeyboard.Open(this.szRadeonCode);
+		}
+		if (OT.Clicked(this.btnRadeon) && !RuntimeServices.EqualityOperator(this.cbFunc, null))
+		{
+			this.cbFunc.Call(new object[] { 1, this.szRadeonCode });
+		}
+		if (SystemInfo.deviceType == DeviceType.Desktop)
+		{
+			// Desktop input: each typed character is appended and a backspace removes the last
+			// one, ignored when the code is null or empty.
+			foreach (char inputString in Input.inputString)
+			{
+				if (inputString != "\b"[0])
+				{
+					// Appending to a null code starts the string from that character.
+					this.szRadeonCode = RuntimeServices.op_Addition(this.szRadeonCode, (object)inputString);
+				}
+				else if (this.szRadeonCode == null || this.szRadeonCode.Length <= 0)
+				{
+					continue;
+				}
+				else
+				{
+					this.szRadeonCode = this.szRadeonCode.Substring(0, this.szRadeonCode.Length - 1);
+				}
+			}
+			this.textCode.text = this.szRadeonCode;
+		}
+		else if (this.keyboard != null && this.keyboard.done)
+		{
+			this.szRadeonCode = this.keyboard.text;
+			this.textCode.text = this.szRadeonCode;
+		}
+	}
+}
