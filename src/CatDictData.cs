@@ -9,6 +9,8 @@ public class CatDictData {
 	public int price;
 	public int weather;
 	public int skill;
+	public int star;
+	public int constellation;
 	/// <summary>
 	/// UnityScript arrays are untyped; entries are assumed to be CatFeedData.
 	/// </summary>

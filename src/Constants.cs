@@ -86,11 +86,11 @@ public class Constants : MonoBehaviour {
     [System.NonSerialized]
     public static int CHESS_STATUS_GAME_PROCESSING         = 1;
     [System.NonSerialized]
-    public static int CHESS_STATUS_CLEAR_AND_FALLING       = 2;
+    public const int CHESS_STATUS_CLEAR_AND_FALLING       = 2;
 	[System.NonSerialized]
-	public static int CHESS_STATUS_SWITCHING = 3;
+	public const int CHESS_STATUS_SWITCHING = 3;
 	[System.NonSerialized]
-	public static int CHESS_STATUS_SWITCHING_BACK = 4;
+	public const int CHESS_STATUS_SWITCHING_BACK = 4;
     [System.NonSerialized]
     public static int BLOCK_STATUS_STANDBY = 0;
     [System.NonSerialized]
@@ -248,44 +248,44 @@ public class Constants : MonoBehaviour {
     /// No initializer, so it is 0 by the language default.
     /// </summary>
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_NONE;
+    public const int BLOCK_CLEAR_EFFECT_NONE = 0;
     /// <summary>
     /// -1 marks an effect not yet decided, distinct from NONE which is 0.
     /// </summary>
     [System.NonSerialized]
     public static int BLOCK_CLEAR_EFFECT_NOT_SET = -1;
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_NORMAL = 1;
+    public const int BLOCK_CLEAR_EFFECT_NORMAL = 1;
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_VERTICLE_LINE = 2;
+    public const int BLOCK_CLEAR_EFFECT_VERTICLE_LINE = 2;
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_HORIZON_LINE = 3;
+    public const int BLOCK_CLEAR_EFFECT_HORIZON_LINE = 3;
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_BOX_BOMB = 4;
+    public const int BLOCK_CLEAR_EFFECT_BOX_BOMB = 4;
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_BOX_BOMB_AND_VERTICLE = 5;
+    public const int BLOCK_CLEAR_EFFECT_BOX_BOMB_AND_VERTICLE = 5;
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_BOX_BOMB_AND_HORIZON = 6;
+    public const int BLOCK_CLEAR_EFFECT_BOX_BOMB_AND_HORIZON = 6;
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_VERTICLE_LINE_TRIPLE = 7;
+    public const int BLOCK_CLEAR_EFFECT_VERTICLE_LINE_TRIPLE = 7;
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_HORIZON_LINE_TRIPLE = 8;
+    public const int BLOCK_CLEAR_EFFECT_HORIZON_LINE_TRIPLE = 8;
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_FULL_BOMB = 9;
+    public const int BLOCK_CLEAR_EFFECT_FULL_BOMB = 9;
     /// <summary>
     /// Ten to fourteen map in order to the five can sizes, so code may compute effect =
     /// TRANSFER_TO_CAN_01 + size index.
     /// </summary>
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_TRANSFER_TO_CAN_01 = 10; 
+    public const int BLOCK_CLEAR_EFFECT_TRANSFER_TO_CAN_01 = 10; 
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_TRANSFER_TO_CAN_02 = 11;
+    public const int BLOCK_CLEAR_EFFECT_TRANSFER_TO_CAN_02 = 11;
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_TRANSFER_TO_CAN_03 = 12; 
+    public const int BLOCK_CLEAR_EFFECT_TRANSFER_TO_CAN_03 = 12; 
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_TRANSFER_TO_CAN_04 = 13;
+    public const int BLOCK_CLEAR_EFFECT_TRANSFER_TO_CAN_04 = 13;
     [System.NonSerialized]
-    public static int BLOCK_CLEAR_EFFECT_TRANSFER_TO_CAN_05 = 14;
+    public const int BLOCK_CLEAR_EFFECT_TRANSFER_TO_CAN_05 = 14;
     
     //────────────────────────
     //  遊戲狀態常數
@@ -333,11 +333,11 @@ public class Constants : MonoBehaviour {
     
     //技能發動的項目
     [System.NonSerialized]
-    public static int GAME_SKILL_CLEAR_1_HORIZON_LINE = 1;
+    public const int GAME_SKILL_CLEAR_1_HORIZON_LINE = 1;
     [System.NonSerialized]
-    public static int GAME_SKILL_CLEAR_ONE_BLOCK = 2;
+    public const int GAME_SKILL_CLEAR_ONE_BLOCK = 2;
     [System.NonSerialized]
-    public static int GAME_SKILL_REFRESH_BOARD = 3;
+    public const int GAME_SKILL_REFRESH_BOARD = 3;
     [System.NonSerialized]
     public static int GAME_SKILL_CAT_SKILL_RED = 4;
     [System.NonSerialized]
@@ -632,5 +632,80 @@ public class Constants : MonoBehaviour {
     /// </summary>
     [System.NonSerialized]
     public static int MOUSE_SWITCH_SENSITIVITY = 55;
+
+    //────────────────────────
+    //  場景、登入與排行常數
+    //────────────────────────
+    /// <summary>
+    /// The game's server; a setting, pointed at this machine (tests point it at their own server).
+    /// </summary>
+    [System.NonSerialized]
+    public static string URL_WEB_SERVER = "http://127.0.0.1:5081/";
+    // Application.LoadLevel indexes: 0 intro, 1 home, 2 map, 3 game, 4 cat house.
+    [System.NonSerialized]
+    public static int GAME_SCENE_HOME = 1;
+    [System.NonSerialized]
+    public static int GAME_SCENE_STAGEMAP = 2;
+    // Codes that ui_Loading, ui_FacebookLogin, ui_SystemMessage and ui_AskMessage send.
+    [System.NonSerialized]
+    public static int CMD_LOADING_INFINISH = 1;
+    [System.NonSerialized]
+    public static int CMD_LOADING_OUTFINISH = 2;
+    [System.NonSerialized]
+    public static int CMD_LOGIN_HIDE = 0;
+    [System.NonSerialized]
+    public static int CMD_LOGIN_OUTFINISH = 2;
+    [System.NonSerialized]
+    public static int CMD_LOGIN_SHOEHIDE = 3;
+    [System.NonSerialized]
+    public static int CMD_LOGIN_LOCAL_CONNECT = 4;
+    [System.NonSerialized]
+    public static int CMD_LOGIN_SHOW = 5;
+    [System.NonSerialized]
+    public static int CMD_ERROR_MESSAGE_SHOW = 6;
+    [System.NonSerialized]
+    public static int CMD_ERROR_MESSAGE_OK = 0;
+    [System.NonSerialized]
+    public static int CMD_LOGOUT_DISMISS = 0;
+    [System.NonSerialized]
+    public static int CMD_LOGOUT_CONFIRM = 3;
+    // ui_Home's own states; 0 is idle, the default of its fields.
+    [System.NonSerialized]
+    public static int CMD_NONE_OPTION = 0;
+    [System.NonSerialized]
+    public static int CMD_HOME_START_SELECTED = 1;
+    [System.NonSerialized]
+    public static int CMD_HOME_FACEBOOK_SELECTED = 2;
+    [System.NonSerialized]
+    public static int CMD_FB_LOGIN = 1;
+    [System.NonSerialized]
+    public static int LOADING_CMD_GAMESTART = 1;
+    [System.NonSerialized]
+    public static int LOADING_CMD_LOGIN = 2;
+    // UIActionDirector mode 3: the panel enters from above.
+    [System.NonSerialized]
+    public static int ANIMATION_TYPE_TOPTOBUTTOM = 3;
+    // ui_BattleUnit row kinds and ui_Battle sheets.
+    [System.NonSerialized]
+    public static int RULE_RANK_NORMAL = 1;
+    [System.NonSerialized]
+    public static int RULE_RANK_BATTLE_INVITATION = 2;
+    [System.NonSerialized]
+    public static int RULE_RANK_BATTLE_RESULT = 3;
+    [System.NonSerialized]
+    public static int SHEET_NORMAL_RANK = 1;
+    [System.NonSerialized]
+    public static int SHEET_BATTLE_INVITATION = 2;
+    [System.NonSerialized]
+    public static int SHEET_BATTLE_RESULT = 3;
+    // Album sheets, in tab order.
+    [System.NonSerialized]
+    public static int CAT_ALBUM_LIST_TYPE_FRUIT = 1;
+    [System.NonSerialized]
+    public static int CAT_ALBUM_LIST_TYPE_FRUIT_CAT = 2;
+    [System.NonSerialized]
+    public static int CAT_ALBUM_LIST_TYPE_DARK_CAT = 3;
+    [System.NonSerialized]
+    public static int CAT_ALBUM_LIST_TYPE_NORMAL_CAT = 4;
         
 }

@@ -143,6 +143,12 @@ public class ResourceLoader : MonoBehaviour
                     case "skill":
                         xData.skill = UnityBuiltins.parseInt(xChildNode.InnerText);
                         break;
+                    case "star":
+                        xData.star = UnityBuiltins.parseInt(xChildNode.InnerText);
+                        break;
+                    case "constellation":
+                        xData.constellation = UnityBuiltins.parseInt(xChildNode.InnerText);
+                        break;
                     // growList is a plain comma list, e.g. "10,20,40" pushes 10, 20 and 40 in that
                     // order; a value with no comma pushes exactly one entry.
                     case "growList":

@@ -39,6 +39,11 @@ public class UserProfileData
     public int newbieStep;
 
     /// <summary>
+    /// Set once UpdateManager.updateData_NewCatAlbum has rebuilt the album.
+    /// </summary>
+    public bool updateAlbum;
+
+    /// <summary>
     /// The method returns a new instance and leaves this one untouched, so callers must use the
     /// returned value. FileMode.Open throws if the file does not exist, so check first or catch the
     /// exception. To read back what SaveData wrote, pass persistentDataPath plus

@@ -28,7 +28,7 @@ public class fb_Main : MonoBehaviour {
 	{
 		// Expects a web_Main on the same object; without one this throws before connecting.
 		webAPI = (web_Main) gameObject.GetComponent(typeof(web_Main));
-		webAPI.cbFunc = this.onWebAPIResponse;
+		webAPI.cbFunc = Callable.From(this.onWebAPIResponse);
 		webAPI.enabled = false;
 
 		// init(load) local data

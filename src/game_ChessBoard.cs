@@ -67,7 +67,7 @@ public class game_ChessBoard : MonoBehaviour {
 		}
 
 		public object Call(object[] args){
-			return target.DynamicInvoke(args);
+			return Callable.From(target).Call(args);
 		}
 	}
 
@@ -94,7 +94,7 @@ public class game_ChessBoard : MonoBehaviour {
 			gameLogicCan = (gameLogic_Can)this.gameObject.GetComponent (typeof(gameLogic_Can));
 			gameLogicPreClear = (gameLogic_PreClear)this.gameObject.GetComponent (typeof(gameLogic_PreClear));
 			// Pre-clear logic plays its effects through this board's pool.
-			gameLogicPreClear.effectFunc = playBlockEffect;
+			gameLogicPreClear.effectFunc = Callable.From(playBlockEffect);
 			gameLogicSkill = (gameLogic_Skill)this.gameObject.GetComponent (typeof(gameLogic_Skill));
 
 			// A list of the wrong size logs and returns before bIsInit is set, so the next call

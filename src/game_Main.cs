@@ -63,6 +63,45 @@ public class game_Main : MonoBehaviour{
 	private int fbFeedType;
 	
 	//###############################
+	//# START
+	//###############################
+	
+	public virtual void Start(){
+		
+		status				= Constants.GAME_STATUS_INIT;
+		isUseItem			= 0;
+		bIsUseSkill			= false;
+		currentCombo		= 0;
+		
+		uiActionDirector	= gameObject.GetComponent<UIActionDirector>();
+		soundMaster			= gameObject.GetComponent<SoundMaster>();
+		uiLoading			= gameObject.GetComponent<ui_Loading>();
+		uiStartEnd			= gameObject.GetComponent<ui_Game_StartEnd>();
+		uiBanner			= gameObject.GetComponent<ui_Game_Banner>();
+		uiCatView			= gameObject.GetComponent<ui_Game_CatView>();
+		uiResult			= gameObject.GetComponent<ui_Game_Result>();
+		uiResultBattle		= gameObject.GetComponent<ui_Game_ResultBattle>();
+		uiSystemMessage		= gameObject.GetComponent<ui_SystemMessage>();
+		uiNewbie			= gameObject.GetComponent<ui_Newbie>();
+		
+		uiLoading.init();			uiLoading.cbFunc		= Callable.From(onLoadingResponse);
+		uiStartEnd.init();
+		uiBanner.init();			uiBanner.cbFunc			= Callable.From(onBannerResponse);
+		uiCatView.init();			uiCatView.cbFunc		= Callable.From(onCatViewResponse);
+		uiResult.init();			uiResult.cbFunc			= Callable.From(onResultResponse);
+		uiResultBattle.init();		uiResultBattle.cbFunc	= Callable.From(onResultResponse);
+		uiSystemMessage.init();		uiSystemMessage.cbFunc	= Callable.From(onSystemMessageResponse);
+		uiNewbie.init();			uiNewbie.cbFunc			= Callable.From(onNewbieResponse);
+		
+		uiStartEnd.enabled = uiResult.enabled = uiResultBattle.enabled = uiSystemMessage.enabled = uiNewbie.enabled = false;
+		
+		uiLoading.setInitShow(true);
+		uiBanner.updateItem();
+		
+		StartCoroutine(waitThenInitGameData());
+	}
+	
+	//###############################
 	//# INIT
 	//###############################
 	
@@ -556,7 +595,7 @@ public class game_Main : MonoBehaviour{
 		case 2:
 			if (status == Constants.GAME_STATUS_START) {
 				uiStartEnd.enabled		= true;
-				uiStartEnd.cbFunc		= onStartEndResponse;
+				uiStartEnd.cbFunc		= Callable.From(onStartEndResponse);
 				uiStartEnd.setData(gameType);
 				uiStartEnd.actionShow();
 			}
@@ -569,7 +608,7 @@ public class game_Main : MonoBehaviour{
 		case 1:
 			if (status == Constants.GAME_STATUS_START) {
 				uiStartEnd.enabled		= true;
-				uiStartEnd.cbFunc		= onStartEndResponse;
+				uiStartEnd.cbFunc		= Callable.From(onStartEndResponse);
 				uiStartEnd.actionHide();
 			}
 			break;

@@ -11,7 +11,7 @@ using UnityEngine;
 public class uiItem_FlyBlock : MonoBehaviour
 {
     private OTSprite iconBlock;
-    private bool bIsFlying;
+    public bool bIsFlying;
     private bool bIsScaling;
     private bool bIsAlphaing;
 

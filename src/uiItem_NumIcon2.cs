@@ -20,6 +20,12 @@ public class uiItem_NumIcon2 : MonoBehaviour
         setHide();
     }
 
+    // Digit textures are loaded from resPrefix followed by the digit from now on.
+    public virtual void setRes(string resPrefix)
+    {
+        RES_NAME = resPrefix;
+    }
+
     public virtual void setHide()
     {
         iconNumber10.alpha = 0;

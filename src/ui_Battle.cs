@@ -176,7 +176,7 @@ public class ui_Battle : MonoBehaviour {
             itemPos.y = SHOW_POS_Y - i * 110;
             item.transform.position = itemPos;
             (item.GetComponent(typeof(ui_BattleUnit)) as ui_BattleUnit).setData(i,itemData,type);
-            (item.GetComponent(typeof(ui_BattleUnit)) as ui_BattleUnit).cbFunc = new System.Action<int, int>(this.onBattleListItemResponse);
+            (item.GetComponent(typeof(ui_BattleUnit)) as ui_BattleUnit).cbFunc = Callable.From(new System.Action<int, int>(this.onBattleListItemResponse));
             // Only the player's own entry on the rank sheet updates the header badge. No other
             // sheet and no other entry touches it.
             if (type == Constants.RULE_RANK_NORMAL && itemData.senderImage == DataStore.userProfileData.fbId) {

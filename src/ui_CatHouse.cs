@@ -1277,6 +1277,68 @@ public class ui_CatHouse : MonoBehaviour
 	
 	// MonoBehaviour
 	
+	public void Start()
+	{
+		// The litter, blocks, food and water are brought up to date before the house is drawn.
+		processCatHouseStatus();
+		
+		uiActionDirector	= gameObject.GetComponent<UIActionDirector>();
+		soundMaster			= gameObject.GetComponent<SoundMaster>();
+		uiLoading			= gameObject.GetComponent<ui_Loading>();
+		uiSystemMessage		= gameObject.GetComponent<ui_SystemMessage>();
+		uiAskMessage		= gameObject.GetComponent<ui_AskMessage>();
+		uiCatHouseField		= gameObject.GetComponent<ui_CatHouseField>();
+		uiBanner			= gameObject.GetComponent<ui_CatHouseBanner>();
+		uiControl			= gameObject.GetComponent<ui_CatHouseControl>();
+		uiCatHouseInfo		= gameObject.GetComponent<ui_CatHouseInfo>();
+		uiCatEvolu			= gameObject.GetComponent<ui_CatHouseCatEvolu>();
+		uiCatEvoluResult	= gameObject.GetComponent<ui_CatHouseCatEvoluResult>();
+		uiDecorateControl	= gameObject.GetComponent<ui_CatHouseDecorateControl>();
+		uiDecorateBanner	= gameObject.GetComponent<ui_CatHouseDecorateBanner>();
+		uiNewbie			= gameObject.GetComponent<ui_Newbie>();
+		uiMask				= gameObject.GetComponent<ui_Mask>();
+		
+		uiLoading.init();			uiLoading.cbFunc			= Callable.From(onLoadingResponse);
+		uiSystemMessage.init();		uiSystemMessage.cbFunc		= Callable.From(onSystemMessageResponse);
+		uiAskMessage.init();		uiAskMessage.cbFunc			= Callable.From(onAskmessageResponse);
+		uiCatHouseField.init();		uiCatHouseField.cbFunc		= Callable.From(onCatHouseFieldResponse);
+		uiBanner.init();			uiBanner.cbFunc				= Callable.From(onBannerResponse);
+		uiControl.init();			uiControl.cbFunc			= Callable.From(onControlResponse);
+		uiCatHouseInfo.init();		uiCatHouseInfo.cbFunc		= Callable.From(onCatHouseInfoResponse);
+		uiCatEvolu.init();			uiCatEvolu.cbFunc			= Callable.From(onCatHouseCatEvoluResponse);
+		uiCatEvoluResult.init();	uiCatEvoluResult.cbFunc		= Callable.From(onCatHouseCatEvoluResultResponse);
+		uiDecorateControl.init();	uiDecorateControl.cbFunc	= Callable.From(onCatHouseDecorateControlResponse);
+		uiDecorateBanner.init();	uiDecorateBanner.cbFunc		= Callable.From(onCatHouseDecorateBannerResponse);
+		uiNewbie.init();			uiNewbie.cbFunc				= Callable.From(onNewbieResponse);
+		uiMask.init();				uiMask.cbFunc				= Callable.From(onMaskResponse);
+		
+		uiCatHouseField.setCat();
+		uiCatHouseField.setItem();
+		uiCatHouseField.setView();
+		uiBanner.setData();
+		uiControl.setData();
+		
+		uiCatHouseInfo.enabled = uiCatEvolu.enabled = uiCatEvoluResult.enabled = uiDecorateControl.enabled = false;
+		uiDecorateBanner.enabled = uiMask.enabled = uiSystemMessage.enabled = uiAskMessage.enabled = uiNewbie.enabled = false;
+		
+		uiLoading.setInitShow(true);
+		currentLoadingCmd = 0;
+		uiLoading.enabled = true;
+		uiLoading.actionHide();
+		
+		status = 0;
+		subStatus = 0;
+		bIsSave = true;
+		
+		if (DataStore.userProfileData.newbieStep >= 0)
+		{
+			uiNewbie.enabled = true;
+			ui_Newbie.setData();
+		}
+	}
+	
+	// MonoBehaviour
+	
 	// Update is called once per frame
 	public void Update()
 	{

@@ -205,7 +205,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 			Vector3 vector4 = gameObject.transform.position = position2;
 			userItemUnit = this.dataList[num2] as UserItemUnit;
 			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).setData(num2, this.currentSheet, userItemUnit);
-			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).cbFunc = onDecorateListItemResponse;
+			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).cbFunc = Callable.From(onDecorateListItemResponse);
 			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).markSelected(false);
 			// showItemList index i always matches dataList index i. onDecorateListItemResponse and
 			// the background highlight below both index one list with a position taken from the

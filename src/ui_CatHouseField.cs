@@ -252,7 +252,7 @@ public class ui_CatHouseField : MonoBehaviour
 				
 			// Assigned on every setCat call, so each pooled cat reports back to this field even
 			// after reuse.
-			tmpGameObj.GetComponent<ui_CatHouseCatUnit>().cbFunc = onCatResponse;
+			tmpGameObj.GetComponent<ui_CatHouseCatUnit>().cbFunc = Callable.From(onCatResponse);
 		}
 	}
 	

@@ -168,7 +168,7 @@ public class ui_FriendList : MonoBehaviour
 			position.y = SHOW_POS_Y - i * 110;
 			gameObject.transform.position = position;
 			((ui_FriendListUnit)gameObject.GetComponent(typeof(ui_FriendListUnit))).setData(i, messageListItemData);
-			((ui_FriendListUnit)gameObject.GetComponent(typeof(ui_FriendListUnit))).cbFunc = onFriendListListItemResponse;
+			((ui_FriendListUnit)gameObject.GetComponent(typeof(ui_FriendListUnit))).cbFunc = Callable.From(onFriendListListItemResponse);
 			showItemList.push(gameObject);
 		}
 		bIsCheckAll = false;

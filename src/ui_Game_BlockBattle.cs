@@ -38,7 +38,7 @@ public class ui_Game_BlockBattle : MonoBehaviour {
 				continue;
 			}else{
 				(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).init(color);
-				(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).actionFlyToPos_BlockGame(start, target);
+				(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).actionFlyToPos_saDec(start, target);
 				bNeeded = true;
 				break;
 			}
@@ -50,7 +50,7 @@ public class ui_Game_BlockBattle : MonoBehaviour {
 			// createBlock appends, so the new block is always the last entry.
 			getObj = flyBlockPool[flyBlockPool.Count-1];
 			(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).init(color);
-			(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).actionFlyToPos_BlockGame(start, target);
+			(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).actionFlyToPos_saDec(start, target);
 		}
 		
 	}
@@ -67,7 +67,7 @@ public class ui_Game_BlockBattle : MonoBehaviour {
 				continue;
 			}else{
 				(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).init(color);
-				(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).actionFlyToPos_BlockEarn(start, target);
+				(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).actionFlyToPos_saDec(start, target);
 				bNeeded = true;
 				break;
 			}
@@ -78,7 +78,7 @@ public class ui_Game_BlockBattle : MonoBehaviour {
 			createBlock();
 			getObj = flyBlockPool[flyBlockPool.Count-1];
 			(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).init(color);
-			(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).actionFlyToPos_BlockEarn(start, target);
+			(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).actionFlyToPos_saDec(start, target);
 		}
 
 	}

@@ -19,6 +19,43 @@ public class ui_Home : MonoBehaviour
 	 private int  loadingCmd;
 	 private web_Main webAPI;
 	
+	/// <summary>
+	/// The sub-UIs sit on this object. The loading cover starts hidden and disabled; the login
+	/// panel and both dialogs start disabled until a button opens them.
+	/// </summary>
+	public virtual void  Start () {
+		uiActionDirector = GetComponent( typeof( UIActionDirector ) ) as UIActionDirector;
+		uiLoading = GetComponent( typeof( ui_Loading ) ) as ui_Loading;
+		uiFacebook = GetComponent( typeof( ui_FacebookLogin ) ) as ui_FacebookLogin;
+		uiSystemMessage = GetComponent( typeof( ui_SystemMessage ) ) as ui_SystemMessage;
+		uiAskMessage = GetComponent( typeof( ui_AskMessage ) ) as ui_AskMessage;
+		webAPI = GetComponent( typeof( web_Main ) ) as web_Main;
+		btnStart = OT.ObjectByName( "BTN_Start" ) as OTSprite;
+		btnFacebook = OT.ObjectByName( "BTN_Facebook" ) as OTSprite;
+		
+		uiLoading.cbFunc = Callable.From( onLoadingResponse );
+		uiFacebook.cbFunc = Callable.From( onFacebookResponse );
+		uiSystemMessage.cbFunc = Callable.From( onSystemMessageResponse );
+		uiAskMessage.cbFunc = Callable.From( onAskMessageResponse );
+		webAPI.cbFunc = Callable.From( onWebAPIResponse );
+		
+		uiLoading.init();
+		uiLoading.setInitShow( false );
+		uiLoading.enabled = false;
+		uiFacebook.init();
+		uiFacebook.enabled = false;
+		uiSystemMessage.init();
+		uiSystemMessage.enabled = false;
+		uiAskMessage.init();
+		uiAskMessage.enabled = false;
+		
+		if ( DataStore.userProfileData.fbId != null && DataStore.userProfileData.fbId != "" )
+		{
+			btnFacebook.image = (Texture)Resources.Load( "UI/Home/btnFacebookLogout" );
+		}
+		currentCmd = Constants.CMD_NONE_OPTION;
+	}
+	
 	public virtual void  OnGUI () {
 				GUI.Label( new Rect( 0, 0, 100, 30 ), VERSION );
 		}

@@ -52,6 +52,128 @@ public class ui_Map : MonoBehaviour
     ui_NoEnoughLife         uiManagerNoEnoughLife;
     ui_FriendList           uiManagerFriendList;
     
+    // ============== Start ==================
+    void Start()
+    {
+        webAPI                      = gameObject.GetComponent<web_Main>();
+        uiActionDirector            = gameObject.GetComponent<UIActionDirector>();
+        soundMaster                 = gameObject.GetComponent<SoundMaster>();
+        uiLoading                   = gameObject.GetComponent<ui_Loading>();
+        uiSystemMessage             = gameObject.GetComponent<ui_SystemMessage>();
+        uiAskMessage                = gameObject.GetComponent<ui_AskMessage>();
+        uiManagerUpper              = gameObject.GetComponent<ui_Map_Upper>();
+        uiManagerBotton             = gameObject.GetComponent<ui_Map_Botton>();
+        uiManagerCenter             = gameObject.GetComponent<ui_Map_Center>();
+        uiManagerSetup              = gameObject.GetComponent<ui_Setup>();
+        uiManagerCollection         = gameObject.GetComponent<ui_Collection>();
+        uiManagerMessage            = gameObject.GetComponent<ui_Message>();
+        uiManagerMarket             = gameObject.GetComponent<ui_Market>();
+        uiManagerGift               = gameObject.GetComponent<ui_Gift>();
+        uiManagerBattle             = gameObject.GetComponent<ui_Battle>();
+        uiManagerAdvantage          = gameObject.GetComponent<ui_Advantage>();
+        uiManagerRadeonCode         = gameObject.GetComponent<ui_RadeonCode>();
+        uiManagerAdvantageResult    = gameObject.GetComponent<ui_AdvantageResult>();
+        uiManagerSetupFAQ           = gameObject.GetComponent<ui_SetupFAQ>();
+        uiManagerNewbie             = gameObject.GetComponent<ui_Newbie>();
+        uiManagerNoEnoughLife       = gameObject.GetComponent<ui_NoEnoughLife>();
+        uiManagerFriendList         = gameObject.GetComponent<ui_FriendList>();
+
+        uiLoading.init();                   uiLoading.cbFunc                = Callable.From(onLoadingResponse);
+        uiSystemMessage.init();             uiSystemMessage.cbFunc          = Callable.From(onSystemMessageResponse);
+        uiAskMessage.init();                uiAskMessage.cbFunc             = Callable.From(onAskMessageResponse);
+        uiManagerUpper.init();              uiManagerUpper.cbFunc           = Callable.From(onUpperResponse);
+        uiManagerBotton.init();             uiManagerBotton.cbFunc          = Callable.From(onBottonResponse);
+        uiManagerCenter.init();             uiManagerCenter.cbFunc          = Callable.From(onCenterResponse);
+        uiManagerSetup.init();              uiManagerSetup.cbFunc           = Callable.From(onSetupResponse);
+        uiManagerCollection.init();         uiManagerCollection.cbFunc      = Callable.From(onCollectionResponse);
+        uiManagerMessage.init();            uiManagerMessage.cbFunc         = Callable.From(onMessageResponse);
+        uiManagerMarket.init();             uiManagerMarket.cbFunc          = Callable.From(onMarketResponse);
+        uiManagerGift.init();               uiManagerGift.cbFunc            = Callable.From(onGiftResponse);
+        uiManagerBattle.init();             uiManagerBattle.cbFunc          = Callable.From(onBattleResponse);
+        uiManagerAdvantage.init();          uiManagerAdvantage.cbFunc       = Callable.From(onAdvantageResponse);
+        uiManagerRadeonCode.init();         uiManagerRadeonCode.cbFunc      = Callable.From(onRadeonCodeResponse);
+        uiManagerAdvantageResult.init();    uiManagerAdvantageResult.cbFunc = Callable.From(onAdvantageResultResponse);
+        uiManagerSetupFAQ.init();           uiManagerSetupFAQ.cbFunc        = Callable.From(onSetupFAQResponse);
+        uiManagerNewbie.init();             uiManagerNewbie.cbFunc          = Callable.From(onNewbieResponse);
+        uiManagerNoEnoughLife.init();       uiManagerNoEnoughLife.cbFunc    = Callable.From(onNoEnoughLifeResponse);
+        uiManagerFriendList.init();         uiManagerFriendList.cbFunc      = Callable.From(onFriendListResponse);
+        webAPI.cbFunc = Callable.From(onWebResponse);
+
+        uiSystemMessage.enabled = uiAskMessage.enabled = uiManagerSetup.enabled = uiManagerCollection.enabled = false;
+        uiManagerMessage.enabled = uiManagerMarket.enabled = uiManagerGift.enabled = uiManagerBattle.enabled = false;
+        uiManagerAdvantage.enabled = uiManagerRadeonCode.enabled = uiManagerAdvantageResult.enabled = false;
+        uiManagerSetupFAQ.enabled = uiManagerNewbie.enabled = uiManagerNoEnoughLife.enabled = uiManagerFriendList.enabled = false;
+
+        // The map stays locked behind the loading cover until the message list is read (reply 1).
+        this.status = -1;
+        uiLoading.setInitShow(true);
+        uiLoading.enabled = true;
+        uiManagerUpper.setData();
+        webAPI.requestReadMessageList();
+
+        if (DataStore.userProfileData.newbieStep >= 0)
+        {
+            this.uiManagerNewbie.enabled = true;
+            ui_Newbie.setData();
+        }
+        if (!DataStore.userProfileData.updateAlbum)     UpdateManager.updateData_NewCatAlbum();
+
+        StartCoroutine(waitLoadingThenResumeAdvantage());
+    }
+
+    // A won adventure battle reopens the adventure panel; a lost one ends the adventure.
+    IEnumerator waitLoadingThenResumeAdvantage()
+    {
+        while (this.status != 0)    yield return null;
+
+        if (DataStore.bSwitchToAdvantageUI)
+        {
+            DataStore.bSwitchToAdvantageUI = false;
+            onCenterResponse(1, 0);
+        }
+        if (DataStore.bForceStopAdvantage)
+        {
+            DataStore.bForceStopAdvantage = false;
+            this.currentAskCmd = 2;
+            this.bIsSystemMessage = true;
+            onAskMessageResponse(3, 0);
+        }
+    }
+
+    // ============== Setup Response ==================
+    void onSetupResponse(int cmd, int param)
+    {
+        if (uiActionDirector.bIsAction || bIsSystemMessage || status != 1 || subStatus != 0)                return;
+
+        switch (cmd)
+        {
+            case 0:
+                status = 0;
+                soundMaster.playSound(Constants.SOUND_CODE_CLICK);
+                DataStore.userProfileData.SaveData();
+                uiActionDirector.action_SlideOut(1, uiManagerSetup.uiHandler, string.Empty, UI_SPEED, "easeOutCubic");
+                this.uiManagerSetup.enabled = false;
+                break;
+            case 3:
+                DataStore.userProfileData.SaveData();
+                break;
+            case 4:
+                soundMaster.playSound(Constants.SOUND_CODE_CLICK);
+                this.currentAskCmd = 1;
+                this.uiAskMessage.enabled = true;
+                uiAskMessage.setText("您確定要回到首頁嗎?");
+                uiActionDirector.action_SlideIn(4, uiAskMessage.uiHandler, string.Empty, UI_SPEED, "easeInOutBack");
+                this.bIsSystemMessage = true;
+                break;
+            case 5:
+                soundMaster.playSound(Constants.SOUND_CODE_CLICK);
+                subStatus = 2;
+                this.uiManagerSetupFAQ.enabled = true;
+                uiActionDirector.action_SlideIn(2, uiManagerSetupFAQ.uiHandler, string.Empty, UI_SPEED, "easeOutCubic");
+                break;
+        }
+    }
+
     // ============== Load Resources Response ==================
     void onResourcesLoaded(int cmd)
     {
