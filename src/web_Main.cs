@@ -9,8 +9,7 @@ using System.Collections.Generic;
 /// sent one at a time as GET ?cmd=code&uid&token&fbId&fbName&gold plus the command's own values; a
 /// reply is JSON, with "error" on failure. cbFunc gets (code, text): 0 error, 1 login done or
 /// message list read, 2 gold, 3 message sent, 4 rank list, 5 my pvp point, 6 nothing, 7 redeem code
-/// accepted, 8 challenge sent. A failed login is only logged: the home scene treats every answer as
-/// success.
+/// accepted, 8 challenge sent. The home scene goes on after any answer, a failed login included.
 /// </summary>
 [System.SerializableAttribute()]
 public class web_Main : MonoBehaviour
@@ -76,7 +75,7 @@ public class web_Main : MonoBehaviour
 			if ( !string.IsNullOrEmpty( error ) )
 			{
 				Debug.Log( "WEB ERROR " + job.cmd + " : " + error );
-				if ( job.cmd != Constants.WEB_CMD_REQUEST_LOCAL_LOGIN && job.cmd != Constants.WEB_CMD_REQUEST_FB_LOGIN ) callBack( 0 , error );
+				callBack( 0 , error );
 			}
 			else
 			{

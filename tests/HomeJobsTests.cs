@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The Home scene's jobs (issue 4) as a person runs them at the Player, with the server stand-in.
+public class HomeJobsTests : IDisposable
+{
+	private readonly Play p = new Play();
+
+	public HomeJobsTests()
+	{
+		// The sign-in stand-in keeps its session for the process, as a device would; start signed out.
+		UnityFB.FB.Logout(r => { });
+		p.Run("wait 4");
+	}
+
+	public void Dispose() { p.Dispose(); }
+
+	private string FacebookLogin(string password)
+	{
+		return p.Run("click BTN_Facebook", "wait 2", "click ICON_FieldAccount", "type amy@cats.test",
+			"click ICON_FieldPassword", "type " + password, "click BTN_LoginFacebook", "wait 8");
+	}
+
+	private bool OnMap() { return p.Run("list ui_").Contains("ui_Map"); }
+
+	[Fact]
+	public void GuestStartLogsInLoadsTheTablesAndOpensTheMap()
+	{
+		p.Run("click BTN_Start", "wait 8");
+		UserProfileData profile = DataStore.userProfileData;
+		Assert.Equal(profile.token, p.server.users[profile.uid].token);
+		Assert.Equal("", p.server.users[profile.uid].fbId);
+		Assert.True(DataStore.catDictDataList.length > 0);
+		Assert.True(OnMap());
+	}
+
+	[Fact]
+	public void FacebookLoginSavesTheAccountAndFriendsThenOpensTheMap()
+	{
+		FacebookLogin("amy-pass");
+		UserProfileData saved = new UserProfileData().LoadData(Application.persistentDataPath + Constants.URL_PROFILEDATA);
+		Assert.Equal("1001", saved.fbId);
+		Assert.Equal("Amy", saved.fbName);
+		Assert.Equal(new[] { "1002", "1003" }, DataStore.userFriendListData.userFriendList.Select(f => f.id));
+		Assert.Equal(saved.uid, p.server.usersByFbId["1001"].uid);
+		Assert.True(OnMap());
+	}
+
+	[Fact]
+	public void WrongPasswordShowsTheErrorAndTheButtonsWorkAgain()
+	{
+		string log = FacebookLogin("wrong");
+		Assert.Contains("LOG LOGIN_ERROR", log);
+		Assert.Contains("image=UI/SystemMessage/PurchaseFail", p.Run("show ICON_SystemMessage"));
+		Assert.Equal("", DataStore.userProfileData.fbId);
+		p.Run("click Background_SystemMessage", "wait 1", "click BTN_Start", "wait 8");
+		Assert.True(OnMap());
+	}
+
+	[Fact]
+	public void FacebookLogoutClearsMessagesAndFacebookDataButKeepsCatsAndBackpack()
+	{
+		UserProfileData profile = DataStore.userProfileData;
+		profile.fbId = "1001";
+		profile.fbName = "Amy";
+		DataStore.userMessageData.userMessageList.Add(new UserMessageUnit { sender = "1002", type = 1, data = "50101" });
+		DataStore.userFriendListData.userFriendList.Add(new UserFriendData { id = "1002", name = "Ben" });
+		int cats = DataStore.userCollectCatData.userHouseCatDataList.Count, items = DataStore.userBackpackData.userItemList.Count;
+
+		p.Run("click BTN_Facebook", "wait 2", "click BTN_AcceptAskMessage", "wait 2");
+		UserProfileData saved = new UserProfileData().LoadData(Application.persistentDataPath + Constants.URL_PROFILEDATA);
+		Assert.Equal("", saved.fbId);
+		Assert.Equal("", saved.fbName);
+		Assert.Empty(DataStore.userMessageData.userMessageList);
+		Assert.Empty(DataStore.userFriendListData.userFriendList);
+		Assert.Equal(cats, DataStore.userCollectCatData.userHouseCatDataList.Count);
+		Assert.Equal(items, DataStore.userBackpackData.userItemList.Count);
+		Assert.Contains("image=UI/Home/btnFacebook ", p.Run("show BTN_Facebook"));
+	}
+
+	[Fact]
+	public void EscapeQuits()
+	{
+		p.Run("key Escape");
+		Assert.True(p.host.Quit);
+	}
+
+	[Fact]
+	public void WithNoServerAnErrorComesBackAndTheStartGoesOn()
+	{
+		p.server.Stop();
+		string log = p.Run("click BTN_Start", "wait 8");
+		Assert.Contains("LOG WEB ERROR " + Constants.WEB_CMD_REQUEST_LOCAL_LOGIN + " : ", log);
+		Assert.True(OnMap());
+	}
+
+	[Fact]
+	public void TheServerRefusesARedeemCode()
+	{
+		p.Run("click BTN_Start", "wait 8");
+		int items = DataStore.userBackpackData.userItemList.Count;
+		web_Main web = (web_Main)GameObject.Find("ui_Map").GetComponent(typeof(web_Main));
+		web.requestRadeonCode("CATS-2024");
+		Assert.Contains("LOG WEB ERROR " + Constants.WEB_CMD_RADEON_CODE + " : invalid code", p.Run("wait 1"));
+		Assert.Equal(items, DataStore.userBackpackData.userItemList.Count);
+	}
+}
