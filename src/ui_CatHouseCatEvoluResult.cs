@@ -30,7 +30,7 @@ using UnityEngine;
     {
         effect = OT.ObjectByName("ANI_CatEvoluing") as OTAnimatingSprite;
         // The effect is a loop, so the finish callback and the three second timer can both call
-        // onPlayFinish, and cbFunc may be invoked twice.
+        // onPlayFinish; bIsPlaying lets only the first of them report.
         effect.numberOfPlays = 5;
         effect.onAnimationFinish = owner => onPlayFinish();
 
@@ -68,6 +68,7 @@ using UnityEngine;
         result = showResult;
 
         effect.alpha = 1;
+        bIsPlaying = true;
         effect.PlayLoop();
         StartCoroutine(waitSecThenResult());
     }
@@ -84,6 +85,8 @@ using UnityEngine;
     /// </summary>
     void onPlayFinish()
     {
+        if (!bIsPlaying) return;
+        bIsPlaying = false;
         effect.alpha = 0;
 
         if (result == 1)
