@@ -22,6 +22,7 @@ namespace UnityEngine
 		internal static Type[] levels = new Type[0];
 		internal static int frame, pendingLevel = -1;
 		internal static bool quit;
+		internal static GameObject root;
 		internal static string dataPath = "";
 		internal static System.Random rnd = new System.Random(0);
 		// input for the current frame, set by the host
@@ -58,7 +59,7 @@ namespace UnityEngine
 			Clear();
 			pendingLevel = -1;
 			Type t = levels[n];
-			new GameObject(t.Name).AddComponent(t);
+			(root = new GameObject(t.Name)).AddComponent(t);
 		}
 
 		internal static void RunNextFrame(Action action)
@@ -154,15 +155,17 @@ namespace UnityEngine
 			if (reported.Add(text)) Out.WriteLine(text);
 		}
 
-		// What a scene held: a component's public fields of engine types left null get the scene object named after the field.
+		// What a scene held: a component's public fields of engine types left null get the scene object named after the field
+		// (below the level's root object, after its owner and the field, as each part held its own objects).
 		internal static void Fill(Component c)
 		{
+			string owner = c.gameObject == root ? "" : c.gameObject.name + ".";
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
 				Type t = f.FieldType;
 				if (f.IsInitOnly || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.GetValue(c) != null) continue;
 				object v = null;
-				if (t == typeof(GameObject)) v = Find(f.Name);
-				else if (typeof(Component).IsAssignableFrom(t)) v = Find(f.Name).GetComponent(t);
+				if (t == typeof(GameObject)) v = Find(owner + f.Name);
+				else if (typeof(Component).IsAssignableFrom(t)) v = Find(owner + f.Name).GetComponent(t);
 				else if (t == typeof(AudioClip) || typeof(Texture).IsAssignableFrom(t)) {
 					v = Activator.CreateInstance(t);
 					((Object)v).name = f.Name;
