@@ -73,7 +73,9 @@ public class OTAnimation : MonoBehaviour
 public class OTAnimatingSprite : OTSprite
 {
 	const int Frames = 10;	// every frameset plays this many frames
-	public OTAnimation animation;
+	OTAnimation anim;
+	// The scene gave every animating sprite its animation; one on the same object stands in for it.
+	public OTAnimation animation { get { return anim ?? (anim = (OTAnimation)GetComponent(typeof(OTAnimation))); } set { anim = value; } }
 	public bool looping = true, playOnStart = true;
 	public int frameIndex, numberOfPlays = -1;
 	public ObjectDelegate onAnimationFinish;
@@ -99,7 +101,7 @@ public class OTAnimatingSprite : OTSprite
 	{
 		if (!playing) return;
 		played += Engine.Step;
-		float length = Frames / (animation == null || animation.fps <= 0 ? 30 : animation.fps);
+		float length = Frames / (anim == null || anim.fps <= 0 ? 30 : anim.fps);
 		frameIndex = (int)(played / length * Frames) % Frames;
 		if (playsLeft > 0 && played >= length * playsLeft - 0.0001f) {
 			playing = false;
