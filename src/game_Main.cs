@@ -346,14 +346,11 @@ public class game_Main : MonoBehaviour{
 		if (bIsUseSkill) {
 			bIsUseSkill	= false;
 			
-			// A pending banner action means an item was used, not the cat skill. The item spends
-			// one backpack unit and leaves the skill charge alone.
+			// A pending banner action means an item was used, not the cat skill. The unit was
+			// spent when the block was tapped; the skill charge is left alone.
 			if (isUseItem != 0) {
 				Debug.Log("[Milo] USE ITEM");
 				isUseItem	= 0;
-				
-				DataStore.updateBackpackItemNumber_Decrease(50201, 1);
-				DataStore.userBackpackData.SaveData();
 				
 				uiBanner.updateItem();
 			}
@@ -654,8 +651,7 @@ public class game_Main : MonoBehaviour{
 		
 		Debug.Log("onBannerResponse, isUseItem = " + isUseItem);
 		
-		// Any nonzero cmd marks an item use, but processRound always deducts item 50201 whatever
-		// cmd was.
+		// Any nonzero cmd marks an item use. The tap on a block spends the unit (game_ChessBoard).
 		isUseItem	= cmd;
 		
 		bIsUseSkill	= true;
