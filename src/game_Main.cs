@@ -656,8 +656,6 @@ public class game_Main : MonoBehaviour{
 		
 		bIsUseSkill	= true;
 		
-		uiCatView.useSkillEffect();
-		
 	}
 	
 	private void onCatViewResponse(int cmd){

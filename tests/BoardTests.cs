@@ -161,7 +161,7 @@ public class BoardTests : IDisposable
 	{
 		ToBoard(1, 3);
 		string tapped = Sprite(3, 3);
-		string log = p.Run("click BTN_UseItem", "show BTN_UseItem", "click " + tapped, "wait 4");
+		string log = p.Run("click BTN_UseItem", "show BTN_UseItem", "wait 2", "click " + tapped, "wait 4");
 		Assert.Contains("image=UI/Game/btnUseItemOn", log);
 		Assert.Contains("SOUND itemShovel", log);
 		Assert.Contains("LOG [Milo] USE ITEM", log);
