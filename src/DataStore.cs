@@ -536,27 +536,27 @@ public class DataStore
 	}
 	
 	/// <summary>
-	/// True (and the next time is set a day ahead) when the friend can be asked for energy now.
-	/// Someone not on the friend list has no time kept, so it is always true.
+	/// True (and the next time is set a day ahead) when that time has come. Someone not on the
+	/// friend list has no time kept, so it is always true.
 	/// </summary>
+	private static bool takeFriendCooldown(ref double nextTime)
+	{
+		double now = DataAPI.getSystemTime();
+		if (nextTime > now) return false;
+		nextTime = now + FRIEND_COOLDOWN;
+		return true;
+	}
+	
 	public static bool updateFriendAskLifeTime(string fbId)
 	{
 		UserFriendData friend = getFriendByFBID(fbId);
-		double now = DataAPI.getSystemTime();
-		if (friend == null) return true;
-		if (friend.nextAskLifeTime > now) return false;
-		friend.nextAskLifeTime = now + FRIEND_COOLDOWN;
-		return true;
+		return friend == null || takeFriendCooldown(ref friend.nextAskLifeTime);
 	}
 	
 	public static bool updateFriendSendGiftTime(string fbId)
 	{
 		UserFriendData friend = getFriendByFBID(fbId);
-		double now = DataAPI.getSystemTime();
-		if (friend == null) return true;
-		if (friend.nextSendGiftTime > now) return false;
-		friend.nextSendGiftTime = now + FRIEND_COOLDOWN;
-		return true;
+		return friend == null || takeFriendCooldown(ref friend.nextSendGiftTime);
 	}
 	
 	/// <summary>
@@ -565,10 +565,8 @@ public class DataStore
 	public static bool updateFriendSendChallengeTime(string fbId)
 	{
 		UserFriendData friend = getFriendByFBID(fbId);
-		double now = DataAPI.getSystemTime();
 		if (friend == null) return true;
-		if (friend.nextChallengeTime > now) return false;
-		friend.nextChallengeTime = now + FRIEND_COOLDOWN;
+		if (!takeFriendCooldown(ref friend.nextChallengeTime)) return false;
 		userFriendListData.SaveData();
 		return true;
 	}
