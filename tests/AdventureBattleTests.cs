@@ -151,11 +151,9 @@ public class AdventureBattleTests : IDisposable
 
 		p.Dispose();
 		p = new Play();
-		UnityFB.FB.Logout(r => { });
 		p.Run("wait 4");
 		DataStore.userProfileData.newbieStep = -1;
-		p.Run("click BTN_Facebook", "wait 2", "click ICON_FieldAccount", "type amy@cats.test",
-			"click ICON_FieldPassword", "type amy-pass", "click BTN_LoginFacebook", "wait 8");
+		p.FacebookLogin("amy@cats.test", "amy-pass");
 		p.Run("click BTN_MapAdvantage", "wait 1");
 		Step();
 		int distance = DataStore.userCollectCatData.currentDistance;

@@ -115,7 +115,6 @@ public class CatHouseTests : System.IDisposable
 		Assert.Contains("btnEvoluCat_off", show("BTN_EvoluCat"));
 	}
 
-	// The five setters' +/- buttons share one placeholder each, so one press sets all five colours.
 	[Fact]
 	public void FeedingSpendsBlocksAndTheFedCountsGrow()
 	{

@@ -17,12 +17,6 @@ public class HomeJobsTests : IDisposable
 
 	public void Dispose() { p.Dispose(); }
 
-	private string FacebookLogin(string password)
-	{
-		return p.Run("click BTN_Facebook", "wait 2", "click ICON_FieldAccount", "type amy@cats.test",
-			"click ICON_FieldPassword", "type " + password, "click BTN_LoginFacebook", "wait 8");
-	}
-
 	private bool OnMap() { return p.Run("list ui_").Contains("ui_Map"); }
 
 	[Fact]
@@ -39,7 +33,7 @@ public class HomeJobsTests : IDisposable
 	[Fact]
 	public void FacebookLoginSavesTheAccountAndFriendsThenOpensTheMap()
 	{
-		FacebookLogin("amy-pass");
+		p.FacebookLogin("amy@cats.test", "amy-pass");
 		UserProfileData saved = new UserProfileData().LoadData(Application.persistentDataPath + Constants.URL_PROFILEDATA);
 		Assert.Equal("1001", saved.fbId);
 		Assert.Equal("Amy", saved.fbName);
@@ -51,7 +45,7 @@ public class HomeJobsTests : IDisposable
 	[Fact]
 	public void WrongPasswordShowsTheErrorAndTheButtonsWorkAgain()
 	{
-		string log = FacebookLogin("wrong");
+		string log = p.FacebookLogin("amy@cats.test", "wrong");
 		Assert.Contains("LOG LOGIN_ERROR", log);
 		Assert.Contains("image=UI/SystemMessage/PurchaseFail", p.Run("show ICON_SystemMessage"));
 		Assert.Equal("", DataStore.userProfileData.fbId);

@@ -19,9 +19,7 @@ public class MapJobsTests : IDisposable
 		play.Run("wait 4");
 		DataStore.userProfileData.newbieStep = -1;
 		DataStore.userProfileData.SaveData();
-		UnityFB.FB.Logout(r => { });  // an earlier test's sign-in stays in the stand-in
-		play.Run("click BTN_Facebook", "wait 3", "click ICON_FieldAccount", "type " + who + "@cats.test",
-			"click ICON_FieldPassword", "type " + who + "-pass", "wait 0.2", "click BTN_LoginFacebook", "wait 8");
+		play.FacebookLogin(who + "@cats.test", who + "-pass");
 	}
 
 	[Fact]

@@ -37,6 +37,15 @@ public class Play : IDisposable
 		return Run("click BTN_Start", "wait 8");
 	}
 
+	// Home's Facebook panel: the account and password typed and the login sent. The sign-in
+	// stand-in keeps an earlier test's session for the process, so it is signed out first.
+	public string FacebookLogin(string account, string password)
+	{
+		UnityFB.FB.Logout(r => { });
+		return Run("click BTN_Facebook", "wait 2", "click ICON_FieldAccount", "type " + account,
+			"click ICON_FieldPassword", "type " + password, "click BTN_LoginFacebook", "wait 8");
+	}
+
 	public void Dispose()
 	{
 		server.Stop();
