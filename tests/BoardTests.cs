@@ -295,11 +295,11 @@ public class BoardTests : IDisposable
 	{
 		ToBoard(1);
 		Lay(3, 3, 110, 5, 6, 3, 4, 5, 5);	// no corner move: the can's row goes and no move is left
-		string log = Drag(3, 3, 1, 0) + p.Run("show iconRefreshChess");
+		string log = Drag(3, 3, 1, 0) + p.Run("show game_ChessBoard.iconRefreshChess");
 		Assert.Contains("SOUND itemRefresh", log);
-		Assert.Contains("alpha=1", log.Split('\n').First(l => l.StartsWith("iconRefreshChess")));
+		Assert.Contains("alpha=1", log.Split('\n').First(l => l.StartsWith("game_ChessBoard.iconRefreshChess")));
 		Assert.Equal(20, game_Main.gameStep);
-		Assert.Contains("alpha=0", p.Run("wait 3", "show iconRefreshChess"));
+		Assert.Contains("alpha=0", p.Run("wait 3", "show game_ChessBoard.iconRefreshChess"));
 	}
 
 	[Fact]

@@ -110,8 +110,8 @@ public class CatHouseTests : System.IDisposable
 		p.Run("click ICON_CatInHouse1", "wait 1");
 		Assert.Contains("text=\"小白\"", show("TEXT_CatName"));
 		Assert.Contains("CAT/cat100000", show("ICON_CatIcon"));
-		Assert.Contains("alpha=1", show("uiRankStar.objectStar1"));
-		Assert.Contains("alpha=0", show("uiRankStar.objectStar2"));
+		Assert.Contains("alpha=1", show("ui_CatHouseInfo.uiRankStar.objectStar1"));
+		Assert.Contains("alpha=0", show("ui_CatHouseInfo.uiRankStar.objectStar2"));
 		Assert.Contains("btnEvoluCat_off", show("BTN_EvoluCat"));
 	}
 
@@ -119,7 +119,7 @@ public class CatHouseTests : System.IDisposable
 	public void FeedingSpendsBlocksAndTheFedCountsGrow()
 	{
 		enter(() => { addCat(2, 10000, "小白"); for (int i = 0; i < 5; i++) items[i].number = 5; });
-		p.Run("click ICON_CatInHouse1", "wait 1", "click uiFeedControl0.objectIncrease", "click uiFeedControl0.objectIncrease", "click BTN_FeedCat", "wait 5");
+		p.Run("click ICON_CatInHouse1", "wait 1", "click ui_CatHouseInfo.uiFeedControl0.objectIncrease", "click ui_CatHouseInfo.uiFeedControl0.objectIncrease", "click BTN_FeedCat", "wait 5");
 		Assert.Equal(2, cat(2).feedStatus.First(f => f.itemId == 0).itemNum);
 		Assert.Equal(3, items[0].number);
 		Assert.Contains("value2", show("ICON_FeedBanner0_1"));

@@ -156,10 +156,10 @@ namespace UnityEngine
 		}
 
 		// What a scene held: a component's public fields of engine types left null get the scene object named after the field
-		// (below the level's root object, after its owner and the field, as each part held its own objects).
+		// after its owner and the field, as each part held its own objects; a part on the level's root object owns by its type's name.
 		internal static void Fill(Component c)
 		{
-			string owner = c.gameObject == root ? "" : c.gameObject.name + ".";
+			string owner = (c.gameObject == root ? c.GetType().Name : c.gameObject.name) + ".";
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
 				Type t = f.FieldType;
 				if (f.IsInitOnly || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.GetValue(c) != null) continue;
