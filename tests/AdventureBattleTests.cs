@@ -166,6 +166,23 @@ public class AdventureBattleTests : IDisposable
 		Assert.Equal("UI/SystemMessage/ShareSuccess", Image("ICON_SystemMessage"));
 	}
 
+	// A second start on the same save folder keeps the Facebook session, as a device does.
+	[Fact]
+	public void ShareAfterARestartPostsThroughTheKeptSession()
+	{
+		p.Run("wait 4");
+		DataStore.userProfileData.newbieStep = -1;
+		p.FacebookLogin("amy@cats.test", "amy-pass");
+		p.Run("quit");
+		p.host = new Host(p.dataDir, 1, p.log);
+		p.Run("wait 4", "click BTN_Start", "wait 8", "click BTN_MapAdvantage", "wait 1", "click BTN_StopAdvantage", "wait 1",
+			"click BTN_AcceptAskMessage", "wait 3");
+		int posts = UnityFB.FB.feedPosts.Count;
+		p.Run("click BTN_ShareAdvantageResult", "wait 2");
+		Assert.Equal("UI/SystemMessage/ShareSuccess", Image("ICON_SystemMessage"));
+		Assert.Equal(posts + 1, UnityFB.FB.feedPosts.Count);
+	}
+
 	[Fact]
 	public void RankListShowsTheServersRanksAndThePlayersPoint()
 	{

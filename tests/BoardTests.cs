@@ -9,11 +9,10 @@ public class BoardTests : IDisposable
 {
 	private Play p;
 
-	// A round left on the board leaves the Map's next arrival flags and the sign-in behind.
+	// A round left on the board leaves the Map's next arrival flags behind.
 	public void Dispose()
 	{
 		DataStore.bSwitchToAdvantageUI = DataStore.bForceStopAdvantage = false;
-		UnityFB.FB.Logout(r => { });
 		p.Dispose();
 	}
 

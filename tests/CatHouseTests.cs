@@ -200,8 +200,7 @@ public class CatHouseTests : System.IDisposable
 	[Fact]
 	public void SharingTheNewCatPostsToTheFeed()
 	{
-		UnityFB.FB.Login("amy@cats.test", "amy-pass", r => { });
-		enter(() => { readyToEvolve(); DataStore.userProfileData.fbId = "1001"; DataStore.userProfileData.fbName = "Amy"; });
+		enter(() => { UnityFB.FB.Login("amy@cats.test", "amy-pass", r => { }); readyToEvolve(); DataStore.userProfileData.fbId = "1001"; DataStore.userProfileData.fbName = "Amy"; });
 		int posts = UnityFB.FB.feedPosts.Count;
 		p.Run("click ICON_CatInHouse1", "wait 1", "click BTN_EvoluCat", "wait 1", "click ICON_CatEvoluItem2", "click BTN_AcceptCatEvolu", "wait 4",
 			"click BTN_ShareCatGet");

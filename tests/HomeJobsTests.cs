@@ -10,8 +10,6 @@ public class HomeJobsTests : IDisposable
 
 	public HomeJobsTests()
 	{
-		// The sign-in stand-in keeps its session for the process, as a device would; start signed out.
-		UnityFB.FB.Logout(r => { });
 		p.Run("wait 4");
 	}
 

@@ -8,7 +8,7 @@ public class Play : IDisposable
 	public readonly StringWriter log = new StringWriter();
 	public readonly GameServer server = new GameServer(0).Start();
 	public readonly string dataDir = Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid().ToString("N"));
-	public readonly Host host;
+	public Host host;
 
 	public Play(int seed = 1)
 	{
@@ -37,11 +37,9 @@ public class Play : IDisposable
 		return Run("click BTN_Start", "wait 8");
 	}
 
-	// Home's Facebook panel: the account and password typed and the login sent. The sign-in
-	// stand-in keeps an earlier test's session for the process, so it is signed out first.
+	// Home's Facebook panel: the account and password typed and the login sent.
 	public string FacebookLogin(string account, string password)
 	{
-		UnityFB.FB.Logout(r => { });
 		return Run("click BTN_Facebook", "wait 2", "click ICON_FieldAccount", "type " + account,
 			"click ICON_FieldPassword", "type " + password, "click BTN_LoginFacebook", "wait 8");
 	}

@@ -67,6 +67,11 @@ namespace UnityEngine
 			later.Add(new KeyValuePair<int, Action>(frame, action));
 		}
 
+		internal static void RunAfter(float seconds, Action action)
+		{
+			later.Add(new KeyValuePair<int, Action>(frame + (int)Math.Round(seconds / Step) - 1, action));
+		}
+
 		internal static GameObject Lookup(string name)
 		{
 			GameObject go;

@@ -1,5 +1,7 @@
 // Stand-in for UnityFB, the Facebook sign-in plug-in: accounts come from a JSON file (FB.accountsFile);
-// every call answers a frame later, as the real SDK answers asynchronously.
+// the session (the signed-in account and its authorization) is kept in fb_session.json in the save folder
+// until FB.Logout, as a device keeps it between starts; every call answers a second of game time later,
+// as the real SDK answers over the network.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,8 +35,24 @@ namespace UnityFB
 			public string[] friends;
 		}
 
-		static Account user;
-		static readonly HashSet<string> authorized = new HashSet<string>();
+		class Session
+		{
+			public string id;
+			public bool authorized;
+		}
+
+		static string SessionFile { get { return Path.Combine(UnityEngine.Application.persistentDataPath, "fb_session.json"); } }
+
+		static Session session
+		{
+			get { return File.Exists(SessionFile) ? JsonSerializer.Deserialize<Session>(File.ReadAllText(SessionFile), new JsonSerializerOptions { IncludeFields = true }) : null; }
+			set {
+				if (value == null) File.Delete(SessionFile);
+				else File.WriteAllText(SessionFile, JsonSerializer.Serialize(value, new JsonSerializerOptions { IncludeFields = true }));
+			}
+		}
+
+		static Account user { get { Session s = session; return s == null ? null : Accounts().FirstOrDefault(a => a.id == s.id); } }
 
 		static List<Account> Accounts()
 		{
@@ -44,7 +62,7 @@ namespace UnityFB
 		static void Answer(FBCallback cb, string error, object result)
 		{
 			FBResponse response = new FBResponse { error = error, result = error == null ? JsonSerializer.Serialize(result) : null };
-			UnityEngine.Engine.RunNextFrame(() => cb(response));
+			UnityEngine.Engine.RunAfter(1f, () => cb(response));
 		}
 
 		public static void Connect(string appId, string permissions, FBCallback cb)
@@ -55,8 +73,9 @@ namespace UnityFB
 		// Nobody signed in: Unknown. Signed in but the app not yet authorized: Logout. Authorized: Connected.
 		public static FBLoginStatus GetLoginStatus()
 		{
-			if (user == null) return FBLoginStatus.Unknown;
-			return authorized.Contains(user.id) ? FBLoginStatus.Connected : FBLoginStatus.Logout;
+			Session s = session;
+			if (s == null) return FBLoginStatus.Unknown;
+			return s.authorized ? FBLoginStatus.Connected : FBLoginStatus.Logout;
 		}
 
 		public static void Login(string account, string password, FBCallback cb)
@@ -65,25 +84,29 @@ namespace UnityFB
 			Account found = Accounts().FirstOrDefault(a => a.email == account);
 			if (found == null) { Answer(cb, "unknown account", null); return; }
 			if (found.password != password) { Answer(cb, "wrong password", null); return; }
-			user = found;
-			Answer(cb, null, new { id = user.id });
+			Session before = session;
+			session = new Session { id = found.id, authorized = before != null && before.id == found.id && before.authorized };
+			Answer(cb, null, new { id = found.id });
 		}
 
 		public static void Logout(FBCallback cb)
 		{
-			user = null;
+			session = null;
 			Answer(cb, null, new { });
 		}
 
 		public static void Authorize(FBCallback cb)
 		{
-			if (user == null) { Answer(cb, "not logged in", null); return; }
-			authorized.Add(user.id);
+			Session s = session;
+			if (s == null) { Answer(cb, "not logged in", null); return; }
+			s.authorized = true;
+			session = s;
 			Answer(cb, null, new { });
 		}
 
 		public static void API(string path, FBCallback cb)
 		{
+			Account user = FB.user;
 			if (user == null) { Answer(cb, "not logged in", null); return; }
 			if (path == "/me") { Answer(cb, null, new { id = user.id, name = user.name }); return; }
 			if (path == "/me/friends")
