@@ -103,22 +103,27 @@ public class ui_CatHouseInfo : MonoBehaviour
 		feedControl0 = uiFeedControl0.GetComponent(typeof(uiItem_NumSetter)) as uiItem_NumSetter;
 		if (feedControl0 != null)
 			feedControl0.init();
+		feedControl0.blockCode = 0;
 			
 		feedControl1 = uiFeedControl1.GetComponent(typeof(uiItem_NumSetter)) as uiItem_NumSetter;
 		if (feedControl1 != null)
 			feedControl1.init();
+		feedControl1.blockCode = 1;
 			
 		feedControl2 = uiFeedControl2.GetComponent(typeof(uiItem_NumSetter)) as uiItem_NumSetter;
 		if (feedControl2 != null)
 			feedControl2.init();
+		feedControl2.blockCode = 2;
 			
 		feedControl3 = uiFeedControl3.GetComponent(typeof(uiItem_NumSetter)) as uiItem_NumSetter;
 		if (feedControl3 != null)
 			feedControl3.init();
+		feedControl3.blockCode = 3;
 		
 		feedControl4 = uiFeedControl4.GetComponent(typeof(uiItem_NumSetter)) as uiItem_NumSetter;
 		if (feedControl4 != null)
 			feedControl4.init();
+		feedControl4.blockCode = 4;
 			
 		rankStar = uiRankStar.GetComponent(typeof(uiItem_5StarRank)) as uiItem_5StarRank;
 			

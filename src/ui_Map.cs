@@ -111,6 +111,9 @@ public class ui_Map : MonoBehaviour
         uiManagerUpper.setData();
         webAPI.requestReadMessageList();
 
+        // A tutorial saved in the cat house's part (5-10) or the adventure's (15-26) resumes at the Map's step for that part.
+        if (DataStore.userProfileData.newbieStep >= 5 && DataStore.userProfileData.newbieStep <= 10)          DataStore.userProfileData.newbieStep = 4;
+        else if (DataStore.userProfileData.newbieStep >= 15 && DataStore.userProfileData.newbieStep <= 26)    DataStore.userProfileData.newbieStep = 14;
         if (DataStore.userProfileData.newbieStep >= 0)
         {
             this.uiManagerNewbie.enabled = true;
@@ -161,7 +164,7 @@ public class ui_Map : MonoBehaviour
                 soundMaster.playSound(Constants.SOUND_CODE_CLICK);
                 this.currentAskCmd = 1;
                 this.uiAskMessage.enabled = true;
-                uiAskMessage.setText("您確定要回到首頁嗎?");
+                uiAskMessage.setText("您確定要返回主畫面嗎?");
                 uiActionDirector.action_SlideIn(4, uiAskMessage.uiHandler, string.Empty, UI_SPEED, "easeInOutBack");
                 this.bIsSystemMessage = true;
                 break;

@@ -118,10 +118,13 @@ public class CatHouseTests : System.IDisposable
 	[Fact]
 	public void FeedingSpendsBlocksAndTheFedCountsGrow()
 	{
-		enter(() => { addCat(2, 10000, "小白"); for (int i = 0; i < 5; i++) items[i].number = 5; });
-		p.Run("click ICON_CatInHouse1", "wait 1", "click ui_CatHouseInfo.uiFeedControl0.objectIncrease", "click ui_CatHouseInfo.uiFeedControl0.objectIncrease", "click BTN_FeedCat", "wait 5");
+		enter(() => { addCat(2, 10000, "小白"); for (int i = 0; i < 5; i++) items[i].number = 5; items[2].number = 1; });
+		p.Run("click ICON_CatInHouse1", "wait 1", "click ui_CatHouseInfo.uiFeedControl0.objectIncrease", "click ui_CatHouseInfo.uiFeedControl0.objectIncrease",
+			"click ui_CatHouseInfo.uiFeedControl2.objectIncrease", "click ui_CatHouseInfo.uiFeedControl2.objectIncrease", "click BTN_FeedCat", "wait 5");
 		Assert.Equal(2, cat(2).feedStatus.First(f => f.itemId == 0).itemNum);
 		Assert.Equal(3, items[0].number);
+		Assert.Equal(1, cat(2).feedStatus.First(f => f.itemId == 2).itemNum);	// each setter counts its own colour's stock
+		Assert.Equal(0, items[2].number);
 		Assert.Contains("value2", show("ICON_FeedBanner0_1"));
 		Assert.Contains("value3", show("ICON_BlockBanner0_10"));
 	}

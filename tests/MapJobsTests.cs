@@ -59,12 +59,24 @@ public class MapJobsTests : IDisposable
 		Assert.Contains("30喵幣", Show("TEXT_MarketItemName0"));
 	}
 
+	// A tutorial saved in the cat house's part resumes at the Map's cat house step, whose button then works.
+	[Fact]
+	public void TutorialSavedInTheCatHouseResumesAtTheMapsCatHouseStep()
+	{
+		play.Run("wait 4");
+		DataStore.userProfileData.newbieStep = 7;
+		play.Run("click BTN_Start", "wait 8");
+		Assert.Equal(4, DataStore.userProfileData.newbieStep);
+		play.Run("click BTN_MapCatHouse", "wait 5");
+		Assert.Equal(5, DataStore.userProfileData.newbieStep);
+	}
+
 	[Fact]
 	public void SetupBackToHomeAfterConfirm()
 	{
 		play.ToMap();
 		play.Run("click BTN_Setup", "wait 1", "click BTN_SetQuit", "wait 1");
-		Assert.Contains("您確定要回到首頁嗎?", Show("TEXT_AskMessage"));
+		Assert.Contains("image=UI/SystemMessage/ExitToHome", Show("ICON_AskMessage"));
 		play.Run("click BTN_AcceptAskMessage", "wait 3");
 		Assert.Contains("ui_Home", play.Run("list ui_"));
 	}
