@@ -64,7 +64,7 @@ namespace UnityEngine
 
 		internal static void RunNextFrame(Action action)
 		{
-			later.Add(new KeyValuePair<int, Action>(frame, action));
+			RunAfter(Step, action);
 		}
 
 		internal static void RunAfter(float seconds, Action action)

@@ -41,14 +41,16 @@ namespace UnityFB
 			public bool authorized;
 		}
 
+		static readonly JsonSerializerOptions Fields = new JsonSerializerOptions { IncludeFields = true };
+
 		static string SessionFile { get { return Path.Combine(UnityEngine.Application.persistentDataPath, "fb_session.json"); } }
 
 		static Session session
 		{
-			get { return File.Exists(SessionFile) ? JsonSerializer.Deserialize<Session>(File.ReadAllText(SessionFile), new JsonSerializerOptions { IncludeFields = true }) : null; }
+			get { return File.Exists(SessionFile) ? JsonSerializer.Deserialize<Session>(File.ReadAllText(SessionFile), Fields) : null; }
 			set {
 				if (value == null) File.Delete(SessionFile);
-				else File.WriteAllText(SessionFile, JsonSerializer.Serialize(value, new JsonSerializerOptions { IncludeFields = true }));
+				else File.WriteAllText(SessionFile, JsonSerializer.Serialize(value, Fields));
 			}
 		}
 
@@ -56,7 +58,7 @@ namespace UnityFB
 
 		static List<Account> Accounts()
 		{
-			return JsonSerializer.Deserialize<List<Account>>(File.ReadAllText(accountsFile), new JsonSerializerOptions { IncludeFields = true });
+			return JsonSerializer.Deserialize<List<Account>>(File.ReadAllText(accountsFile), Fields);
 		}
 
 		static void Answer(FBCallback cb, string error, object result)
