@@ -281,12 +281,12 @@ public class uiItem_CatMove : MonoBehaviour
     }
 
     /// <summary>
-    /// actionSwing leaves status at SWING, so jumping never runs, bStopJumping is never read, and
-    /// the second step is not reached from the code shown.
+    /// Hops toward the target like moveToPosThenSwing; on arrival it asks the hopping to stop, and
+    /// the cat jumps happily after its next landing.
     /// </summary>
     public virtual void moveToPosThenHappyJump(float startX, float targetX)
     {
-        actionSwing();
+        actionSwingJump();
         Vector2 vector = iconCat.position;
         float num = vector.x = startX;
         Vector2 vector2 = iconCat.position = vector;

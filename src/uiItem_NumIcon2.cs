@@ -41,7 +41,8 @@ public class uiItem_NumIcon2 : MonoBehaviour
     {
         if (hide && val < 10)
         {
-            float num = (iconNumber1.position.x + iconNumber10.position.x) / 2;
+            // Halfway between the tens slot and the units' own slot at x 0, so a repeat call stays put.
+            float num = iconNumber10.position.x / 2;
             Vector2 vector = iconNumber1.position;
             float num2 = vector.x = num;
             Vector2 vector2 = iconNumber1.position = vector;

@@ -69,13 +69,12 @@ public class ui_CatHouse : MonoBehaviour
 		int hour = System.DateTime.Now.Hour;
 		// blockmaker
 		double nowtime;
-		// Snaps the current UTC time back toward a 4-hour boundary using local hour, minute and
-		// second; only hours 4 and later subtract the hour remainder, so between 00:00 and 03:59
-		// just minutes and seconds are removed.
+		// Snaps the current UTC time back to the last local 4-hour boundary (00:00, 04:00, ...)
+		// using local hour, minute and second.
 		if(hour / 4 != 0)
 			nowtime = systemTime - (3600 * (hour % 4)) - (minute * 60) - second;
 		else
-			nowtime = systemTime - (minute * 60) - second;
+			nowtime = systemTime - (3600 * hour) - (minute * 60) - second;
 		
 		if(nowtime > processTime)
 		{
@@ -100,12 +99,12 @@ public class ui_CatHouse : MonoBehaviour
 		UnityScript.Lang.Array blockQ = new UnityScript.Lang.Array();
 		for(int i=0;i<5;i++)
 			blockQ.push(0);
-		// The block boundary subtracts a flat 3600 s whenever the local hour is 2 or later, not
-		// hour % 2; the result is compared against the stored updateTime below.
+		// The block boundary is the last local 2-hour boundary, found the same way; the result is
+		// compared against the stored updateTime below.
 		if(hour / 2 != 0)
-			nowtime = systemTime - 3600 - (minute * 60) - second;
+			nowtime = systemTime - (3600 * (hour % 2)) - (minute * 60) - second;
 		else
-			nowtime = systemTime - (minute * 60) - second;
+			nowtime = systemTime - (3600 * hour) - (minute * 60) - second;
 		
 		if(nowtime > processTime)
 		{
@@ -354,6 +353,7 @@ public class ui_CatHouse : MonoBehaviour
 					{
 						// Delete Decorate Item
 						DataStore.updateDecorateItem_Delete(currentDeleteType, currentDeleteId);
+						bIsSave = false;
 						
 						if(currentDeleteType == Constants.CAT_DECORATE_SHEET_BACKGROUND)
 						{
@@ -1086,8 +1086,8 @@ public class ui_CatHouse : MonoBehaviour
 			// Cat Home
 			case 0:
 			{
-				// Leaving decorate mode returns straight away only after a save; otherwise the
-				// warning dialog with ask command 2 appears first.
+				// Leaving decorate mode returns straight away only when nothing has changed since
+				// the last save; otherwise the warning dialog with ask command 2 appears first.
 				if(!uiActionDirector.bIsAction && !bIsSystemMessage && status == 4 && subStatus == 0)
 					if(bIsSave)
 					{
@@ -1137,6 +1137,8 @@ public class ui_CatHouse : MonoBehaviour
 			{
 				if(!uiActionDirector.bIsAction && !bIsSystemMessage && status == 4 && subStatus == 0)
 				{	
+					// Any change after a save makes leaving warn again.
+					bIsSave = false;
 					if(type == Constants.CAT_DECORATE_SHEET_BACKGROUND)
 					{
 						// The chosen background is only previewed here; it is written to saved
@@ -1172,6 +1174,7 @@ public class ui_CatHouse : MonoBehaviour
 			{
 				if(!uiActionDirector.bIsAction && !bIsSystemMessage && status == 4 && subStatus == 0)
 				{
+					bIsSave = false;
 					if(type == Constants.CAT_DECORATE_SHEET_BACKGROUND)
 					{
 						uiCatHouseField.setBackground( DataStore.userCollectCatData.setCatHouseBackground );

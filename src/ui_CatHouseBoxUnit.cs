@@ -117,7 +117,7 @@ public class ui_CatHouseBoxUnit : MonoBehaviour {
 		int m = (timeLeft / 60) % 60;
 		
 		// A negative remainder means the countdown is over, so the box switches to its finished
-		// look; this runs again on every later frame.
+		// look and takes input; this runs again on every later frame.
 		if (m<0 || s<0) {
 			
 			// hide digital clock, change color of box, stop couting
@@ -130,6 +130,7 @@ public class ui_CatHouseBoxUnit : MonoBehaviour {
 			boxSize.y = 130;
 			(objBoxIcon.GetComponent(typeof(OTSprite)) as OTSprite).size = boxSize;
 			(objBoxStatus.GetComponent(typeof(OTSprite)) as OTSprite).alpha = 1;
+			(objBoxIcon.GetComponent(typeof(OTSprite)) as OTSprite).registerInput = true;
 			
 		}else{
 			actorBoxClockMinute.setNumber(m, true);		// signMode = true

@@ -58,6 +58,7 @@ using UnityEngine;
         iconResult.alpha = 0;
         btnCloseNewCat.alpha = 0;
         btnShare.alpha = 0;
+        bIsShowing = false;
 
         // Moves the panel to y = 0, bringing it on screen.
         var heightValue = 0;

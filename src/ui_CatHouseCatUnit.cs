@@ -44,6 +44,7 @@ public class ui_CatHouseCatUnit : MonoBehaviour
   private OTSprite iconShadow;
   public ICallable cbFunc;
   private UserHouseCatDataUnit currentCatData;
+  private int bubbleCount;
 
   public ui_CatHouseCatUnit()
   {
@@ -133,12 +134,13 @@ public class ui_CatHouseCatUnit : MonoBehaviour
   }
 
   /// <summary>
-  /// Unknown types return before anything changes. Only heart and strong schedule clearBubble, so
+  /// Unknown types return before anything is shown. Only heart and strong schedule clearBubble, so
   /// thirsty, hungry and angry bubbles stay until another call replaces them.
   /// </summary>
   public virtual void setBubble(int type)
   {
     ui_CatHouseCatUnit catHouseCatUnit = this;
+    ++this.bubbleCount;
     int num1 = type;
     if (num1 == Constants.CAT_BUBBLE_HEART)
     {
@@ -150,8 +152,7 @@ public class ui_CatHouseCatUnit : MonoBehaviour
       ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, (float) num2);
       int num3 = num2;
       ((OTObject) this.iconBubble).size = new Vector2((float) num3, ((OTObject) this.iconBubble).size.y);
-      // Each call starts its own coroutine, so two quick hearts give two clears and the first one
-      // may hide a bubble set after it.
+      // Each call starts its own coroutine; a bubble set after it cancels this clear.
       catHouseCatUnit.StartCoroutine_Auto(catHouseCatUnit.clearBubble(2));
     }
     else if (num1 == Constants.CAT_BUBBLE_THIRSTY)
@@ -204,11 +205,14 @@ public class ui_CatHouseCatUnit : MonoBehaviour
   }
 
   /// <summary>
-  /// After the wait it resets to frame 0 and hides the bubble, whatever bubble is showing by then.
+  /// After the wait it resets to frame 0 and hides the bubble, unless another bubble was set since.
   /// </summary>
   private IEnumerator clearBubble(int time)
   {
+    int count = this.bubbleCount;
     yield return (object) new WaitForSeconds((float) time);
+    if (count != this.bubbleCount)
+      yield break;
     Texture texture = (Texture) Resources.Load(this.RES_CAT_DIR + "cat" + (object) this.currentCatData.catId + "0");
     this.triggerIcon.image = texture;
     int num1 = 0;
@@ -218,12 +222,14 @@ public class ui_CatHouseCatUnit : MonoBehaviour
   }
 
   /// <summary>
-  /// Status 2 stops currentCount from growing, so no random decision can steer the cat away from
-  /// the bowl. The ±20 spread, from -20 to 19, keeps several cats from stacking on one spot.
+  /// Status 2 stops currentCount from growing and the count restarts, so no random decision can
+  /// steer the cat away from the bowl. The ±20 spread, from -20 to 19, keeps several cats from
+  /// stacking on one spot.
   /// </summary>
   public virtual void callFood()
   {
     this.catStatus = 2;
+    this.currentCount = 0;
     this.targetPos.x = this.areaCatFood.x + (float) UnityEngine.Random.Range(-20, 20);
     this.targetPos.y = this.areaCatFood.y;
   }
@@ -231,6 +237,7 @@ public class ui_CatHouseCatUnit : MonoBehaviour
   public virtual void callWater()
   {
     this.catStatus = 2;
+    this.currentCount = 0;
     this.targetPos.x = this.areaCatWater.x + (float) UnityEngine.Random.Range(-20, 20);
     this.targetPos.y = this.areaCatWater.y;
   }

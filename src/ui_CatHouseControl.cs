@@ -48,11 +48,12 @@ public class ui_CatHouseControl : MonoBehaviour
     // it was added, so 13 h takes away 2.
     double totalSeconds = (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
     int num1 = (int) ((totalSeconds - (double) DataStore.userCollectCatData.addFoodTime) / 21600.0);
-    // numFood is saved back to DataStore, but addFoodTime is not updated. Calling setData again
-    // counts the same hours a second time.
+    // addFoodTime moves on by the whole periods taken, so calling setData again does not count
+    // the same hours a second time.
     DataStore.userCollectCatData.numFood = DataStore.userCollectCatData.numFood - num1;
     if (DataStore.userCollectCatData.numFood <= 0)
       DataStore.userCollectCatData.numFood = 0;
+    DataStore.userCollectCatData.addFoodTime = DataStore.userCollectCatData.addFoodTime + 21600.0 * (double) num1;
     // The icon name ends in the level, so level 3 loads "UI/CatHouse/iconCatFood3". A level
     // without a matching resource gives a null image.
     this.iconCatFood.image = (Texture) Resources.Load(this.CAT_FOOD_ICON + (object) DataStore.userCollectCatData.numFood);
@@ -60,6 +61,7 @@ public class ui_CatHouseControl : MonoBehaviour
     DataStore.userCollectCatData.numWater = DataStore.userCollectCatData.numWater - num2;
     if (DataStore.userCollectCatData.numWater <= 0)
       DataStore.userCollectCatData.numWater = 0;
+    DataStore.userCollectCatData.addWaterTime = DataStore.userCollectCatData.addWaterTime + 21600.0 * (double) num2;
     this.iconCatWater.image = (Texture) Resources.Load(this.CAT_WATER_ICON + (object) DataStore.userCollectCatData.numWater);
   }
 

@@ -126,8 +126,9 @@ public class ui_CatHouseField : MonoBehaviour
 		int numCounter = DataStore.userCollectCatData.numGarbage;
 		int iCount;
 		
-		// Pool slots beyond the current total keep their earlier data. setItem does not reset the
-		// pool before filling it.
+		// The pool is cleared first, so slots beyond the current total are hidden and typeless.
+		resetCollectItem();
+		
 		for(iCount=0; iCount<numCounter; iCount++)
 		{
 			if(iCount >= objectItemPool.length)

@@ -274,6 +274,7 @@ public class ui_CatHouseInfo : MonoBehaviour
 		actorFeedBanner2.setNumber(0, false);
 		actorFeedBanner3.setNumber(0, false);
 		actorFeedBanner4.setNumber(0, false);
+		feedControl0.limit = feedControl1.limit = feedControl2.limit = feedControl3.limit = feedControl4.limit = 99;
 		
 		int count = currentCatData.feedStatus.Count;
 		for (int i = 0; i < count; i++)

@@ -66,6 +66,7 @@ public class ui_CatHouseItemUnit : MonoBehaviour
 			}
 		}
 		triggerIcon.alpha = 1;
+		triggerIcon.collidable = true;
 		triggerIcon.depth = 44;
 		// Forces a 30x30 size regardless of the loaded texture's own size.
 		int setSize = 30;
@@ -135,7 +136,8 @@ public class ui_CatHouseItemUnit : MonoBehaviour
 	public virtual void clearData ()
 	{
 		// Zero size plus no collisions make the item unclickable without destroying it, so setData
-		// can reuse it.
+		// can reuse it; type 0 keeps cleaning and collecting off it until then.
+		type = 0;
 		int reSetSize = 0;
 		Vector2 iconSize = triggerIcon.size;
 		iconSize.y = reSetSize;

@@ -81,6 +81,43 @@ public class CatHouseTests : System.IDisposable
 		p.Run("click BTN_CleanCatField", "wait 2");
 		Assert.Equal(0, cats.numGarbage);
 		Assert.Contains("<numGarbage>0<", File.ReadAllText(Path.Combine(p.dataDir, "catdata.xml")));
+		// The field is laid out again after decorating: the cleaned litter is gone for good.
+		p.Run("click BTN_DecorateCatField", "wait 1", "click BTN_CloseCatHouseDecorate", "wait 1", "click BTN_CancelAskMessage", "wait 1",
+			"click BTN_CleanCatField");
+		Assert.Contains("alpha=0", show("ANI_CleanGarbage0"));
+	}
+
+	[Fact]
+	public void LitterAndBlocksCountFromTheLastLocalBoundary()
+	{
+		string tz = System.Environment.GetEnvironmentVariable("TZ");
+		try {
+			// The house reads the local clock: in a zone where it is now 02:xx, with the last visit
+			// at 01:30, the 2-hour boundary (02:00) has passed since, the 4-hour one (00:00) has not.
+			enter(() => {
+				int offset = (26 - System.DateTime.UtcNow.Hour) % 24;
+				if (offset > 14) offset -= 24;
+				System.Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset > 0 ? "-" : "+") + System.Math.Abs(offset));
+				System.TimeZoneInfo.ClearCachedData();
+				System.DateTime now = System.DateTime.Now;
+				cats.updateTime = DataAPI.getSystemTime() - now.Minute * 60 - now.Second - 1800;
+			});
+			Assert.Equal(0, cats.numGarbage);
+			Assert.Equal(1, (int)cats.numBlock[2]);	// made by the explorer cat 13300
+		} finally {
+			System.Environment.SetEnvironmentVariable("TZ", tz);
+			System.TimeZoneInfo.ClearCachedData();
+		}
+	}
+
+	[Fact]
+	public void FoodLostWhileTheHouseIsOpenIsTakenOnce()
+	{
+		enter(() => cats.numFood = 3);
+		cats.addFoodTime -= 7 * 3600;	// seven hours pass with the house open
+		p.Run("click BTN_AddCatWater", "click BTN_AddCatWater");
+		Assert.Equal(2, cats.numFood);
+		Assert.Contains("iconCatFood2", show("ICON_CatFoodStatus"));
 	}
 
 	[Fact]
@@ -230,6 +267,24 @@ public class CatHouseTests : System.IDisposable
 		Assert.Equal(30f, placed.posY);
 		Assert.Equal(1, items.Single(i => i.itemId == 50401 && i.number > 0).number);
 		Assert.Contains("<posX>30</posX>", File.ReadAllText(Path.Combine(p.dataDir, "backpack.xml")));
+	}
+
+	[Fact]
+	public void AMoveAfterASaveStillAsksBeforeLeavingAndIsReverted()
+	{
+		enter(() => addItem(10, 50401, 2));
+		p.Run("click BTN_DecorateCatField", "wait 1", "click BTN_DecorateSheetBackpack");
+		string count = show("ICON_DecorateUnitNumber0_1");
+		p.Run("click BTN_DecorateSheetCurrent", "click BTN_DecorateSheetBackpack");
+		Assert.Equal(count, show("ICON_DecorateUnitNumber0_1"));	// the count keeps its place
+		p.Run("click ICON_DecorateUnitItem0", "drag ICON_TempDecorateItemBlock 50 -100", "release ICON_TempDecorateItemBlock",
+			"click BTN_DecorateSetDone", "click BTN_CatHouseDecorateSave",
+			"click BTN_DecorateSheetCurrent", "click ICON_DecorateUnitItem0",
+			"drag ICON_TempDecorateItemBlock 30 30", "release ICON_TempDecorateItemBlock", "click BTN_DecorateSetDone",
+			"click BTN_CloseCatHouseDecorate", "wait 1");
+		Assert.Contains("SaveAndExit", show("ICON_AskMessage"));
+		p.Run("click BTN_CancelAskMessage", "wait 1");
+		Assert.Equal(50f, ((UserItemUnit)DataStore.getDecorateList_Current()[0]).posX);
 	}
 
 	[Fact]
