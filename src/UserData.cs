@@ -53,8 +53,9 @@ public class UserProfileData
     {
         XmlSerializer serializer = new XmlSerializer(typeof(UserProfileData));
         System.IO.Stream stream = new System.IO.FileStream(file,System.IO.FileMode.Open);
-        UserProfileData data = (serializer.Deserialize(stream)) as UserProfileData; 
-        stream.Close();
+        UserProfileData data;
+        try { data = (serializer.Deserialize(stream)) as UserProfileData; }
+        finally { stream.Close(); }
         return data;   
     }
 

@@ -50,7 +50,7 @@ public class fb_Main : MonoBehaviour {
 	    szAccount = GUI.TextField(new Rect(40, 100, Screen.width - 80, 30), szAccount);
 
 	    GUI.Label(new Rect(40, 160, Screen.width - 80, 30), "Password");
-	    szPassword = GUI.TextField(new Rect(40, 180, Screen.width - 80, 30), szPassword);		
+	    szPassword = GUI.PasswordField(new Rect(40, 180, Screen.width - 80, 30), szPassword, '*');		
 		
 		if ( GUI.Button(new Rect(40, 240, Screen.width - 80, 50), "Login") ) {
 			// Login is only sent once the connect callback has reported NotLoggedIn.
@@ -203,6 +203,11 @@ public class fb_Main : MonoBehaviour {
 
 	private void onFBProfile (FBResponse response)
 	{
+		if (!string.IsNullOrEmpty(response.error) || string.IsNullOrEmpty(response.result))
+		{
+			szMsg += "\n[ ERROR ] PROFILE ERROR";
+			return;
+		}
 		var data = SimpleJSON.JSON.Parse(response.result);
 		// Fields missing from the response leave the saved values as they were; the profile is
 		// saved anyway.

@@ -62,6 +62,7 @@ public class ui_Advertise : MonoBehaviour
 				tmpSize.y = 640;
 				iconAdvertise.size = tmpSize;
 			}
+			www.Dispose();
 		}
 	}
 	

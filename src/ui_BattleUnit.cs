@@ -32,6 +32,7 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
     private OTSprite triggerIcon;
     private bool bIsLoading;
     private OTSprite iconFriend;
+    private string currentImage;
     public Boo.Lang.ICallable cbFunc = null;
     /// <summary>
     /// type selects the row layout. 1 shows the rank badge, points and challenge button in front at
@@ -256,6 +257,7 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
         }
         // The cache is checked by the sender's image id first. A hit skips the download and the
         // spinner.
+        currentImage = data.senderImage;
         UnityEngine.Texture2D friendImage = (UnityEngine.Texture2D )DataStore.getFriendIconByID(data.senderImage);
         if (friendImage != null)
         {
@@ -305,11 +307,12 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
         yield return www;
         // On error only a log line is written. bIsLoading stays true, so the loading icon keeps
         // spinning.
+        // A download for a sender the row no longer shows is dropped.
         if (www.error != null)
         {
             UnityEngine.Debug.Log("[WEB-ERROR] www return ERROR");
         }
-        else
+        else if (uid == currentImage)
         {
             bIsLoading = false;
             (iconFriend).image = ((UnityEngine.Texture )www.texture);

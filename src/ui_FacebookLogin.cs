@@ -239,7 +239,7 @@ public class ui_FacebookLogin : MonoBehaviour
 			{
 				szPassword = string.Empty;
 			}
-			keyboard = TouchScreenKeyboard.Open(szPassword);
+			keyboard = TouchScreenKeyboard.Open(szPassword, TouchScreenKeyboardType.Default, false, false, true);
 			currentInput = 2;
 		}
 		// Login is accepted only after connect reported an unknown login status (fbStatus 1); a
@@ -429,6 +429,15 @@ public class ui_FacebookLogin : MonoBehaviour
 
 	private void onFBProfile(FBResponse response)
 	{
+		if (!string.IsNullOrEmpty(response.error) || string.IsNullOrEmpty(response.result))
+		{
+			Debug.Log("PROFILE ERROR");
+			if (cbFunc != null)
+			{
+				cbFunc.Call(new object[] { 6, "PROFILE ERROR" });
+			}
+			return;
+		}
 		SimpleJSON.JSONNode json = SimpleJSON.JSON.Parse(response.result);
 		// Each field is stored only if present, so a missing id or name keeps the earlier saved
 		// value.
@@ -449,6 +458,15 @@ public class ui_FacebookLogin : MonoBehaviour
 	private void onFBFriendList(FBResponse response)
 	{
 		ui_FacebookLogin uiFacebookLogin = this;
+		if (!string.IsNullOrEmpty(response.error) || string.IsNullOrEmpty(response.result))
+		{
+			Debug.Log("FRIENDLIST ERROR");
+			if (cbFunc != null)
+			{
+				cbFunc.Call(new object[] { 6, "FRIENDLIST ERROR" });
+			}
+			return;
+		}
 		SimpleJSON.JSONNode json = SimpleJSON.JSON.Parse(response.result);
 		// Friends already stored under the same id are skipped, so repeated logins do not
 		// duplicate entries; existing entries are never updated or removed.

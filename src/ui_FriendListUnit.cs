@@ -122,6 +122,7 @@ public class ui_FriendListUnit : MonoBehaviour {
 		this.currentCheck = false;
 		// A cached picture skips the network request; otherwise the spinner runs until loadFBImage
 		// succeeds.
+		this.currentImage = data.senderImage;
 		Texture2D friendIconByID = DataStore.getFriendIconByID(data.senderImage);
 		if (friendIconByID != null) {
 			this.bIsLoading = false;
@@ -187,11 +188,11 @@ public class ui_FriendListUnit : MonoBehaviour {
 		WWW iconWWW = new WWW(iconUrl);
 		yield return iconWWW;
 		// On error bIsLoading stays true, so the loading icon keeps spinning and nothing is
-		// cached.
+		// cached. A download for a sender the row no longer shows is dropped.
 		if (iconWWW.error != null) {
 			Debug.Log("[WEB-ERROR] www return ERROR");
 		}
-		else {
+		else if (uid == this.currentImage) {
 			this.bIsLoading = false;
 			this.iconFriend.image = iconWWW.texture;
 			// Rotation is reset because the spinner left the sprite at an arbitrary angle.
@@ -297,6 +298,8 @@ public class ui_FriendListUnit : MonoBehaviour {
 	private OTSprite triggerIcon;
 
 	private OTSprite iconFriend;
+
+	private string currentImage;
 
 	public ICallable cbFunc;
 }

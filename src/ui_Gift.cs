@@ -87,7 +87,7 @@ public class ui_Gift : MonoBehaviour
 	
 	/// <summary>
 	/// Pooled rows are never destroyed. They are hidden by zero scale and their callbacks are
-	/// dropped so hidden rows stay silent.
+	/// dropped so hidden rows stay silent; the selection is cleared and no row stays dimmed.
 	/// </summary>
 	private void  clearData()
 	{
@@ -104,7 +104,11 @@ public class ui_Gift : MonoBehaviour
 			newItem = giftItemPool[i] as UnityEngine.GameObject;
 			newItem.transform.localScale = new Vector3(0, 0, newItem.transform.localScale.z);
 			(newItem.GetComponent(typeof(ui_GiftUnit)) as ui_GiftUnit).cbFunc = null;
+			(((newItem.transform.Find(OBJECT_NAME_BTN_SELETE + i)).GetComponent(typeof(OTSprite))) as OTSprite).alpha = 1;
+			(((newItem.transform.Find(OBJECT_NAME_ICON_BACKGROUND + i)).GetComponent(typeof(OTSprite))) as OTSprite).alpha = 1;
+			(((newItem.transform.Find(OBJECT_NAME_ICON_IMAGE + i)).GetComponent(typeof(OTSprite))) as OTSprite).alpha = 1;
 		}
+		currentSelectIndex = -1;
 	}
 	
 	/// <summary>

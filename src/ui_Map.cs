@@ -279,7 +279,8 @@ public class ui_Map : MonoBehaviour
                 uiActionDirector.action_SlideOut(4, uiAskMessage.uiHandler, string.Empty, UI_SPEED, "easeInOutBack");
                 
                 this.uiAskMessage.enabled = false;
-                this.subStatus = 0;
+                // The quit question can come over an open sub panel, which stays open.
+                if (this.currentAskCmd != 4)    this.subStatus = 0;
                 break;                                
             case 3:
                 soundMaster.playSound(Constants.SOUND_CODE_CLICK);
@@ -605,6 +606,7 @@ public class ui_Map : MonoBehaviour
                 break;
             case 1:
                 uiManagerMarket.setData(DataStore.getMarketListDataByType(this.currentMarketSheet));
+                uiManagerMarket.currentSheet = this.currentMarketSheet;
                 break;
             case 2:
                 this.status = 0;
@@ -1260,8 +1262,8 @@ public class ui_Map : MonoBehaviour
 
     public void Update()
     {
-        // For Back Button
-        if (Input.GetKeyDown(KeyCode.Escape))
+        // For Back Button: not while another message or question is shown
+        if (Input.GetKeyDown(KeyCode.Escape) && !this.bIsSystemMessage)
         {
             this.currentAskCmd = 4;
             this.uiAskMessage.enabled = true;

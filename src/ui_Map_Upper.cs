@@ -66,6 +66,9 @@ public class ui_Map_Upper : MonoBehaviour {
 			// 300 s. Example: 1000 s left gives 1000/300 = 3.33, so 20 - 3.33 = 16.67, truncated
 			// to 16.
 			DataStore.userProfileData.energy = (int)(20 - (DataStore.userProfileData.fullTime - now) / 300);
+		} else if (DataStore.userProfileData.energy < 20) {
+			// The full-refill time has passed, so energy is full.
+			DataStore.userProfileData.energy = 20;
 		}
 			
 		// At 20 or above, no refill runs. fullTime is reset to now, so a later load sees no
@@ -135,6 +138,10 @@ public class ui_Map_Upper : MonoBehaviour {
 					bIsCounting = true;
 				} else if (DataStore.userProfileData.energy == 19) {
 					DataStore.userProfileData.energy = DataStore.userProfileData.energy + 1;
+
+					actorMapTimerMinute.setHide ();
+					actorMapTimerSecond.setHide ();
+					iconTimeSemi.alpha = 0;
 				}
 
 				// The profile is saved after every countdown end, even if energy did not change.

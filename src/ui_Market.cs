@@ -51,7 +51,7 @@ public class ui_Market : MonoBehaviour {
 	private int mouseStartY = 0;
 	private int mouseDragSensity = 10;
 
-	private int currentSheet = 0;
+	public int currentSheet = 0;
 
 	
 	/// <summary>

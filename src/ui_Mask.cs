@@ -31,21 +31,21 @@ public class ui_Mask : MonoBehaviour
 	{
 		iconMask.alpha = currentAlpha;
 		
-		// Alpha moves 0.02 per frame toward the target; when the target equals the current alpha
-		// the else branch still runs.
+		// Alpha moves 0.02 per frame toward the target; once it equals the target nothing more
+		// happens.
 		if(currentAlpha < targetAlpha)
 		{
 			currentAlpha += 0.02f;
 			
-			// The target is snapped one step early, so the callback fires once the next step would
-			// reach or pass it, and again on every later frame.
+			// The target is snapped one step early, so the callback fires once, when the next step
+			// would reach or pass it.
 			if(currentAlpha+0.02f >= targetAlpha)
 			{
 				currentAlpha = targetAlpha;
 				if(cbFunc != null) cbFunc.Call(new object[0]); // call back					
 			}
 		}
-		else
+		else if(currentAlpha > targetAlpha)
 		{
 			currentAlpha -= 0.02f;
 

@@ -152,9 +152,12 @@ public class ui_Message : UnityEngine.MonoBehaviour
 			{
 				// Pool slot i belongs to data index i, so the pool grows only when the data is
 				// longer than any earlier list, and rows are never destroyed.
-				if (i >= messageItemPool.length)
+				while (i >= messageItemPool.length)
 				{
-					createMessageItem(i);
+					createMessageItem(messageItemPool.length);
+					// A row made for a checked entry before i stays hidden like the other unused rows.
+					item = messageItemPool[messageItemPool.length - 1] as UnityEngine.GameObject;
+					item.transform.localScale = new UnityEngine.Vector3(0, 0, item.transform.localScale.z);
 				}
 				item = messageItemPool[i] as UnityEngine.GameObject;
 				UnityEngine.Vector3 scale = item.transform.localScale;

@@ -24,6 +24,7 @@ public class ui_MessageUnit : MonoBehaviour
 	private int currentIndex;
 	private OTSprite triggerIcon;
 	private OTSprite iconFriend;
+	private string currentImage;
 	public ICallable cbFunc;
 
 	public ui_MessageUnit()
@@ -117,6 +118,7 @@ public class ui_MessageUnit : MonoBehaviour
 		// Resets the tick to match the unticked image set above, so a reused entry never keeps a
 		// previous tick.
 		currentCheck = false;
+		currentImage = data.senderImage;
 		Texture2D friendIconByID;
 		// The icon cache is keyed by senderImage, the same value loadFBImage stores as fbId.
 		friendIconByID = DataStore.getFriendIconByID(data.senderImage);
@@ -170,19 +172,25 @@ public class ui_MessageUnit : MonoBehaviour
 		if (www.error != null)
 		{
 			Debug.Log("[WEB-ERROR] www return ERROR");
+			www.Dispose();
 			yield break;
 		}
-		bIsLoading = false;
-		iconFriend.image = www.texture;
-		iconFriend.rotation = 0f;
-		iconFriend.size = new Vector2(iconFriend.size.x, 70f);
-		iconFriend.size = new Vector2(70f, iconFriend.size.y);
+		// An entry reused for another sender meanwhile keeps that sender's icon.
+		if (uid == currentImage)
+		{
+			bIsLoading = false;
+			iconFriend.image = www.texture;
+			iconFriend.rotation = 0f;
+			iconFriend.size = new Vector2(iconFriend.size.x, 70f);
+			iconFriend.size = new Vector2(70f, iconFriend.size.y);
+		}
 		FriendIconData tempFriendIconData;
 		tempFriendIconData = new FriendIconData();
 		tempFriendIconData.fbId = uid;
 		tempFriendIconData.icon = www.texture;
 		// Caching lets later entries from the same sender skip the download in setData.
 		DataStore.friendIconData.push(tempFriendIconData);
+		www.Dispose();
 	}
 
 	public virtual void Update()

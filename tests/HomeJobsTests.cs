@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -49,6 +50,29 @@ public class HomeJobsTests : IDisposable
 		Assert.Equal("", DataStore.userProfileData.fbId);
 		p.Run("click Background_SystemMessage", "wait 1", "click BTN_Start", "wait 8");
 		Assert.True(OnMap());
+	}
+
+	// A kept session whose account is gone: the profile request answers with an error.
+	[Fact]
+	public void FacebookProfileErrorShowsTheErrorAndTheStartGoesOn()
+	{
+		File.WriteAllText(Path.Combine(p.dataDir, "fb_session.json"), "{\"id\":\"1009\",\"authorized\":true}");
+		Assert.Contains("LOG PROFILE ERROR", p.Run("click BTN_Facebook", "wait 4"));
+		Assert.Contains("image=UI/SystemMessage/PurchaseFail", p.Run("show ICON_SystemMessage"));
+		p.Run("click Background_SystemMessage", "wait 1", "click BTN_Start", "wait 8");
+		Assert.True(OnMap());
+	}
+
+	// The session ends after the profile is asked for, so the friend list request answers with an error.
+	[Fact]
+	public void FacebookFriendListErrorShowsTheError()
+	{
+		p.Run("click BTN_Facebook", "wait 2", "click ICON_FieldAccount", "type amy@cats.test",
+			"click ICON_FieldPassword", "type amy-pass");
+		Assert.Contains("LOG Connected", p.Run("click BTN_LoginFacebook", "wait 3.5"));
+		File.Delete(Path.Combine(p.dataDir, "fb_session.json"));
+		Assert.Contains("LOG FRIENDLIST ERROR", p.Run("wait 3"));
+		Assert.Contains("image=UI/SystemMessage/PurchaseFail", p.Run("show ICON_SystemMessage"));
 	}
 
 	[Fact]

@@ -96,6 +96,16 @@ public class MapJobsTests : IDisposable
 	}
 
 	[Fact]
+	public void MarketOpenedFromTheCoinButtonShowsTheGoldSheet()
+	{
+		play.ToMap();
+		play.Run("click BTN_MarketAddCoin", "wait 2");
+		Assert.Contains("體力x3", Show("TEXT_MarketItemName0"));
+		play.Run("click BTN_SheetCatGold", "wait 1");
+		Assert.Contains("30喵幣", Show("TEXT_MarketItemName0"));
+	}
+
+	[Fact]
 	public void MarketBuyWithGoldFillsTheBackpackOrShowsTooLittleGold()
 	{
 		play.ToMap();
@@ -172,6 +182,26 @@ public class MapJobsTests : IDisposable
 	}
 
 	[Fact]
+	public void GiftSelectionIsClearedWhenTheGiftsOpenAgain()
+	{
+		ToMapAs("amy");
+		play.Run("click BTN_Gift", "wait 2", "click BTN_SelectGiftItem1", "wait 0.2");
+		Assert.Contains("alpha=0.8", Show("BTN_SelectGiftItem1"));
+		play.Run("click BTN_CloseGift", "wait 2", "click BTN_Gift", "wait 2");
+		Assert.Contains("alpha=1", Show("BTN_SelectGiftItem1"));
+	}
+
+	// The quit question cancelled over the gift's friend list leaves the list working.
+	[Fact]
+	public void FriendListClosesAfterTheQuitQuestionIsCancelled()
+	{
+		ToMapAs("amy");
+		play.Run("click BTN_Gift", "wait 2", "click BTN_SelectGiftItem1", "wait 0.2", "click BTN_ConfirmGift", "wait 2",
+			"key Escape", "wait 1", "click BTN_CancelAskMessage", "wait 1");
+		Assert.Contains("START PROCESS MESSAGE", play.Run("click BTN_CloseFriendList", "wait 2"));
+	}
+
+	[Fact]
 	public void CollectionShowsCollectedCatsThenCloses()
 	{
 		play.ToMap();
@@ -191,6 +221,17 @@ public class MapJobsTests : IDisposable
 		play.ToMap();
 		play.Run("click BTN_CatHouse", "wait 3");
 		Assert.Contains("ui_CatHouse", play.Run("list ui_"));
+	}
+
+	// Escape over a system message is ignored, so no quit question is left on screen.
+	[Fact]
+	public void EscapeWhileAMessageIsShownAsksNothing()
+	{
+		play.ToMap();
+		string hidden = Show("ui_AskMessage.uiHandler");
+		play.Run("click BTN_Gift", "wait 1", "key Escape", "wait 1");
+		Close();
+		Assert.Equal(hidden, Show("ui_AskMessage.uiHandler"));
 	}
 
 	[Fact]

@@ -67,6 +67,7 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { }
 		public static bool Button(Rect position, string text) { return false; }
 		public static string TextField(Rect position, string text) { return text; }
+		public static string PasswordField(Rect position, string password, char maskChar) { return password; }
 	}
 
 	public static class SystemInfo
@@ -79,5 +80,6 @@ namespace UnityEngine
 		public string text;
 		public bool done;
 		public static TouchScreenKeyboard Open(string text) { return new TouchScreenKeyboard { text = text }; }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure) { return Open(text); }
 	}
 }

@@ -38,5 +38,6 @@ namespace UnityEngine
 		public string error { get { Finish(); return err; } }
 		public string text { get { Finish(); return body ?? ""; } }
 		public Texture2D texture { get { Finish(); return new Texture2D { name = "www" }; } }
+		public void Dispose() { }
 	}
 }
