@@ -9,8 +9,8 @@ public class gameLogic_Basic : MonoBehaviour
     /// </summary>
     private SoundMaster soundMaster;
     /// <summary>
-    /// Passed to every clear call. checkHasSpecialClear sets it to false on both paths, so it is
-    /// always false when those calls run.
+    /// Passed to every clear call. checkHasSpecialClear sets it true while a block on the board
+    /// carries a line or box-bomb clear effect, so plain clears wait for that effect.
     /// </summary>
     private bool bHasDelayClear = false;
 
@@ -30,19 +30,18 @@ public class gameLogic_Basic : MonoBehaviour
     {
         //Check if we're able to move to trigger three block in a line
         //Check Horizon
-        for(int x=0; x<Constants.NUM_BLOCK_HORIZON-1; x++)
+        for(int x=0; x<Constants.NUM_BLOCK_HORIZON; x++)
         {
-            // Both loops stop one short of the edge, because every pattern below reads the
-            // neighbour at x+1 and y+1. A pattern whose base pair sits on the last row or column
-            // is found from another anchor, or not at all.
-            for(int y=0; y<Constants.NUM_BLOCK_VERTICLE-1; y++)
+            // Both loops run to the edge, so a pair on the last row or column is checked too; every
+            // read of x+1 or y+1 below is bound-checked first.
+            for(int y=0; y<Constants.NUM_BLOCK_VERTICLE; y++)
             {
                 // The checks below assume every board cell holds a block with a game_BlockUnit
                 // component. No cell is ever null here.
                 GameObject gameBlock = game_ChessBoard.chessBoardData[x,y];
                 int gameBlockColor = (gameBlock.GetComponent<game_BlockUnit>()).colorCode;
                 //Check color of two next block
-                if(gameBlockColor == (game_ChessBoard.chessBoardData[x+1, y].GetComponent<game_BlockUnit>()).colorCode)
+                if(x+1<Constants.NUM_BLOCK_HORIZON && gameBlockColor == (game_ChessBoard.chessBoardData[x+1, y].GetComponent<game_BlockUnit>()).colorCode)
                 {
                     //Then, Check blocks below
                     //Check (x-1 , y)
@@ -57,9 +56,8 @@ public class gameLogic_Basic : MonoBehaviour
                         game_ChessBoard.suggestColor = gameBlockColor;
                         return true;
                     }
-                    // (x-1,y+1) moves down into (x-1,y). No y+1 bound check is needed, because the
-                    // outer loop keeps y below height-1.
-                    if(x>0 && (gameBlockColor == (game_ChessBoard.chessBoardData[x-1, y+1].GetComponent<game_BlockUnit>()).colorCode)
+                    // (x-1,y+1) moves down into (x-1,y).
+                    if(x>0 && y+1<Constants.NUM_BLOCK_VERTICLE && (gameBlockColor == (game_ChessBoard.chessBoardData[x-1, y+1].GetComponent<game_BlockUnit>()).colorCode)
                     &&  (game_ChessBoard.chessBoardData[x-1, y+1].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT
                     && (game_ChessBoard.chessBoardData[x-1, y].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT)
                     {
@@ -84,7 +82,7 @@ public class gameLogic_Basic : MonoBehaviour
                         return true;
                     }
                     // Mirror of the case above: the block above the right end drops into (x+2,y).
-                    if(x+1<Constants.NUM_BLOCK_HORIZON-1&& (gameBlockColor == (game_ChessBoard.chessBoardData[x+2, y+1].GetComponent<game_BlockUnit>()).colorCode)
+                    if(x+1<Constants.NUM_BLOCK_HORIZON-1 && y+1<Constants.NUM_BLOCK_VERTICLE && (gameBlockColor == (game_ChessBoard.chessBoardData[x+2, y+1].GetComponent<game_BlockUnit>()).colorCode)
                     && (game_ChessBoard.chessBoardData[x+2, y+1].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT
                     && (game_ChessBoard.chessBoardData[x+2, y].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT)
                     {
@@ -123,7 +121,7 @@ public class gameLogic_Basic : MonoBehaviour
                     }
                     //done checking
                 }
-                else if(gameBlockColor == (game_ChessBoard.chessBoardData[x, y+1].GetComponent<game_BlockUnit>()).colorCode)
+                if(y+1<Constants.NUM_BLOCK_VERTICLE && gameBlockColor == (game_ChessBoard.chessBoardData[x, y+1].GetComponent<game_BlockUnit>()).colorCode)
                 {
                     //Then, Check blocks below
                     //Check (x , y-1)
@@ -150,8 +148,7 @@ public class gameLogic_Basic : MonoBehaviour
                         game_ChessBoard.suggestColor = gameBlockColor;
                         return true;
                     }
-                    // No x bound check is needed, because the outer loop keeps x+1 on the board.
-                    if(y>0 && (gameBlockColor == (game_ChessBoard.chessBoardData[x+1, y-1].GetComponent<game_BlockUnit>()).colorCode)
+                    if(x+1<Constants.NUM_BLOCK_HORIZON && y>0 && (gameBlockColor == (game_ChessBoard.chessBoardData[x+1, y-1].GetComponent<game_BlockUnit>()).colorCode)
                     && (game_ChessBoard.chessBoardData[x+1, y-1].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT
                     && (game_ChessBoard.chessBoardData[x, y-1].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT)
                     {
@@ -162,7 +159,7 @@ public class gameLogic_Basic : MonoBehaviour
                         game_ChessBoard.suggestColor = gameBlockColor;
                         return true;
                     }
-                    if((y+1<Constants.NUM_BLOCK_VERTICLE-1) && (gameBlockColor == (game_ChessBoard.chessBoardData[x+1, y+2].GetComponent<game_BlockUnit>()).colorCode)
+                    if(x+1<Constants.NUM_BLOCK_HORIZON && (y+1<Constants.NUM_BLOCK_VERTICLE-1) && (gameBlockColor == (game_ChessBoard.chessBoardData[x+1, y+2].GetComponent<game_BlockUnit>()).colorCode)
                     && (game_ChessBoard.chessBoardData[x+1, y+2].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT
                     && (game_ChessBoard.chessBoardData[x, y+2].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT)
                     {
@@ -213,8 +210,7 @@ public class gameLogic_Basic : MonoBehaviour
                         game_ChessBoard.suggestColor = gameBlockColor;
                         return true;
                     }
-                    // y+1 is always in range here, because the outer loop keeps y below height-1.
-                    if((gameBlockColor == (game_ChessBoard.chessBoardData[x+1, y+1].GetComponent<game_BlockUnit>()).colorCode)
+                    if(y+1<Constants.NUM_BLOCK_VERTICLE && (gameBlockColor == (game_ChessBoard.chessBoardData[x+1, y+1].GetComponent<game_BlockUnit>()).colorCode)
                     && (game_ChessBoard.chessBoardData[x+1, y+1].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT
                     && (game_ChessBoard.chessBoardData[x+1, y].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT)
                     {
@@ -241,7 +237,7 @@ public class gameLogic_Basic : MonoBehaviour
                         game_ChessBoard.suggestColor = gameBlockColor;
                         return true;
                     }
-                    if((gameBlockColor == (game_ChessBoard.chessBoardData[x+1, y+1].GetComponent<game_BlockUnit>()).colorCode)
+                    if(x+1<Constants.NUM_BLOCK_HORIZON && (gameBlockColor == (game_ChessBoard.chessBoardData[x+1, y+1].GetComponent<game_BlockUnit>()).colorCode)
                     && (game_ChessBoard.chessBoardData[x+1, y+1].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT
                     && (game_ChessBoard.chessBoardData[x, y+1].GetComponent<game_BlockUnit>()).typeGravity != Constants.BLOCK_GRAVITY_TYPE_ROOT)
                     {
@@ -1519,8 +1515,7 @@ public class gameLogic_Basic : MonoBehaviour
                 || (game_ChessBoard.chessBoardData[x, y].GetComponent<game_BlockUnit>()).clearEffect == Constants.BLOCK_CLEAR_EFFECT_BOX_BOMB_AND_VERTICLE
                 || (game_ChessBoard.chessBoardData[x, y].GetComponent<game_BlockUnit>()).clearEffect == Constants.BLOCK_CLEAR_EFFECT_BOX_BOMB_AND_HORIZON)
                 {
-                    // Both the early return and the end of the scan set bHasDelayClear to false.
-                    bHasDelayClear=false;
+                    bHasDelayClear=true;
                     return;
                 }
             }

@@ -40,7 +40,8 @@ public class gameLogic_Can : gameLogic
             return true;
         }
         else if (blockY < Constants.NUM_BLOCK_VERTICLE - 1
-        && ((game_BlockUnit)game_ChessBoard.chessBoardData[blockX, blockY + 1].GetComponent(typeof(game_BlockUnit))).type == Constants.BLOCK_TYPE_CAN ){
+        && ((game_BlockUnit)game_ChessBoard.chessBoardData[blockX, blockY + 1].GetComponent(typeof(game_BlockUnit))).type == Constants.BLOCK_TYPE_CAN 
+        && ((game_BlockUnit)game_ChessBoard.chessBoardData[blockX, blockY + 1].GetComponent(typeof(game_BlockUnit))).status != Constants.BLOCK_STATUS_CLEAR){
             // This uses the same merge rule as the horizontal cases. The upgrade value is read
             // before either block is marked.
             if(((game_BlockUnit)game_ChessBoard.chessBoardData[blockX, blockY + 1].GetComponent(typeof(game_BlockUnit))).typeClear 
@@ -55,7 +56,8 @@ public class gameLogic_Can : gameLogic
             return true;
         }
         else if (blockY > 0
-        && ((game_BlockUnit)game_ChessBoard.chessBoardData[blockX, blockY - 1].GetComponent(typeof(game_BlockUnit))).type == Constants.BLOCK_TYPE_CAN){
+        && ((game_BlockUnit)game_ChessBoard.chessBoardData[blockX, blockY - 1].GetComponent(typeof(game_BlockUnit))).type == Constants.BLOCK_TYPE_CAN
+        && ((game_BlockUnit)game_ChessBoard.chessBoardData[blockX, blockY - 1].GetComponent(typeof(game_BlockUnit))).status != Constants.BLOCK_STATUS_CLEAR){
             if(((game_BlockUnit)game_ChessBoard.chessBoardData[blockX, blockY - 1].GetComponent(typeof(game_BlockUnit))).typeClear 
             > ((game_BlockUnit)game_ChessBoard.chessBoardData[blockX, blockY].GetComponent(typeof(game_BlockUnit))).typeClear){
                 ((game_BlockUnit)game_ChessBoard.chessBoardData[blockX, blockY - 1].GetComponent(typeof(game_BlockUnit))).markAsUpgrade(((game_BlockUnit)game_ChessBoard.chessBoardData[blockX, blockY].GetComponent(typeof(game_BlockUnit))).typeClear-1);

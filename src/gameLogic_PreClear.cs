@@ -535,15 +535,15 @@ public class gameLogic_PreClear : MonoBehaviour
                 }
                 else if (clearType == Constants.BLOCK_CLEAR_TYPE_COLOR_BOOM)       //color boom
                 {
-                    // Colour blast: selects every cell whose own paramClear equals its own
-                    // colorCode. Those cells are re-queued and given a score of
-                    // BLOCK_CLEAR_SCORE_3. The block that triggered the blast is marked after the
-                    // loop whether it matched or not.
+                    // Colour blast: selects every cell of the colour that the triggering block's
+                    // paramClear names as a block code (colour + 1). Those cells are re-queued and
+                    // given a score of BLOCK_CLEAR_SCORE_3. The block that triggered the blast is
+                    // marked after the loop.
                     for (i = 0; i < Constants.NUM_BLOCK_HORIZON; i++)
                     {
                         for (j = 0; j < Constants.NUM_BLOCK_VERTICLE; j++)
                         {
-                            if (((game_BlockUnit) game_ChessBoard.chessBoardData[i, j].GetComponent(typeof(game_BlockUnit))).paramClear == ((game_BlockUnit) game_ChessBoard.chessBoardData[i, j].GetComponent(typeof(game_BlockUnit))).colorCode)
+                            if (((game_BlockUnit) game_ChessBoard.chessBoardData[u, y].GetComponent(typeof(game_BlockUnit))).paramClear == ((game_BlockUnit) game_ChessBoard.chessBoardData[i, j].GetComponent(typeof(game_BlockUnit))).colorCode + 1)
                             {
                                 ((game_BlockUnit) game_ChessBoard.chessBoardData[i, j].GetComponent(typeof(game_BlockUnit))).bIsPreChecked = false;
                                 ((game_BlockUnit) game_ChessBoard.chessBoardData[i, j].GetComponent(typeof(game_BlockUnit))).markAsClearSpecial();

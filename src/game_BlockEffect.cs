@@ -112,7 +112,7 @@ public class game_BlockEffect : MonoBehaviour
             effectAni.size = new Vector2(95, effectAni.size.y);
             effectAni.size = new Vector2(effectAni.size.x, 92);
         }
-        else if (blockCode / 100 == 2)
+        else if (blockCode / 100 == 1)
         {
             effectAni.animation = OT.AnimationByName("normalBlockClearEffect"); 
             effectAni.onAnimationFinish = delegate { onNormalFinishPlay(); };

@@ -1199,11 +1199,13 @@ public class game_BlockUnit : MonoBehaviour
         }
         else if (effect == Constants.BLOCK_CLEAR_EFFECT_NONE)
         {
-            // NONE does not override a line or box effect that is already set, so a pending blast
-            // is not lost.
+            // NONE does not override a line, box or combined effect that is already set, so a
+            // pending blast is not lost.
             if (clearEffect != Constants.BLOCK_CLEAR_EFFECT_VERTICLE_LINE
                 && clearEffect != Constants.BLOCK_CLEAR_EFFECT_HORIZON_LINE
-                && clearEffect != Constants.BLOCK_CLEAR_EFFECT_BOX_BOMB)
+                && clearEffect != Constants.BLOCK_CLEAR_EFFECT_BOX_BOMB
+                && clearEffect != Constants.BLOCK_CLEAR_EFFECT_BOX_BOMB_AND_VERTICLE
+                && clearEffect != Constants.BLOCK_CLEAR_EFFECT_BOX_BOMB_AND_HORIZON)
                 clearEffect = effect;
         }
         else if (effect == Constants.BLOCK_CLEAR_EFFECT_VERTICLE_LINE ||

@@ -164,11 +164,11 @@ public class game_ChessBoard : MonoBehaviour {
 				if (gameLogic.checkBlockClear (i, j, false)) {
 					if ((((game_BlockUnit)chessBoardData [i, j].GetComponent (typeof(game_BlockUnit))).blockCode % 10) == 0) {
 						((game_BlockUnit)chessBoardData [i, j].GetComponent (typeof(game_BlockUnit))).setColor (Constants.BLOCK_COLOR_RANDOM);
-						// After a recolour the scan starts over, so earlier cells are checked
-						// again against the new colour. The loop ends only once a full pass makes
-						// no change.
+						// After a recolour the scan starts over from cell (0,0) (j is -1 so the
+						// loop's step brings it to 0), so earlier cells are checked again against
+						// the new colour. The loop ends only once a full pass makes no change.
 						i = 0;
-						j = 0;
+						j = -1;
 					}
 				}
 			}
@@ -782,7 +782,7 @@ public class game_ChessBoard : MonoBehaviour {
 
 	/// <summary>
 	/// Pools effect objects the same way as playBlockEffect, but for item and skill visuals. The
-	/// line and single-block skills report to onSkillEffectFinish.
+	/// line and single-block skills free their unit and report to onSkillEffectFinish.
 	/// </summary>
 	public virtual void playSkillEffect(int x, int y, int skillCode){
 		bool hasEffectNotPlaying = false;
@@ -800,16 +800,17 @@ public class game_ChessBoard : MonoBehaviour {
 
 				switch (skillCode) {
 				case Constants.GAME_SKILL_CLEAR_1_HORIZON_LINE:
-					((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).reportFunc = new DelegateCallable (new System.Action (onSkillEffectFinish));
+					((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).reportFunc = new DelegateCallable (new System.Action<int> (id => { reportEffectFinish (id); onSkillEffectFinish (); }));
 					((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).skill_HorizonLineClear ();
 					break;
 				case Constants.GAME_SKILL_CLEAR_ONE_BLOCK:
-					((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).reportFunc = new DelegateCallable (new System.Action (onSkillEffectFinish));
+					((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).reportFunc = new DelegateCallable (new System.Action<int> (id => { reportEffectFinish (id); onSkillEffectFinish (); }));
 					((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).skill_TargetBlockClear();
 					break;
-				// Refresh plays no animation on the unit. It shows the icon and lets the coroutine
-				// run the rest.
+				// Refresh plays no animation on the unit, so the unit is left free. It shows the
+				// icon and lets the coroutine run the rest.
 				case Constants.GAME_SKILL_REFRESH_BOARD:
+					effectUnit.isPlaying = false;
 
 					this.iconRefreshChess.alpha = 1f;
 
@@ -841,14 +842,15 @@ public class game_ChessBoard : MonoBehaviour {
 
 			switch (skillCode) {
 			case Constants.GAME_SKILL_CLEAR_1_HORIZON_LINE:
-				((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).reportFunc = new DelegateCallable (new System.Action (onSkillEffectFinish));
+				((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).reportFunc = new DelegateCallable (new System.Action<int> (id => { reportEffectFinish (id); onSkillEffectFinish (); }));
 				((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).skill_HorizonLineClear ();
 				break;
 			case Constants.GAME_SKILL_CLEAR_ONE_BLOCK:
-				((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).reportFunc = new DelegateCallable (new System.Action (onSkillEffectFinish));
+				((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).reportFunc = new DelegateCallable (new System.Action<int> (id => { reportEffectFinish (id); onSkillEffectFinish (); }));
 				((game_BlockEffect)effectUnit.effectBlock.GetComponent (typeof(game_BlockEffect))).skill_TargetBlockClear();
 				break;
 			case Constants.GAME_SKILL_REFRESH_BOARD:
+				effectUnit.isPlaying = false;
 
 				this.iconRefreshChess.alpha = 1f;
 

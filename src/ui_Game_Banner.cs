@@ -53,7 +53,7 @@ public class ui_Game_Banner : MonoBehaviour {
 
 	/// <summary>
 	/// Only the first score-type mission sets progressTarget; with none, it stays 0 and
-	/// updateProgress divides by zero.
+	/// updateProgress shows a full bar.
 	/// </summary>
 	public virtual void setData(GameLevelData data) {
 		this.mainType = data.levelType;
@@ -108,11 +108,14 @@ public class ui_Game_Banner : MonoBehaviour {
 
 	/// <summary>
 	/// The mask covers the unfilled part of the bar: with target 1000 and val 250, the mask is 425
-	/// - 0.25 * 425 = 318.75 wide. Values past the target give a negative width.
+	/// - 0.25 * 425 = 318.75 wide. Values past the target, or a target of 0, leave it 0 wide.
 	/// </summary>
 	public virtual void updateProgress(float val) {
 		this.actorProgressCurrent.setNumber((int)val, false);
 		float num = (float)((this.FULL_PROGRESS_SIZE_X - ((val / this.progressTarget) * this.FULL_PROGRESS_SIZE_X)));
+		if (!(num > 0)) {
+			num = 0;
+		}
 		Vector2 vector = this.iconProgressMask.size;
 		float num2;
 		vector.x = (num2 = num);

@@ -312,4 +312,68 @@ public class BoardTests : IDisposable
 		Assert.DoesNotContain(Enumerable.Range(0, 49), n => Cell(n / 7, n % 7).blockCode / 100 == 1);
 		Assert.Equal(Constants.GAME_STATUS_END, game_Main.status);
 	}
+
+	[Fact]
+	public void AMoveLeftOnlyOnTheLastColumnTheTopRowOrAboveACornerPairIsFound()
+	{
+		ToBoard(1, 3);
+		// No corner move, and one move only whatever the shovelled top left block becomes: yellow
+		// up the last column, purple along the top row, yellow dropping onto a yellow corner.
+		int[][] moves = { new[] { 6, 0, 5, 6, 1, 5, 5, 2, 5 }, new[] { 3, 6, 4, 4, 6, 4, 6, 6, 4 },
+			new[] { 3, 0, 5, 4, 0, 5, 3, 1, 5, 3, 3, 5, 2, 1, 1 } };
+		foreach (int[] move in moves) {
+			Lay(new[] { 5, 6, 3, 4, 5, 5 }.Concat(move).ToArray());
+			int step = game_Main.gameStep;
+			Assert.DoesNotContain("SOUND itemRefresh", p.Run("click BTN_UseItem", "wait 2", "click " + Sprite(0, 6), "wait 4"));
+			Assert.Equal(step - 1, game_Main.gameStep);
+		}
+	}
+
+	[Fact]
+	public void CansMergeOncePerPair()
+	{
+		ToBoard(1);
+		// Three small cans fall down column 0: the lower pair makes a medium can, which then takes
+		// the third.
+		Lay(RedThree.Concat(new[] { 0, 1, 110, 0, 2, 110, 0, 3, 110 }).ToArray());
+		Drag(2, 1, 0, -1);
+		Assert.Equal(130, Cell(0, 0).blockCode);
+		// A can under a pair that just merged sideways keeps to itself.
+		Lay(RedThree.Concat(new[] { 0, 2, 110, 1, 2, 110, 1, 1, 110 }).ToArray());
+		Drag(2, 1, 0, -1);
+		Assert.Equal(120, Cell(0, 1).blockCode);
+		Assert.Equal(110, Cell(1, 0).blockCode);
+	}
+
+	[Fact]
+	public void AColourBlastClearsTheCatsColour()
+	{
+		ToBoard(1);		// the guest's orange cat: a colour-blast block clears orange
+		Lay(RedThree.Concat(new[] { 1, 1, 530 }).ToArray());
+		int orange = Enumerable.Range(0, 49).Count(n => Cell(n / 7, n % 7).colorCode == 2);
+		Drag(2, 1, 0, -1);
+		Assert.True(game_Main.blockClearCount[2] >= orange, game_Main.blockClearCount[2] + " of " + orange);
+	}
+
+	[Fact]
+	public void ADetonatedCanShowsItsClear()
+	{
+		ToBoard(1);
+		Lay(5, 3, 110);
+		string log = p.Run("drag " + Sprite(5, 3) + " 60 0");
+		for (int i = 0; i < 12; i++)
+			log += p.Run("wait 0.1", "show game_ChessBoard.animatePrefab(Clone)");
+		// The can, swapped to the row's end, is the last of the row's clears.
+		Assert.Contains("pos=(193, -160, 15) scale=(95, 92, 1) image=none alpha=1", log);
+	}
+
+	[Fact]
+	public void ScorePastTheTargetLeavesTheScoreBarFull()
+	{
+		ToBoard(1);		// score 2000
+		game_Main.gameScore = 1900;
+		Lay(RedThree);
+		Drag(2, 1, 0, -1);
+		Assert.Contains("scale=(0, 1, 1)", p.Run("show ICON_ProgressMask"));
+	}
 }

@@ -1,4 +1,4 @@
-// Stands in for iTween: MoveTo/ScaleTo over simulated time (linear for every easetype), then oncomplete sent to oncompletetarget.
+// Stands in for iTween: MoveTo/ScaleTo over simulated time (linear for every easetype), then oncomplete sent to oncompletetarget; Stop drops an object's tweens unsent.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,6 +28,8 @@ public class iTween : MonoBehaviour
 
 	public static void MoveTo(GameObject target, Hashtable args) { Add(target, false, args); }
 	public static void ScaleTo(GameObject target, Hashtable args) { Add(target, true, args); }
+	// Stops every tween on the object; none of them sends its oncomplete.
+	public static void Stop(GameObject target) { running.RemoveAll(o => ((Tween)o).go == target); }
 
 	// A new tween of the same kind on the same object replaces the running one.
 	static void Add(GameObject go, bool scale, Hashtable args)
