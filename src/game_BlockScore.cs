@@ -33,7 +33,7 @@ public class game_BlockScore : MonoBehaviour {
 	/// </summary>
 	public virtual void setInit(int _posX, int _posY) {
 		// 表示してるスコアが加算途中であれば、無理やり実行する
-		// (the tween is stopped first, so it does not report the same score again later)
+		// The running tween is stopped first, so it does not report the same score again later.
 		iTween.Stop(gameObject);
 		onPlayScoreFinish();
 
