@@ -1,7 +1,5 @@
 using System;
 
-using Boo.Lang.Runtime;
-
 using UnityEngine;
 
 /// <summary>
@@ -51,67 +49,66 @@ public class ui_AskMessage : MonoBehaviour
 
 	public virtual void setText(string text)
 	{
-		bool flag = false;
+		bool matched = false;
 		textAskMessage.text = text;
 		iconAskMessage.alpha = 1f;
-		string text2 = text;
 		// Only an exact match, including line breaks and punctuation, uses an image; any other
 		// text is shown as plain text.
-		if (text2 == "注意:\n如欲保留此佈置設定\n請點選儲存後退出")
+		if (text == "注意:\n如欲保留此佈置設定\n請點選儲存後退出")
 		{
 			// The text is cleared so that it does not draw over the image that says the same
 			// thing.
 			textAskMessage.text = string.Empty;
-			flag = true;
+			matched = true;
 			iconAskMessage.image = (Texture)Resources.Load(RES_MSG_DIR + "SaveAndExit");
 			// Each preset image gets its own width and height; the sizes are set here, not taken
 			// from the texture.
 			iconAskMessage.size = new Vector2(283, iconAskMessage.size.y);
 			iconAskMessage.size = new Vector2(iconAskMessage.size.x, 80);
 		}
-		else if (text2 == "注意:\n刪除物件後需再重新購買才可使用")
+		else if (text == "注意:\n刪除物件後需再重新購買才可使用")
 		{
 			textAskMessage.text = string.Empty;
-			flag = true;
+			matched = true;
 			iconAskMessage.image = (Texture)Resources.Load(RES_MSG_DIR + "DeleteWarning");
 			iconAskMessage.size = new Vector2(317, iconAskMessage.size.y);
 			iconAskMessage.size = new Vector2(iconAskMessage.size.x, 80);
 		}
-		else if (text2 == "登出將會清除訊息和對戰紀錄\n請問確定嗎?")
+		else if (text == "登出將會清除訊息和對戰紀錄\n請問確定嗎?")
 		{
 			textAskMessage.text = string.Empty;
-			flag = true;
+			matched = true;
 			iconAskMessage.image = (Texture)Resources.Load(RES_MSG_DIR + "LogoutWarning");
 			iconAskMessage.size = new Vector2(346, iconAskMessage.size.y);
 			iconAskMessage.size = new Vector2(iconAskMessage.size.x, 80);
 		}
-		else if (text2 == "您確定要返回主畫面嗎?")
+		else if (text == "您確定要返回主畫面嗎?")
 		{
 			textAskMessage.text = string.Empty;
-			flag = true;
+			matched = true;
 			iconAskMessage.image = (Texture)Resources.Load(RES_MSG_DIR + "ExitToHome");
 			iconAskMessage.size = new Vector2(254, iconAskMessage.size.y);
 			iconAskMessage.size = new Vector2(iconAskMessage.size.x, 40);
 		}
-		else if (text2 == "您確定要離開遊戲嗎?")
+		else if (text == "您確定要離開遊戲嗎?")
 		{
 			textAskMessage.text = string.Empty;
-			flag = true;
+			matched = true;
 			iconAskMessage.image = (Texture)Resources.Load(RES_MSG_DIR + "AskExitGame");
 			iconAskMessage.size = new Vector2(290, iconAskMessage.size.y);
 			iconAskMessage.size = new Vector2(iconAskMessage.size.x, 40);
 		}
-		else if (text2 == "您確定要中斷探索嗎?")
+		else if (text == "您確定要中斷探索嗎?")
 		{
 			textAskMessage.text = string.Empty;
-			flag = true;
+			matched = true;
 			iconAskMessage.image = (Texture)Resources.Load(RES_MSG_DIR + "AskStopAdvantage");
 			iconAskMessage.size = new Vector2(330, iconAskMessage.size.y);
 			iconAskMessage.size = new Vector2(iconAskMessage.size.x, 82);
 		}
 		// No preset matched, so the image set by an earlier call is hidden, not left over the new
 		// text.
-		if (!flag)
+		if (!matched)
 		{
 			iconAskMessage.alpha = 0f;
 		}
@@ -122,19 +119,15 @@ public class ui_AskMessage : MonoBehaviour
 		// Close and cancel both call back with (0, 0), so the callback cannot tell them apart.
 		if (OT.Clicked(btnCloseAskMessage) || OT.Clicked(btnCancelAskMessage))
 		{
-			if (!RuntimeServices.EqualityOperator(cbFunc, null))
+			if (cbFunc != null)
 			{
-				Boo.Lang.ICallable callable = cbFunc;
-				object[] args = new object[2] { 0, 0 };
-				callable.Call(args);
+				cbFunc.Call(new object[] { 0, 0 });
 			}
 		}
-		if (OT.Clicked(btnAcceptAskMessage) && !RuntimeServices.EqualityOperator(cbFunc, null))
+		if (OT.Clicked(btnAcceptAskMessage) && cbFunc != null)
 		{
-			Boo.Lang.ICallable callable = cbFunc;
 			// Accept calls back with (3, 0).
-			object[] args = new object[2] { 3, 0 };
-			callable.Call(args);
+			cbFunc.Call(new object[] { 3, 0 });
 		}
 	}
 
