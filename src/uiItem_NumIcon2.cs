@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -15,8 +14,8 @@ public class uiItem_NumIcon2 : MonoBehaviour
 
     public virtual void init(string szName)
     {
-        iconNumber10 = (OTSprite)transform.Find(RuntimeServices.op_Addition(szName, "_10")).GetComponent(typeof(OTSprite));
-        iconNumber1 = (OTSprite)transform.Find(RuntimeServices.op_Addition(szName, "_1")).GetComponent(typeof(OTSprite));
+        iconNumber10 = (OTSprite)transform.Find(szName + "_10").GetComponent(typeof(OTSprite));
+        iconNumber1 = (OTSprite)transform.Find(szName + "_1").GetComponent(typeof(OTSprite));
         setHide();
     }
 
@@ -57,7 +56,7 @@ public class uiItem_NumIcon2 : MonoBehaviour
 
         if (val >= 10)
         {
-            iconNumber10.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, (val / 10).ToString()));
+            iconNumber10.image = (Texture)Resources.Load(RES_NAME + (val / 10).ToString());
             iconNumber10.alpha = 1;
             val %= 10;
         }
@@ -69,7 +68,7 @@ public class uiItem_NumIcon2 : MonoBehaviour
             }
             else
             {
-                iconNumber10.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, "0"));
+                iconNumber10.image = (Texture)Resources.Load(RES_NAME + "0");
                 iconNumber10.alpha = 1;
             }
 
@@ -80,11 +79,11 @@ public class uiItem_NumIcon2 : MonoBehaviour
         // its own rule for negatives.
         if (val < 0)
         {
-            iconNumber1.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, "0"));
+            iconNumber1.image = (Texture)Resources.Load(RES_NAME + "0");
         }
         else
         {
-            iconNumber1.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, val.ToString()));
+            iconNumber1.image = (Texture)Resources.Load(RES_NAME + val.ToString());
         }
 
         iconNumber1.alpha = 1;

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -15,9 +14,9 @@ public class uiItem_NumIcon3 : MonoBehaviour
 
     public virtual void init(string szName)
     {
-        iconNumber100 = (OTSprite)transform.Find(RuntimeServices.op_Addition(szName, "_100")).GetComponent(typeof(OTSprite));
-        iconNumber10 = (OTSprite)transform.Find(RuntimeServices.op_Addition(szName, "_10")).GetComponent(typeof(OTSprite));
-        iconNumber1 = (OTSprite)transform.Find(RuntimeServices.op_Addition(szName, "_1")).GetComponent(typeof(OTSprite));
+        iconNumber100 = (OTSprite)transform.Find(szName + "_100").GetComponent(typeof(OTSprite));
+        iconNumber10 = (OTSprite)transform.Find(szName + "_10").GetComponent(typeof(OTSprite));
+        iconNumber1 = (OTSprite)transform.Find(szName + "_1").GetComponent(typeof(OTSprite));
         setHide();
     }
 
@@ -36,14 +35,14 @@ public class uiItem_NumIcon3 : MonoBehaviour
         {
             iconNumber100.alpha = 0;
             iconNumber1.alpha = 0;
-            iconNumber10.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, val.ToString()));
+            iconNumber10.image = (Texture)Resources.Load(RES_NAME + val.ToString());
             iconNumber10.alpha = 1;
         }
         else
         {
             if (val >= 100)
             {
-                iconNumber100.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, (val / 100).ToString()));
+                iconNumber100.image = (Texture)Resources.Load(RES_NAME + (val / 100).ToString());
                 iconNumber100.alpha = 1;
                 val %= 100;
             }
@@ -55,7 +54,7 @@ public class uiItem_NumIcon3 : MonoBehaviour
                 }
                 else
                 {
-                    iconNumber100.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, "0"));
+                    iconNumber100.image = (Texture)Resources.Load(RES_NAME + "0");
                     iconNumber100.alpha = 1;
                 }
 
@@ -64,7 +63,7 @@ public class uiItem_NumIcon3 : MonoBehaviour
 
             if (val >= 10)
             {
-                iconNumber10.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, (val / 10).ToString()));
+                iconNumber10.image = (Texture)Resources.Load(RES_NAME + (val / 10).ToString());
                 iconNumber10.alpha = 1;
                 val %= 10;
             }
@@ -77,7 +76,7 @@ public class uiItem_NumIcon3 : MonoBehaviour
                     // shows 1, 0, 5.
                     if (iconNumber100.alpha == 1)
                     {
-                        iconNumber10.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, "0"));
+                        iconNumber10.image = (Texture)Resources.Load(RES_NAME + "0");
                         iconNumber10.alpha = 1;
                     }
                     else
@@ -87,7 +86,7 @@ public class uiItem_NumIcon3 : MonoBehaviour
                 }
                 else
                 {
-                    iconNumber10.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, "0"));
+                    iconNumber10.image = (Texture)Resources.Load(RES_NAME + "0");
                     iconNumber10.alpha = 1;
                 }
 
@@ -96,11 +95,11 @@ public class uiItem_NumIcon3 : MonoBehaviour
 
             if (val < 0)
             {
-                iconNumber1.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, "0"));
+                iconNumber1.image = (Texture)Resources.Load(RES_NAME + "0");
             }
             else
             {
-                iconNumber1.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_NAME, val.ToString()));
+                iconNumber1.image = (Texture)Resources.Load(RES_NAME + val.ToString());
             }
 
             iconNumber1.alpha = 1;

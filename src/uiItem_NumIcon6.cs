@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// Shows an integer as six digit sprites, one per decimal place, each loaded as a texture named
@@ -25,12 +26,12 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void init(string szName)
 	{
-		iconNumber100000 = (global::OTSprite)((global::UnityEngine.Component)((global::UnityEngine.Component)this).transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(szName, "_100000"))).GetComponent(typeof(global::OTSprite));
-		iconNumber10000 = (global::OTSprite)((global::UnityEngine.Component)((global::UnityEngine.Component)this).transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(szName, "_10000"))).GetComponent(typeof(global::OTSprite));
-		iconNumber1000 = (global::OTSprite)((global::UnityEngine.Component)((global::UnityEngine.Component)this).transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(szName, "_1000"))).GetComponent(typeof(global::OTSprite));
-		iconNumber100 = (global::OTSprite)((global::UnityEngine.Component)((global::UnityEngine.Component)this).transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(szName, "_100"))).GetComponent(typeof(global::OTSprite));
-		iconNumber10 = (global::OTSprite)((global::UnityEngine.Component)((global::UnityEngine.Component)this).transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(szName, "_10"))).GetComponent(typeof(global::OTSprite));
-		iconNumber1 = (global::OTSprite)((global::UnityEngine.Component)((global::UnityEngine.Component)this).transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(szName, "_1"))).GetComponent(typeof(global::OTSprite));
+		iconNumber100000 = (OTSprite)transform.Find(szName + "_100000").GetComponent(typeof(OTSprite));
+		iconNumber10000 = (OTSprite)transform.Find(szName + "_10000").GetComponent(typeof(OTSprite));
+		iconNumber1000 = (OTSprite)transform.Find(szName + "_1000").GetComponent(typeof(OTSprite));
+		iconNumber100 = (OTSprite)transform.Find(szName + "_100").GetComponent(typeof(OTSprite));
+		iconNumber10 = (OTSprite)transform.Find(szName + "_10").GetComponent(typeof(OTSprite));
+		iconNumber1 = (OTSprite)transform.Find(szName + "_1").GetComponent(typeof(OTSprite));
 		setHide();
 	}
 
@@ -55,7 +56,7 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 		// is asked for.
 		if (val >= 100000)
 		{
-			iconNumber100000.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, (val / 100000).ToString()));
+			iconNumber100000.image = (Texture)Resources.Load(RES_NAME + (val / 100000).ToString());
 			iconNumber100000.alpha = 1f;
 			// Each place strips its own digit so the next place sees only the remainder; 123456
 			// leaves 23456 here.
@@ -69,14 +70,14 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				iconNumber100000.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+				iconNumber100000.image = (Texture)Resources.Load(RES_NAME + "0");
 				iconNumber100000.alpha = 1f;
 			}
 			val %= 100000;
 		}
 		if (val >= 10000)
 		{
-			iconNumber10000.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, (val / 10000).ToString()));
+			iconNumber10000.image = (Texture)Resources.Load(RES_NAME + (val / 10000).ToString());
 			iconNumber10000.alpha = 1f;
 			val %= 10000;
 		}
@@ -88,7 +89,7 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 				// this call, so the places must be handled from highest to lowest.
 				if (iconNumber100000.alpha == 1f)
 				{
-					iconNumber10000.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+					iconNumber10000.image = (Texture)Resources.Load(RES_NAME + "0");
 					iconNumber10000.alpha = 1f;
 				}
 				else
@@ -98,14 +99,14 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				iconNumber10000.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+				iconNumber10000.image = (Texture)Resources.Load(RES_NAME + "0");
 				iconNumber10000.alpha = 1f;
 			}
 			val %= 10000;
 		}
 		if (val >= 1000)
 		{
-			iconNumber1000.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, (val / 1000).ToString()));
+			iconNumber1000.image = (Texture)Resources.Load(RES_NAME + (val / 1000).ToString());
 			iconNumber1000.alpha = 1f;
 			val %= 1000;
 		}
@@ -117,12 +118,12 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 				// has already been shown.
 				if (iconNumber100000.alpha == 1f)
 				{
-					iconNumber1000.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+					iconNumber1000.image = (Texture)Resources.Load(RES_NAME + "0");
 					iconNumber1000.alpha = 1f;
 				}
 				else if (iconNumber10000.alpha == 1f)
 				{
-					iconNumber1000.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+					iconNumber1000.image = (Texture)Resources.Load(RES_NAME + "0");
 					iconNumber1000.alpha = 1f;
 				}
 				else
@@ -132,14 +133,14 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				iconNumber1000.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+				iconNumber1000.image = (Texture)Resources.Load(RES_NAME + "0");
 				iconNumber1000.alpha = 1f;
 			}
 			val %= 1000;
 		}
 		if (val >= 100)
 		{
-			iconNumber100.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, (val / 100).ToString()));
+			iconNumber100.image = (Texture)Resources.Load(RES_NAME + (val / 100).ToString());
 			iconNumber100.alpha = 1f;
 			val %= 100;
 		}
@@ -149,17 +150,17 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 			{
 				if (iconNumber100000.alpha == 1f)
 				{
-					iconNumber100.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+					iconNumber100.image = (Texture)Resources.Load(RES_NAME + "0");
 					iconNumber100.alpha = 1f;
 				}
 				else if (iconNumber10000.alpha == 1f)
 				{
-					iconNumber100.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+					iconNumber100.image = (Texture)Resources.Load(RES_NAME + "0");
 					iconNumber100.alpha = 1f;
 				}
 				else if (iconNumber1000.alpha == 1f)
 				{
-					iconNumber100.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+					iconNumber100.image = (Texture)Resources.Load(RES_NAME + "0");
 					iconNumber100.alpha = 1f;
 				}
 				else
@@ -169,14 +170,14 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				iconNumber100.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+				iconNumber100.image = (Texture)Resources.Load(RES_NAME + "0");
 				iconNumber100.alpha = 1f;
 			}
 			val %= 100;
 		}
 		if (val >= 10)
 		{
-			iconNumber10.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, (val / 10).ToString()));
+			iconNumber10.image = (Texture)Resources.Load(RES_NAME + (val / 10).ToString());
 			iconNumber10.alpha = 1f;
 			val %= 10;
 		}
@@ -186,22 +187,22 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 			{
 				if (iconNumber100000.alpha == 1f)
 				{
-					iconNumber10.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+					iconNumber10.image = (Texture)Resources.Load(RES_NAME + "0");
 					iconNumber10.alpha = 1f;
 				}
 				else if (iconNumber10000.alpha == 1f)
 				{
-					iconNumber10.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+					iconNumber10.image = (Texture)Resources.Load(RES_NAME + "0");
 					iconNumber10.alpha = 1f;
 				}
 				else if (iconNumber1000.alpha == 1f)
 				{
-					iconNumber10.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+					iconNumber10.image = (Texture)Resources.Load(RES_NAME + "0");
 					iconNumber10.alpha = 1f;
 				}
 				else if (iconNumber100.alpha == 1f)
 				{
-					iconNumber10.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+					iconNumber10.image = (Texture)Resources.Load(RES_NAME + "0");
 					iconNumber10.alpha = 1f;
 				}
 				else
@@ -211,7 +212,7 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				iconNumber10.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+				iconNumber10.image = (Texture)Resources.Load(RES_NAME + "0");
 				iconNumber10.alpha = 1f;
 			}
 			val %= 10;
@@ -221,11 +222,11 @@ public class uiItem_NumIcon6 : UnityEngine.MonoBehaviour
 		// sign.
 		if (val < 0)
 		{
-			iconNumber1.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, "0"));
+			iconNumber1.image = (Texture)Resources.Load(RES_NAME + "0");
 		}
 		else
 		{
-			iconNumber1.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, val.ToString()));
+			iconNumber1.image = (Texture)Resources.Load(RES_NAME + val.ToString());
 		}
 		// The ones digit is always visible, so zero still shows as a single 0.
 		iconNumber1.alpha = 1f;
