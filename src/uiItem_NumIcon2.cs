@@ -41,17 +41,15 @@ public class uiItem_NumIcon2 : MonoBehaviour
         if (hide && val < 10)
         {
             // Halfway between the tens slot and the units' own slot at x 0, so a repeat call stays put.
-            float num = iconNumber10.position.x / 2;
-            Vector2 vector = iconNumber1.position;
-            float num2 = vector.x = num;
-            Vector2 vector2 = iconNumber1.position = vector;
+            Vector2 position = iconNumber1.position;
+            position.x = iconNumber10.position.x / 2;
+            iconNumber1.position = position;
         }
         else
         {
-            int num3 = 0;
-            Vector2 vector3 = iconNumber1.position;
-            float num4 = vector3.x = num3;
-            Vector2 vector4 = iconNumber1.position = vector3;
+            Vector2 position = iconNumber1.position;
+            position.x = 0;
+            iconNumber1.position = position;
         }
 
         if (val >= 10)
