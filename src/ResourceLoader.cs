@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -83,7 +82,7 @@ public class ResourceLoader : MonoBehaviour
         }
         // cbFunc receives a number naming the finished table: 1 block, 2 cat, 3 stage list, 4
         // rule, 5 adventure stage, 6 collect cat, 7 item, 8 skill, 9 market, 10 gift.
-        if (!RuntimeServices.EqualityOperator(cbFunc, null))
+        if (cbFunc != null)
         {
             cbFunc.Call(new object[] {1});
         }
@@ -192,7 +191,7 @@ public class ResourceLoader : MonoBehaviour
             }
             DataStore.catDictDataList.push(xData);
         }
-        if (!RuntimeServices.EqualityOperator(cbFunc, null))
+        if (cbFunc != null)
         {
             cbFunc.Call(new object[] {2});
         }
@@ -250,7 +249,7 @@ public class ResourceLoader : MonoBehaviour
                     // and skipped without rejecting the stage.
                     case "Level":
                         GameStageListDescriptionData xDescriptionData = processLevelDescription(xChildNode);
-                        if (!RuntimeServices.EqualityOperator(xDescriptionData, null))
+                        if (xDescriptionData != null)
                         {
                             xData.descriptionList.push(xDescriptionData);
                         }
@@ -264,7 +263,7 @@ public class ResourceLoader : MonoBehaviour
             }
             DataStore.gameStageDataList.push(xData);
         }
-        if (!RuntimeServices.EqualityOperator(cbFunc, null))
+        if (cbFunc != null)
         {
             cbFunc.Call(new object[] {3});
         }
@@ -353,7 +352,7 @@ public class ResourceLoader : MonoBehaviour
             }
             DataStore.ruleDictDataList.push(xData);
         }
-        if (!RuntimeServices.EqualityOperator(cbFunc, null))
+        if (cbFunc != null)
         {
             cbFunc.Call(new object[] {4});
         }
@@ -407,7 +406,7 @@ public class ResourceLoader : MonoBehaviour
             }
             DataStore.collectCatListData.push(xData);
         }
-        if (!RuntimeServices.EqualityOperator(cbFunc, null))
+        if (cbFunc != null)
         {
             cbFunc.Call(new object[] {6});
         }
@@ -462,7 +461,7 @@ public class ResourceLoader : MonoBehaviour
             }
             DataStore.itemDictListData.push(xData);
         }
-        if (!RuntimeServices.EqualityOperator(cbFunc, null))
+        if (cbFunc != null)
         {
             cbFunc.Call(new object[] {7});
         }
@@ -530,7 +529,7 @@ public class ResourceLoader : MonoBehaviour
             }
             DataStore.catSkillListData.push(xData);
         }
-        if (!RuntimeServices.EqualityOperator(cbFunc, null))
+        if (cbFunc != null)
         {
             cbFunc.Call(new object[] {8});
         }
@@ -598,7 +597,7 @@ public class ResourceLoader : MonoBehaviour
             }
             DataStore.marketDictListData.push(xData);
         }
-        if (!RuntimeServices.EqualityOperator(cbFunc, null))
+        if (cbFunc != null)
         {
             cbFunc.Call(new object[] {9});
         }
@@ -653,7 +652,7 @@ public class ResourceLoader : MonoBehaviour
             }
             DataStore.giftDictListData.push(xData);
         }
-        if (!RuntimeServices.EqualityOperator(cbFunc, null))
+        if (cbFunc != null)
         {
             cbFunc.Call(new object[] {10});
         }
@@ -666,7 +665,7 @@ public class ResourceLoader : MonoBehaviour
     public static void startLoadAdvStageData(int advId)
     {
         xDoc = new System.Xml.XmlDocument();
-        xDoc.LoadXml(Resources.Load(RuntimeServices.op_Addition(Constants.URL_ADV_DATA, advId.ToString())).ToString());
+        xDoc.LoadXml(Resources.Load(Constants.URL_ADV_DATA + advId.ToString()).ToString());
         currentStageId = advId;
         currentLevelId = 0;
         currentObjectId = 0;
@@ -715,14 +714,14 @@ public class ResourceLoader : MonoBehaviour
                         break;
                     case "badLevel":
                         GameLevelData xLevelData = processLevelData(xChildNode);
-                        if (!RuntimeServices.EqualityOperator(xLevelData, null))
+                        if (xLevelData != null)
                         {
                             xData.badCatLevelList.push(xLevelData);
                         }
                         break;
                     case "bossLevel":
                         GameLevelData xBossLevelData = processLevelData(xChildNode);
-                        if (!RuntimeServices.EqualityOperator(xBossLevelData, null))
+                        if (xBossLevelData != null)
                         {
                             xData.bossLevelList.push(xBossLevelData);
                         }
@@ -733,7 +732,7 @@ public class ResourceLoader : MonoBehaviour
         // If every Stage element was empty, xData is still null here and currentAdvStageData
         // becomes null.
         DataStore.currentAdvStageData = xData;
-        if (!RuntimeServices.EqualityOperator(cbFunc, null))
+        if (cbFunc != null)
         {
             // Callback code 5 marks the adventure stage data as loaded.
             cbFunc.Call(new object[] {5});
@@ -771,13 +770,13 @@ public class ResourceLoader : MonoBehaviour
                         {
                             xBlockData = DataStore.getBlockDictByCode(UnityBuiltins.parseInt(xTempString.Substring(0, xTempString.IndexOf(",")))) as BlockDictData;
                             xTempString = xTempString.Substring(xTempString.IndexOf(",") + 1);
-                            if (!RuntimeServices.EqualityOperator(xBlockData, null))
+                            if (xBlockData != null)
                             {
                                 xData.blockData.push(xBlockData);
                             }
                         }
                         xBlockData = DataStore.getBlockDictByCode(UnityBuiltins.parseInt(xTempString)) as BlockDictData;
-                        if (!RuntimeServices.EqualityOperator(xBlockData, null))
+                        if (xBlockData != null)
                         {
                             xData.blockData.push(xBlockData);
                         }
@@ -794,7 +793,7 @@ public class ResourceLoader : MonoBehaviour
                             // When the code is not found in the block table, its percent is not
                             // consumed here, so the next loop pass reads that percent as a block
                             // code.
-                            if (!RuntimeServices.EqualityOperator(xBlockData, null))
+                            if (xBlockData != null)
                             {
                                 if (xTempString.IndexOf(",") == -1)
                                 {
@@ -817,7 +816,7 @@ public class ResourceLoader : MonoBehaviour
                         break;
                     case "Object":
                         MissionObjectData xObjectData = processObjectData(xChildNode);
-                        if (!RuntimeServices.EqualityOperator(xObjectData, null))
+                        if (xObjectData != null)
                         {
                             xData.objectList.push(xObjectData);
                         }
@@ -828,7 +827,7 @@ public class ResourceLoader : MonoBehaviour
             // cell; any other count rejects the whole level.
             if (xData.blockData.length != Constants.NUM_BLOCK_HORIZON * Constants.NUM_BLOCK_VERTICLE)
             {
-                UnityEngine.Debug.Log(RuntimeServices.op_Addition("[WARNING] invalid Level Data : blockData, lenght = ", (object)xData.blockData.length));
+                UnityEngine.Debug.Log("[WARNING] invalid Level Data : blockData, lenght = " + xData.blockData.length);
                 xResultData = null;
             }
             else
@@ -902,7 +901,7 @@ public class ResourceLoader : MonoBehaviour
                             {
                                 xBlockData = DataStore.getBlockDictByCode(UnityBuiltins.parseInt(xTempString.Substring(0, xTempString.IndexOf(",")))) as BlockDictData;
                                 xTempString = xTempString.Substring(xTempString.IndexOf(",") + 1);
-                                if (!RuntimeServices.EqualityOperator(xBlockData, null))
+                                if (xBlockData != null)
                                 {
                                     if (xTempString.IndexOf(",") == -1)
                                     {
