@@ -928,14 +928,14 @@ public class ResourceLoader : MonoBehaviour
             {
                 // Type 1 is checked as the score goal and needs a positive score; every other
                 // positive type needs at least one block goal.
-                if (xData.objectType == 1 && xData.objectScore <= 0)
+                if (xData.objectType == Constants.GAME_OBJECT_TYPE_SCORE && xData.objectScore <= 0)
                 {
                     UnityEngine.Debug.Log("[WARNING] invalid Object Data : type 1, score 0");
                     xResultData = null;
                 }
                 else
                 {
-                    if (xData.objectType != 1 && xData.objectValue.length <= 0)
+                    if (xData.objectType != Constants.GAME_OBJECT_TYPE_SCORE && xData.objectValue.length <= 0)
                     {
                         UnityEngine.Debug.Log("[WARNING] invalid Object Data : type 2 or 3, no block data");
                         xResultData = null;
