@@ -10,8 +10,8 @@ public class DataAPI : MonoBehaviour
 	public static double getSystemTime()
 	{	
 		DateTime baseDate = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-		TimeSpan i = DateTime.UtcNow - baseDate;
-		return i.TotalSeconds;
+		TimeSpan elapsed = DateTime.UtcNow - baseDate;
+		return elapsed.TotalSeconds;
 	}
 	
 }
