@@ -230,7 +230,7 @@ public class fb_Main : MonoBehaviour {
 		var rootData = SimpleJSON.JSON.Parse(response.result);
 		// If the response has no data array the count is zero and nothing is added, but the list
 		// is still saved.
-		int len = (int)rootData["data"].Count;
+		int len = rootData["data"].Count;
 		for(int i=0; i<len; i++) {
 			// Friends are only ever appended, matched by id; one already stored keeps its old name
 			// and nobody is removed.
@@ -251,8 +251,8 @@ public class fb_Main : MonoBehaviour {
 	/// </summary>
 	bool checkFriendExist (string fbId)
 	{
-		foreach(UserFriendData obj in DataStore.userFriendListData.userFriendList) {
-			if(obj.id == fbId) {
+		foreach(UserFriendData friend in DataStore.userFriendListData.userFriendList) {
+			if(friend.id == fbId) {
 				return true;
 			}
 		}
