@@ -112,10 +112,11 @@ public class DataStore
 			userBackpackData = new UserBackpackData().LoadData(path + Constants.URL_ITEMDATA);
 		else
 		{
-			// Slots 0..4 are the block colours and 5..7 the evolution items; screens read them by
-			// index.
+			// Slots 0..4 are the block colours, 5..7 the evolution items and 8 the shovel; screens
+			// read them by index.
 			userBackpackData = new UserBackpackData();
-			int[] itemIds = new int[]{50101, 50102, 50103, 50104, 50105, 50501, 50502, 50503, 50201};
+			int[] itemIds = new int[]{Constants.ITEM_ID_BLOCK_RED, Constants.ITEM_ID_BLOCK_GREEN, Constants.ITEM_ID_BLOCK_ORANGE,
+				Constants.ITEM_ID_BLOCK_PURPLE, Constants.ITEM_ID_BLOCK_YELLOW, 50501, 50502, 50503, 50201};
 			for (int i = 0; i < itemIds.Length; i++)
 			{
 				UserItemUnit item = new UserItemUnit();
