@@ -160,8 +160,8 @@ namespace UnityEngine
 			if (reported.Add(text)) Out.WriteLine(text);
 		}
 
-		// What a scene held: a component's public fields of engine types left null get the scene object named after the field
-		// after its owner and the field, as each part held its own objects; a part on the level's root object owns by its type's name.
+		// What a scene held: a component's public fields of engine types left null get the scene object named after its owner
+		// and the field, as each part held its own objects; a part on the level's root object owns by its type's name.
 		internal static void Fill(Component c)
 		{
 			string owner = (c.gameObject == root ? c.GetType().Name : c.gameObject.name) + ".";

@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	class Tween
+	internal class Tween
 	{
 		public GameObject go;
 		public bool scale;
@@ -17,7 +17,7 @@ public class iTween : MonoBehaviour
 		public float time = -1;
 	}
 
-	internal static List<object> running = new List<object>();
+	internal static List<Tween> running = new List<Tween>();
 
 	public static Hashtable Hash(params object[] args)
 	{
@@ -29,12 +29,12 @@ public class iTween : MonoBehaviour
 	public static void MoveTo(GameObject target, Hashtable args) { Add(target, false, args); }
 	public static void ScaleTo(GameObject target, Hashtable args) { Add(target, true, args); }
 	// Stops every tween on the object; none of them sends its oncomplete.
-	public static void Stop(GameObject target) { running.RemoveAll(o => ((Tween)o).go == target); }
+	public static void Stop(GameObject target) { running.RemoveAll(t => t.go == target); }
 
 	// A new tween of the same kind on the same object replaces the running one.
 	static void Add(GameObject go, bool scale, Hashtable args)
 	{
-		running.RemoveAll(o => ((Tween)o).go == go && ((Tween)o).scale == scale);
+		running.RemoveAll(t => t.go == go && t.scale == scale);
 		running.Add(new Tween { go = go, scale = scale, args = args, frame = Engine.frame });
 	}
 
