@@ -12,7 +12,8 @@ public class CatDictData {
 	public int star;
 	public int constellation;
 	/// <summary>
-	/// UnityScript arrays are untyped; entries are assumed to be CatFeedData.
+	/// UnityScript arrays are untyped: feedList holds, for each of the five colours, the feed it
+	/// takes to grow into this cat; growList the ids of the cats this one can grow into.
 	/// </summary>
 	public Array feedList = new Array();						//餵食
 	public Array growList = new Array();						//進化

@@ -245,7 +245,7 @@ public class Constants : MonoBehaviour {
     [System.NonSerialized]
     public static int BLOCK_CLEAR_SCORE_SPECIAL = 100;
     /// <summary>
-    /// No initializer, so it is 0 by the language default.
+    /// Zero: no clear effect.
     /// </summary>
     [System.NonSerialized]
     public const int BLOCK_CLEAR_EFFECT_NONE = 0;

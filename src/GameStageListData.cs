@@ -1,10 +1,10 @@
 using UnityScript.Lang;
 
+/// <summary>
+/// Map node of one stage; descriptionList holds GameStageListDescriptionData entries.
+/// </summary>
 [System.Serializable]
 public class GameStageListData {
-	/// <summary>
-	/// Map node of one stage; descriptionList holds GameStageListDescriptionData entries.
-	/// </summary>
 	public int stageId;
 	public int type;
 	public int posX;
