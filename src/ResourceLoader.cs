@@ -163,7 +163,7 @@ public class ResourceLoader : MonoBehaviour
                     // sets feedList[0]=3 and feedList[2]=5; the last pair has no trailing ";" and
                     // is handled after the loop.
                     case "feedList":
-                        int xTempIndex = default(int);
+                        int xTempIndex = 0;
                         xTempString = xChildNode.InnerText;
                         // An empty feedList element leaves all five feed values at 0; continue
                         // moves on to the next child node of this cat.
@@ -670,12 +670,12 @@ public class ResourceLoader : MonoBehaviour
         currentLevelId = 0;
         currentObjectId = 0;
         System.Xml.XmlNode xNode = null;
-        int xTotalStage = default(int);
-        int xTotalNodeChild = default(int);
-        int xStageIndex = default(int);
-        int xNodeIndex = default(int);
+        int xTotalStage = 0;
+        int xTotalNodeChild = 0;
+        int xStageIndex = 0;
+        int xNodeIndex = 0;
         System.Xml.XmlNodeList xNodeList = xDoc.GetElementsByTagName("Stage");
-        GameAdvStageData xData = default(GameAdvStageData);
+        GameAdvStageData xData = null;
         if (xNodeList.Count <= 0)
         {
             UnityEngine.Debug.Log("[RESOURCE-ERROR] stage num is 0");
