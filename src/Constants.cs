@@ -181,8 +181,8 @@ public class Constants : MonoBehaviour {
     [System.NonSerialized]
     public static int BLOCK_SELF_TRIGGER_TYPE_NORMAL_ONLY = 2;
     /// <summary>
-    /// NONE uses 999 instead of 0, so a zero-filled setting means NORMAL-like behaviour only if set
-    /// to 1; check data files use 999 for none.
+    /// NONE is 999, not 0, so it stays clear of the numbered types; a field left at 0 matches none
+    /// of them.
     /// </summary>
     [System.NonSerialized]
     public static int BLOCK_SELF_TRIGGER_TYPE_NONE = 999;
