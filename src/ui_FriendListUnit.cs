@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 
 using Boo.Lang;
-using Boo.Lang.Runtime;
 
 using UnityEngine;
 using UnityEngine.Events;
@@ -39,83 +38,59 @@ public class ui_FriendListUnit : MonoBehaviour {
 	/// </summary>
 	public virtual void setData(int index, MessageListItemData data) {
 		this.currentIndex = index;
-		this.triggerIcon = ((OTSprite)(OT.ObjectByName(RuntimeServices.op_Addition(this.OBJECT_NAME_BTN_CHECK, this.currentIndex.ToString()))));
-		this.triggerIcon.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_MESSAGE_DIR, this.ICON_ITEM_CHECK_FALSE))));
+		this.triggerIcon = ((OTSprite)(OT.ObjectByName(this.OBJECT_NAME_BTN_CHECK + this.currentIndex.ToString())));
+		this.triggerIcon.image = ((Texture)(Resources.Load(this.RES_MESSAGE_DIR + this.ICON_ITEM_CHECK_FALSE)));
 		// The tick box sits at x -177, y 0, 27.5 square, until setCheck or a click resizes it to
 		// 20.
-		int num = -177;
 		Vector2 vector = this.triggerIcon.position;
-		float num2;
-		vector.x = (num2 = RuntimeServices.UnboxSingle(RuntimeServices.Coerce(num, typeof(float))));
+		vector.x = -177;
 		this.triggerIcon.position = vector;
-		int num3 = 0;
 		Vector2 vector2 = this.triggerIcon.position;
-		float num4;
-		vector2.y = (num4 = num3);
+		vector2.y = 0;
 		this.triggerIcon.position = vector2;
-		float num5 = 27.5f;
 		Vector2 vector3 = this.triggerIcon.size;
-		float num6;
-		vector3.y = (num6 = num5);
+		vector3.y = 27.5f;
 		this.triggerIcon.size = vector3;
-		float num7 = num5;
 		Vector2 vector4 = this.triggerIcon.size;
-		float num8;
-		vector4.x = (num8 = num7);
+		vector4.x = 27.5f;
 		this.triggerIcon.size = vector4;
 		this.triggerIcon.depth = -3;
 		this.triggerIcon.collidable = true;
 		// The background spans the row at 418.5 by 102.5, centred at the origin, with depth -2 so
 		// the other sprites draw over it.
-		OTSprite otsprite = (OTSprite)OT.ObjectByName(RuntimeServices.op_Addition(this.OBJECT_NAME_ICON_BACKGROUND, this.currentIndex.ToString()));
-		otsprite.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_COMMON_DIR, this.ICON_ITEM_BACKGROUND))));
-		int num9 = 0;
+		OTSprite otsprite = (OTSprite)OT.ObjectByName(this.OBJECT_NAME_ICON_BACKGROUND + this.currentIndex.ToString());
+		otsprite.image = ((Texture)(Resources.Load(this.RES_COMMON_DIR + this.ICON_ITEM_BACKGROUND)));
 		Vector2 vector5 = otsprite.position;
-		float num10;
-		vector5.y = (num10 = num9);
+		vector5.y = 0;
 		otsprite.position = vector5;
-		int num11 = num9;
 		Vector2 vector6 = otsprite.position;
-		float num12;
-		vector6.x = (num12 = num11);
+		vector6.x = 0;
 		otsprite.position = vector6;
-		float num13 = 418.5f;
 		Vector2 vector7 = otsprite.size;
-		float num14;
-		vector7.x = (num14 = num13);
+		vector7.x = 418.5f;
 		otsprite.size = vector7;
-		float num15 = 102.5f;
 		Vector2 vector8 = otsprite.size;
-		float num16;
-		vector8.y = (num16 = num15);
+		vector8.y = 102.5f;
 		otsprite.size = vector8;
 		otsprite.depth = -2;
 		// The loading icon shows at 40 square while the picture loads; a loaded picture replaces
 		// it at 70 square.
-		this.iconFriend = ((OTSprite)(OT.ObjectByName(RuntimeServices.op_Addition(this.OBJECT_NAME_ICON_IMAGE, this.currentIndex.ToString()))));
-		this.iconFriend.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_COMMON_DIR, this.ICON_IMAGE_LOADING))));
-		int num17 = -110;
+		this.iconFriend = ((OTSprite)(OT.ObjectByName(this.OBJECT_NAME_ICON_IMAGE + this.currentIndex.ToString())));
+		this.iconFriend.image = ((Texture)(Resources.Load(this.RES_COMMON_DIR + this.ICON_IMAGE_LOADING)));
 		Vector2 vector9 = this.iconFriend.position;
-		float num18;
-		vector9.x = (num18 = num17);
+		vector9.x = -110;
 		this.iconFriend.position = vector9;
-		int num19 = 0;
 		Vector2 vector10 = this.iconFriend.position;
-		float num20;
-		vector10.y = (num20 = num19);
+		vector10.y = 0;
 		this.iconFriend.position = vector10;
-		int num21 = 40;
 		Vector2 vector11 = this.iconFriend.size;
-		float num22;
-		vector11.y = (num22 = num21);
+		vector11.y = 40;
 		this.iconFriend.size = vector11;
-		int num23 = num21;
 		Vector2 vector12 = this.iconFriend.size;
-		float num24;
-		vector12.x = (num24 = num23);
+		vector12.x = 40;
 		this.iconFriend.size = vector12;
 		this.iconFriend.depth = -4;
-		TextMesh textMesh = (TextMesh)GameObject.Find(RuntimeServices.op_Addition(this.OBJECT_NAME_TEXT_SENDER, this.currentIndex.ToString())).GetComponent(typeof(TextMesh));
+		TextMesh textMesh = (TextMesh)GameObject.Find(this.OBJECT_NAME_TEXT_SENDER + this.currentIndex.ToString()).GetComponent(typeof(TextMesh));
 		textMesh.text = data.senderName;
 		// Every reuse of the row resets the tick to unchecked, matching the "false" image set
 		// above.
@@ -127,16 +102,12 @@ public class ui_FriendListUnit : MonoBehaviour {
 		if (friendIconByID != null) {
 			this.bIsLoading = false;
 			this.iconFriend.image = friendIconByID;
-			this.iconFriend.rotation = ((float)0);
-			int num25 = 70;
+			this.iconFriend.rotation = 0;
 			Vector2 vector13 = this.iconFriend.size;
-			float num26;
-			vector13.y = (num26 = num25);
+			vector13.y = 70;
 			this.iconFriend.size = vector13;
-			int num27 = num25;
 			Vector2 vector14 = this.iconFriend.size;
-			float num28;
-			vector14.x = (num28 = num27);
+			vector14.x = 70;
 			this.iconFriend.size = vector14;
 		}
 		else {
@@ -153,29 +124,21 @@ public class ui_FriendListUnit : MonoBehaviour {
 	public virtual void setCheck(bool check) {
 		this.currentCheck = check;
 		if (this.currentCheck) {
-			this.triggerIcon.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_MESSAGE_DIR, this.ICON_ITEM_CHECK_TRUE))));
-			int num = 20;
+			this.triggerIcon.image = ((Texture)(Resources.Load(this.RES_MESSAGE_DIR + this.ICON_ITEM_CHECK_TRUE)));
 			Vector2 vector = this.triggerIcon.size;
-			float num2;
-			vector.y = (num2 = num);
+			vector.y = 20;
 			this.triggerIcon.size = vector;
-			int num3 = num;
 			Vector2 vector2 = this.triggerIcon.size;
-			float num4;
-			vector2.x = (num4 = num3);
+			vector2.x = 20;
 			this.triggerIcon.size = vector2;
 		}
 		else {
-			this.triggerIcon.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_MESSAGE_DIR, this.ICON_ITEM_CHECK_FALSE))));
-			int num5 = 20;
+			this.triggerIcon.image = ((Texture)(Resources.Load(this.RES_MESSAGE_DIR + this.ICON_ITEM_CHECK_FALSE)));
 			Vector2 vector3 = this.triggerIcon.size;
-			float num6;
-			vector3.y = (num6 = num5);
+			vector3.y = 20;
 			this.triggerIcon.size = vector3;
-			int num7 = num5;
 			Vector2 vector4 = this.triggerIcon.size;
-			float num8;
-			vector4.x = (num8 = num7);
+			vector4.x = 20;
 			this.triggerIcon.size = vector4;
 		}
 	}
@@ -184,7 +147,7 @@ public class ui_FriendListUnit : MonoBehaviour {
 	/// Fetches an 80 by 80 profile picture by id and adds it to the shared icon cache on success.
 	/// </summary>
 	private IEnumerator loadFBImage(string uid) {
-		string iconUrl = RuntimeServices.op_Addition(RuntimeServices.op_Addition("https://graph.facebook.com/", uid), "/picture?width=80&height=80");
+		string iconUrl = "https://graph.facebook.com/" + uid + "/picture?width=80&height=80";
 		WWW iconWWW = new WWW(iconUrl);
 		yield return iconWWW;
 		// On error bIsLoading stays true, so the loading icon keeps spinning and nothing is
@@ -196,16 +159,12 @@ public class ui_FriendListUnit : MonoBehaviour {
 			this.bIsLoading = false;
 			this.iconFriend.image = iconWWW.texture;
 			// Rotation is reset because the spinner left the sprite at an arbitrary angle.
-			this.iconFriend.rotation = ((float)0);
-			int tempValue = 70;
+			this.iconFriend.rotation = 0;
 			Vector2 vector = this.iconFriend.size;
-			float num;
-			vector.y = (num = tempValue);
+			vector.y = 70;
 			this.iconFriend.size = vector;
-			int num2 = tempValue;
 			Vector2 vector2 = this.iconFriend.size;
-			float num3;
-			vector2.x = (num3 = num2);
+			vector2.x = 70;
 			this.iconFriend.size = vector2;
 			FriendIconData tempFriendIconData = new FriendIconData();
 			tempFriendIconData.fbId = uid;
@@ -219,19 +178,15 @@ public class ui_FriendListUnit : MonoBehaviour {
 	public virtual void Update() {
 		// A click only toggles when a callback is set, so without cbFunc the tick box stays as it
 		// is.
-		if (OT.Clicked(this.triggerIcon) && !RuntimeServices.EqualityOperator(this.cbFunc, null)) {
+		if (OT.Clicked(this.triggerIcon) && this.cbFunc != null) {
 			if (!this.currentCheck) {
 				this.currentCheck = true;
-				this.triggerIcon.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_MESSAGE_DIR, this.ICON_ITEM_CHECK_TRUE))));
-				int num = 20;
+				this.triggerIcon.image = ((Texture)(Resources.Load(this.RES_MESSAGE_DIR + this.ICON_ITEM_CHECK_TRUE)));
 				Vector2 vector = this.triggerIcon.size;
-				float num2;
-				vector.y = (num2 = num);
+				vector.y = 20;
 				this.triggerIcon.size = vector;
-				int num3 = num;
 				Vector2 vector2 = this.triggerIcon.size;
-				float num4;
-				vector2.x = (num4 = num3);
+				vector2.x = 20;
 				this.triggerIcon.size = vector2;
 				// Tells the owner 1 for checked and 2 for unchecked, with this row's index.
 				this.cbFunc.Call(new object[]{
@@ -241,16 +196,12 @@ public class ui_FriendListUnit : MonoBehaviour {
 			}
 			else {
 				this.currentCheck = false;
-				this.triggerIcon.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_MESSAGE_DIR, this.ICON_ITEM_CHECK_FALSE))));
-				int num5 = 20;
+				this.triggerIcon.image = ((Texture)(Resources.Load(this.RES_MESSAGE_DIR + this.ICON_ITEM_CHECK_FALSE)));
 				Vector2 vector3 = this.triggerIcon.size;
-				float num6;
-				vector3.y = (num6 = num5);
+				vector3.y = 20;
 				this.triggerIcon.size = vector3;
-				int num7 = num5;
 				Vector2 vector4 = this.triggerIcon.size;
-				float num8;
-				vector4.x = (num8 = num7);
+				vector4.x = 20;
 				this.triggerIcon.size = vector4;
 				this.cbFunc.Call(new object[]{
 					2,
