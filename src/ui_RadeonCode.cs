@@ -1,6 +1,5 @@
 using System;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -34,13 +33,9 @@ public class ui_RadeonCode : MonoBehaviour
 		this.textCode = (TextMesh)this.uiHandler.transform.Find("TEXT_RadeonCode").GetComponent(typeof(TextMesh));
 		// Moves the panel one base screen width to the left of where it was placed, so repeated
 		// init calls keep shifting it further.
-		float single = this.uiHandler.transform.position.x - Constants.BASE_SCREEN_WIDTH;
-		Vector3 vector3 = this.uiHandler.transform.position;
-		float single1 = single;
-		Vector3 vector31 = vector3;
-		vector31.x = single1;
-		Vector3 vector32 = vector31;
-		this.uiHandler.transform.position = vector32;
+		Vector3 position = this.uiHandler.transform.position;
+		position.x = this.uiHandler.transform.position.x - Constants.BASE_SCREEN_WIDTH;
+		this.uiHandler.transform.position = position;
 	}
 
 	public virtual void Main()
@@ -51,7 +46,7 @@ public class ui_RadeonCode : MonoBehaviour
 	{
 		// Callback arguments are (action, code): 0 with an empty string means closed, 1 with the
 		// current text means accept.
-		if (OT.Clicked(this.btnClose) && !RuntimeServices.EqualityOperator(this.cbFunc, null))
+		if (OT.Clicked(this.btnClose) && this.cbFunc != null)
 		{
 			this.cbFunc.Call(new object[] { 0, string.Empty });
 		}
@@ -61,7 +56,7 @@ public class ui_RadeonCode : MonoBehaviour
 			// only once the keyboard reports done.
 			this.keyboard = TouchScreenKeyboard.Open(this.szRadeonCode);
 		}
-		if (OT.Clicked(this.btnRadeon) && !RuntimeServices.EqualityOperator(this.cbFunc, null))
+		if (OT.Clicked(this.btnRadeon) && this.cbFunc != null)
 		{
 			this.cbFunc.Call(new object[] { 1, this.szRadeonCode });
 		}
@@ -69,12 +64,12 @@ public class ui_RadeonCode : MonoBehaviour
 		{
 			// Desktop input: each typed character is appended and a backspace removes the last
 			// one, ignored when the code is null or empty.
-			foreach (char inputString in Input.inputString)
+			foreach (char ch in Input.inputString)
 			{
-				if (inputString != "\b"[0])
+				if (ch != '\b')
 				{
 					// Appending to a null code starts the string from that character.
-					this.szRadeonCode = RuntimeServices.op_Addition(this.szRadeonCode, (object)inputString);
+					this.szRadeonCode = this.szRadeonCode + ch;
 				}
 				else if (this.szRadeonCode == null || this.szRadeonCode.Length <= 0)
 				{

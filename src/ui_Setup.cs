@@ -1,6 +1,5 @@
 using System;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -52,13 +51,9 @@ public class ui_Setup : MonoBehaviour
 		this.btnSound = OT.ObjectByName("BTN_SetSound") as OTSprite;
 		// Shifts the panel left by one base screen width, as in the other screens; each init call
 		// shifts it again.
-		float single = this.uiHandler.transform.position.x - Constants.BASE_SCREEN_WIDTH;
-		Vector3 vector3 = this.uiHandler.transform.position;
-		float single1 = single;
-		Vector3 vector31 = vector3;
-		vector31.x = single1;
-		Vector3 vector32 = vector31;
-		this.uiHandler.transform.position = vector32;
+		Vector3 position = this.uiHandler.transform.position;
+		position.x = this.uiHandler.transform.position.x - Constants.BASE_SCREEN_WIDTH;
+		this.uiHandler.transform.position = position;
 		this.setData();
 	}
 
@@ -72,19 +67,19 @@ public class ui_Setup : MonoBehaviour
 		// image in place.
 		if (DataStore.userProfileData.setMusic == 1)
 		{
-			this.btnMusic.image = Resources.Load(RuntimeServices.op_Addition(this.RES_DIR, this.ICON_NAME_MUSIC_ON)) as Texture;
+			this.btnMusic.image = Resources.Load(this.RES_DIR + this.ICON_NAME_MUSIC_ON) as Texture;
 		}
 		else if (DataStore.userProfileData.setMusic == 0)
 		{
-			this.btnMusic.image = Resources.Load(RuntimeServices.op_Addition(this.RES_DIR, this.ICON_NAME_MUSIC_OFF)) as Texture;
+			this.btnMusic.image = Resources.Load(this.RES_DIR + this.ICON_NAME_MUSIC_OFF) as Texture;
 		}
 		if (DataStore.userProfileData.setSound == 1)
 		{
-			this.btnSound.image = Resources.Load(RuntimeServices.op_Addition(this.RES_DIR, this.ICON_NAME_SOUND_ON)) as Texture;
+			this.btnSound.image = Resources.Load(this.RES_DIR + this.ICON_NAME_SOUND_ON) as Texture;
 		}
 		else if (DataStore.userProfileData.setSound == 0)
 		{
-			this.btnSound.image = Resources.Load(RuntimeServices.op_Addition(this.RES_DIR, this.ICON_NAME_SOUND_OFF)) as Texture;
+			this.btnSound.image = Resources.Load(this.RES_DIR + this.ICON_NAME_SOUND_OFF) as Texture;
 		}
 	}
 
@@ -92,11 +87,11 @@ public class ui_Setup : MonoBehaviour
 	{
 		// Callback arguments are (action, 0): 0 close, 4 quit, 3 music toggled, 5 FAQ, 6 feedback,
 		// 7 about.
-		if (OT.Clicked(this.btnCloseSetting) && !RuntimeServices.EqualityOperator(this.cbFunc, null))
+		if (OT.Clicked(this.btnCloseSetting) && this.cbFunc != null)
 		{
 			this.cbFunc.Call(new object[] { 0, 0 });
 		}
-		if (OT.Clicked(this.btnHome) && !RuntimeServices.EqualityOperator(this.cbFunc, null))
+		if (OT.Clicked(this.btnHome) && this.cbFunc != null)
 		{
 			this.cbFunc.Call(new object[] { 4, 0 });
 		}
@@ -113,7 +108,7 @@ public class ui_Setup : MonoBehaviour
 				DataStore.userProfileData.setMusic = 1;
 			}
 			this.setData();
-			if (!RuntimeServices.EqualityOperator(this.cbFunc, null))
+			if (this.cbFunc != null)
 			{
 				this.cbFunc.Call(new object[] { 3, 0 });
 			}
@@ -131,15 +126,15 @@ public class ui_Setup : MonoBehaviour
 			}
 			this.setData();
 		}
-		if (OT.Clicked(this.btnFAQ) && !RuntimeServices.EqualityOperator(this.cbFunc, null))
+		if (OT.Clicked(this.btnFAQ) && this.cbFunc != null)
 		{
 			this.cbFunc.Call(new object[] { 5, 0 });
 		}
-		if (OT.Clicked(this.btnFeedback) && !RuntimeServices.EqualityOperator(this.cbFunc, null))
+		if (OT.Clicked(this.btnFeedback) && this.cbFunc != null)
 		{
 			this.cbFunc.Call(new object[] { 6, 0 });
 		}
-		if (OT.Clicked(this.btnAbout) && !RuntimeServices.EqualityOperator(this.cbFunc, null))
+		if (OT.Clicked(this.btnAbout) && this.cbFunc != null)
 		{
 			this.cbFunc.Call(new object[] { 7, 0 });
 		}

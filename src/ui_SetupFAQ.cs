@@ -1,6 +1,5 @@
 using System;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -38,30 +37,18 @@ public class ui_SetupFAQ : MonoBehaviour
 		this.btnPrev = OT.ObjectByName("BTN_SettingFAQPrev") as OTSprite;
 		// Pages run from 1 to 3; init always resets to the first page.
 		this.currentPage = 1;
-		this.iconText.image = Resources.Load(RuntimeServices.op_Addition(this.RES_DIR, this.currentPage.ToString())) as Texture;
+		this.iconText.image = Resources.Load(this.RES_DIR + this.currentPage.ToString()) as Texture;
 		// Forces the sprite to 428 by 600 after each image change, overriding whatever size the
 		// new texture brings.
-		int num = 428;
-		Vector2 vector2 = this.iconText.size;
-		float single = (float)num;
-		Vector2 vector21 = vector2;
-		vector21.x = single;
-		Vector2 vector22 = vector21;
-		this.iconText.size = vector22;
-		int num1 = 600;
-		Vector2 vector23 = this.iconText.size;
-		float single1 = (float)num1;
-		Vector2 vector24 = vector23;
-		vector24.y = single1;
-		Vector2 vector25 = vector24;
-		this.iconText.size = vector25;
-		float single2 = this.uiHandler.transform.position.x - Constants.BASE_SCREEN_WIDTH;
-		Vector3 vector3 = this.uiHandler.transform.position;
-		float single3 = single2;
-		Vector3 vector31 = vector3;
-		vector31.x = single3;
-		Vector3 vector32 = vector31;
-		this.uiHandler.transform.position = vector32;
+		Vector2 size = this.iconText.size;
+		size.x = 428;
+		this.iconText.size = size;
+		size = this.iconText.size;
+		size.y = 600;
+		this.iconText.size = size;
+		Vector3 position = this.uiHandler.transform.position;
+		position.x = this.uiHandler.transform.position.x - Constants.BASE_SCREEN_WIDTH;
+		this.uiHandler.transform.position = position;
 	}
 
 	public virtual void Main()
@@ -70,7 +57,7 @@ public class ui_SetupFAQ : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (OT.Clicked(this.btnClose) && !RuntimeServices.EqualityOperator(this.cbFunc, null))
+		if (OT.Clicked(this.btnClose) && this.cbFunc != null)
 		{
 			this.cbFunc.Call(new object[] { 0, 0 });
 		}
@@ -83,21 +70,13 @@ public class ui_SetupFAQ : MonoBehaviour
 				return;
 			}
 			this.currentPage++;
-			this.iconText.image = Resources.Load(RuntimeServices.op_Addition(this.RES_DIR, this.currentPage.ToString())) as Texture;
-			int num = 428;
-			Vector2 vector2 = this.iconText.size;
-			float single = (float)num;
-			Vector2 vector21 = vector2;
-			vector21.x = single;
-			Vector2 vector22 = vector21;
-			this.iconText.size = vector22;
-			int num1 = 600;
-			Vector2 vector23 = this.iconText.size;
-			float single1 = (float)num1;
-			Vector2 vector24 = vector23;
-			vector24.y = single1;
-			Vector2 vector25 = vector24;
-			this.iconText.size = vector25;
+			this.iconText.image = Resources.Load(this.RES_DIR + this.currentPage.ToString()) as Texture;
+			Vector2 size = this.iconText.size;
+			size.x = 428;
+			this.iconText.size = size;
+			size = this.iconText.size;
+			size.y = 600;
+			this.iconText.size = size;
 		}
 		if (OT.Clicked(this.btnPrev))
 		{
@@ -107,21 +86,13 @@ public class ui_SetupFAQ : MonoBehaviour
 				return;
 			}
 			this.currentPage--;
-			this.iconText.image = Resources.Load(RuntimeServices.op_Addition(this.RES_DIR, this.currentPage.ToString())) as Texture;
-			int num2 = 428;
-			Vector2 vector26 = this.iconText.size;
-			float single2 = (float)num2;
-			Vector2 vector27 = vector26;
-			vector27.x = single2;
-			Vector2 vector28 = vector27;
-			this.iconText.size = vector28;
-			int num3 = 600;
-			Vector2 vector29 = this.iconText.size;
-			float single3 = (float)num3;
-			Vector2 vector210 = vector29;
-			vector210.y = single3;
-			Vector2 vector211 = vector210;
-			this.iconText.size = vector211;
+			this.iconText.image = Resources.Load(this.RES_DIR + this.currentPage.ToString()) as Texture;
+			Vector2 size = this.iconText.size;
+			size.x = 428;
+			this.iconText.size = size;
+			size = this.iconText.size;
+			size.y = 600;
+			this.iconText.size = size;
 		}
 	}
 }
