@@ -216,7 +216,7 @@ public class ui_Map : MonoBehaviour
                         );
                         break;
                     case 3:
-                        Application.LoadLevel(1);
+                        Application.LoadLevel(Constants.GAME_SCENE_HOME);
                         break;
                     case 4:
                         Application.LoadLevel(4);
@@ -318,11 +318,11 @@ public class ui_Map : MonoBehaviour
 
                     case 3:
                         MarketDictData data = DataStore.getMarketDataByMarketId(this.currentBuyItemId);
-                        float frice = Convert.ToSingle(data.price);
+                        float price = Convert.ToSingle(data.price);
                         int   quantity = DataStore.getMarketDataByMarketId(this.currentBuyItemId).quantity;
                         
 
-                        if (DataStore.userProfileData.gold < frice)
+                        if (DataStore.userProfileData.gold < price)
                         {
                             this.uiSystemMessage.enabled = true;
                             uiActionDirector.action_SlideIn(4, uiSystemMessage.uiHandler, string.Empty, UI_SPEED, "easeInOutBack");
@@ -336,7 +336,7 @@ public class ui_Map : MonoBehaviour
                                 this.currentBuyItemId != 60102)
                             {
                                 DataStore.updateBackpackItemNumber_Increase(data.itemId, quantity);
-                                DataStore.userProfileData.gold = (int)(DataStore.userProfileData.gold - frice);
+                                DataStore.userProfileData.gold = (int)(DataStore.userProfileData.gold - price);
                                 DataStore.userProfileData.SaveData();
                                 DataStore.userBackpackData.SaveData();
 
@@ -353,7 +353,7 @@ public class ui_Map : MonoBehaviour
                                     DataStore.userProfileData.energy = DataStore.userProfileData.energy + 10;
                                     DataStore.userProfileData.fullTime = DataStore.userProfileData.fullTime - (10 * 300);
                                 }
-                                DataStore.userProfileData.gold = (int)(DataStore.userProfileData.gold - frice);
+                                DataStore.userProfileData.gold = (int)(DataStore.userProfileData.gold - price);
                                 DataStore.userProfileData.SaveData();                                
                             }
 
@@ -666,7 +666,7 @@ public class ui_Map : MonoBehaviour
         }
     }
 
-    // ============== Grfit Response ==================
+    // ============== Gift Response ==================
     void onGiftResponse(int cmd, int param)
     {
         if (uiActionDirector.bIsAction || bIsSystemMessage || status != 6 || subStatus != 0)          return;
@@ -1157,7 +1157,6 @@ public class ui_Map : MonoBehaviour
                     }
                 }
             }
-            // Added Challenge !
             if (item.type == Constants.WEB_MSG_CMD_CHALLENGE_RESULT)
             {
                 webAPI.requestWritePvpResult(item.pvp, System.Int32.Parse(item.data), item.check);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class ui_Map_Botton : MonoBehaviour {
@@ -52,31 +51,31 @@ public class ui_Map_Botton : MonoBehaviour {
 		// market, 4 message, 5 gift. Several buttons clicked in one frame each fire. Nothing
 		// happens while cbFunc is null.
 		if (OT.Clicked (btnCatHouse))
-			if (!RuntimeServices.EqualityOperator (cbFunc, null))
+			if (cbFunc != null)
 				cbFunc.Call (new object[] {
 						1,
 						null
 				});
 		if (OT.Clicked (btnCollection))
-			if (!RuntimeServices.EqualityOperator (cbFunc, null))
+			if (cbFunc != null)
 				cbFunc.Call (new object[] {
 						2,
 						null
 				});
 		if (OT.Clicked (btnMarket))
-			if (!RuntimeServices.EqualityOperator (cbFunc, null))
+			if (cbFunc != null)
 				cbFunc.Call (new object[] {
 						3,
 						null
 				});
 		if (OT.Clicked (btnMessage))
-			if (!RuntimeServices.EqualityOperator (cbFunc, null))
+			if (cbFunc != null)
 				cbFunc.Call (new object[] {
 						4,
 						null
 				});
 		if (OT.Clicked (btnGift))
-			if (!RuntimeServices.EqualityOperator (cbFunc, null))
+			if (cbFunc != null)
 				cbFunc.Call (new object[] {
 						5,
 						null

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class ui_Map_Center : MonoBehaviour {
@@ -22,19 +21,19 @@ public class ui_Map_Center : MonoBehaviour {
 		// Codes are 1 advantage, 2 battle, 3 cat house, with 0 as the second argument. Clicks are
 		// ignored while cbFunc is null, and init must run first.
 		if (OT.Clicked (btnAdvantage))
-			if (!RuntimeServices.EqualityOperator (cbFunc, null))
+			if (cbFunc != null)
 				cbFunc.Call (new object[] {
 						1,
 						0
 				});
 		if (OT.Clicked (btnBattle))
-			if (!RuntimeServices.EqualityOperator (cbFunc, null))
+			if (cbFunc != null)
 				cbFunc.Call (new object[] {
 						2,
 						0
 				});
 		if (OT.Clicked (btnCatHouse))
-			if (!RuntimeServices.EqualityOperator (cbFunc, null))
+			if (cbFunc != null)
 				cbFunc.Call (new object[] {
 						3,
 						0

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class ui_Map_Upper : MonoBehaviour {
@@ -152,14 +151,14 @@ public class ui_Map_Upper : MonoBehaviour {
 		}
 
 		if (OT.Clicked (btnSetup))
-			if (!RuntimeServices.EqualityOperator (cbFunc, null))
+			if (cbFunc != null)
 				cbFunc.Call (new object[] {
 						1,
 						null
 				});
 		// Both market shortcuts report the same code 2.
 		if (OT.Clicked (btnMarketAddCoin) || OT.Clicked (btnMarketAddEnergy)) {
-			if (!RuntimeServices.EqualityOperator (cbFunc, null))
+			if (cbFunc != null)
 				cbFunc.Call (new object[] {
 						2,
 						null
@@ -172,7 +171,7 @@ public class ui_Map_Upper : MonoBehaviour {
 		// Example: 125 s gives minutes 2 and seconds 5. A negative timeLeft gives negative
 		// remainders, so the timer is hidden instead.
 		int seconds = timeLeft % 60;
-		int minutes = (int)(timeLeft / 60) % 60;
+		int minutes = (timeLeft / 60) % 60;
 
 		if ((minutes < 0) || (seconds < 0)) {
 			actorMapTimerMinute.setHide ();
