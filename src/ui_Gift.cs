@@ -65,7 +65,6 @@ public class ui_Gift : MonoBehaviour
 
 	public virtual void  init()
 	{
-		ui_Gift self = this;
 		background = OT.ObjectByName("Background_GiftBack") as OTSprite;
 		btnClose = OT.ObjectByName("BTN_CloseGift") as OTSprite;
 		btnConfirm = OT.ObjectByName("BTN_ConfirmGift") as OTSprite;
@@ -74,8 +73,8 @@ public class ui_Gift : MonoBehaviour
 		posHideEnd = uiHandler.transform.position.x + Constants.BASE_SCREEN_WIDTH;
 		// Status is still its default here, not MOVING, so neither handler fires cbFunc during
 		// init.
-		self.onGiftShowFinish();
-		self.onGiftHideFinish();
+		onGiftShowFinish();
+		onGiftHideFinish();
 		Vector3 handlerPos = uiHandler.transform.position;
 		handlerPos.x = posHideStart;
 		uiHandler.transform.position = handlerPos;
@@ -117,12 +116,11 @@ public class ui_Gift : MonoBehaviour
 	/// </summary>
 	public virtual void  setData(UnityScript.Lang.Array data)
 	{
-		ui_Gift self = this;
 		dataList = data;
 		UnityEngine.GameObject newItem = null;
 		int count;
 		int i;
-		self.clearData();
+		clearData();
 		count = dataList.length;
 		for (i = 0; i < count; i++)
 		{
@@ -130,7 +128,7 @@ public class ui_Gift : MonoBehaviour
 			{
 				// Row i is created when the pool length equals i, so pool index and row index stay
 				// equal.
-				self.createGiftItem(i);
+				createGiftItem(i);
 			}
 			GiftDictData newData = dataList[i] as GiftDictData;
 			newItem = giftItemPool[i] as UnityEngine.GameObject;
@@ -185,7 +183,7 @@ public class ui_Gift : MonoBehaviour
 		if (status == Constants.UI_STATUS_MOVING)
 		{
 			status = Constants.UI_STATUS_STANDBY;
-			if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(cbFunc, null))
+			if (cbFunc != null)
 			{
 				cbFunc.Call(new object[]{1, 0});
 			}
@@ -209,7 +207,7 @@ public class ui_Gift : MonoBehaviour
 		if (status == Constants.UI_STATUS_MOVING)
 		{
 			status = Constants.UI_STATUS_CLOSE;
-			if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(cbFunc, null))
+			if (cbFunc != null)
 			{
 				cbFunc.Call(new object[]{2, 0});
 			}
@@ -225,7 +223,7 @@ public class ui_Gift : MonoBehaviour
 				return ;
 			}
 			// Close is refused mid-slide but, unlike confirm, needs no selection.
-			if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(cbFunc, null))
+			if (cbFunc != null)
 			{
 				cbFunc.Call(new object[]{0, 0});
 			}
@@ -241,7 +239,7 @@ public class ui_Gift : MonoBehaviour
 			{
 				return ;
 			}
-			if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(cbFunc, null))
+			if (cbFunc != null)
 			{
 				cbFunc.Call(new object[]{3, currentSelectIndex});
 			}

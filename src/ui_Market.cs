@@ -152,11 +152,11 @@ public class ui_Market : MonoBehaviour {
 			// rows, and longer lists reuse earlier ones.
 			if( i >= marketItemPool.length ) createMarketItem(i);
 			
-			MarketDictData obj = dataList[i] as MarketDictData; 
+			MarketDictData marketData = dataList[i] as MarketDictData; 
 			goTemp = marketItemPool[i] as GameObject;
 			goTemp.transform.localScale = new Vector3(1, 1, goTemp.transform.localScale.z);
 			
-			(goTemp.GetComponent(typeof(ui_MarketUnit)) as ui_MarketUnit).setData(i, obj);
+			(goTemp.GetComponent(typeof(ui_MarketUnit)) as ui_MarketUnit).setData(i, marketData);
 			
 			int tx = 0;
 			goTemp.transform.position = new Vector3(tx, goTemp.transform.position.y, goTemp.transform.position.z);
@@ -313,8 +313,7 @@ public class ui_Market : MonoBehaviour {
 			status = Constants.UI_STATUS_STANDBY;
 			// Callback codes used by this class: 0 close pressed, 1 show finished, 2 hide
 			// finished, 3 buy (second argument is the market id), 4 code redemption pressed.
-			Boo.Lang.ICallable obj = cbFunc;
-			if( obj != null ) obj.Call(new object[]{1, 0});
+			if( cbFunc != null ) cbFunc.Call(new object[]{1, 0});
 		}
 	}
 	
@@ -332,8 +331,7 @@ public class ui_Market : MonoBehaviour {
 	private void onMarketHideFinish(){
 		if( status == Constants.UI_STATUS_MOVING ){		
 			status = Constants.UI_STATUS_CLOSE;
-			Boo.Lang.ICallable obj = cbFunc;
-			if( obj != null )  obj.Call(new object[]{2, 0});
+			if( cbFunc != null ) cbFunc.Call(new object[]{2, 0});
 		}
 	}
 	
@@ -343,8 +341,7 @@ public class ui_Market : MonoBehaviour {
 			// rest of Update for that frame.
 			if( status == Constants.UI_STATUS_MOVING ) return;
 			
-			Boo.Lang.ICallable obj = cbFunc;
-			if( obj != null ) obj.Call(new object[]{0, 0});
+			if( cbFunc != null ) cbFunc.Call(new object[]{0, 0});
 		}
 		
 		
@@ -386,8 +383,8 @@ public class ui_Market : MonoBehaviour {
 					go = showItemList[i] as GameObject;
 					// Moves every row by the pointer's vertical travel since the last frame; for
 					// example, a pointer moving from 100 to 130 raises each row by 30 units.
-					float yyy = go.transform.position.y - ( mouseStartY - Input.mousePosition.y );
-					go.transform.position = new Vector3(go.transform.position.x, yyy, go.transform.position.z);
+					float newY = go.transform.position.y - ( mouseStartY - Input.mousePosition.y );
+					go.transform.position = new Vector3(go.transform.position.x, newY, go.transform.position.z);
 				}
 				// Resetting the start point each frame makes the next frame move the rows by that
 				// frame's travel only, not the running total.
@@ -402,8 +399,8 @@ public class ui_Market : MonoBehaviour {
 				
 				for(i=0; i<showItemList.length; i++){
 					go = showItemList[i] as GameObject;
-					float yy = go.transform.position.y - ( mouseStartY - Input.mousePosition.y );
-					go.transform.position = new Vector3(go.transform.position.x, yy, go.transform.position.z);
+					float newY = go.transform.position.y - ( mouseStartY - Input.mousePosition.y );
+					go.transform.position = new Vector3(go.transform.position.x, newY, go.transform.position.z);
 				}
 				mouseStartY = (int)Input.mousePosition.y;
 			}
@@ -455,8 +452,7 @@ public class ui_Market : MonoBehaviour {
 		}
 		
 		if( OT.Clicked(btnReedonCode) ){
-			Boo.Lang.ICallable obj = cbFunc;
-			if( obj != null) obj.Call(new object[]{4, 0});
+			if( cbFunc != null ) cbFunc.Call(new object[]{4, 0});
 		}
 		
 	}
@@ -468,12 +464,11 @@ public class ui_Market : MonoBehaviour {
 		if( cmd == 1 ){
 			// Index is the row position given in setData, so it matches the current dataList as
 			// long as setData has not run again since.
-			MarketDictData obj = dataList[index] as MarketDictData;
+			MarketDictData marketData = dataList[index] as MarketDictData;
 			
-			Debug.Log("BUY ITEM " + obj.marketId);
+			Debug.Log("BUY ITEM " + marketData.marketId);
 			
-			Boo.Lang.ICallable cbf = cbFunc;
-			if( cbf != null ) cbf.Call(new object[]{3, obj.marketId});
+			if( cbFunc != null ) cbFunc.Call(new object[]{3, marketData.marketId});
 		}
 	}
 	
