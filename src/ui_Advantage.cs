@@ -122,14 +122,14 @@ public class ui_Advantage  : MonoBehaviour  {
 		
 		
 		// weather by hour of day
-		int n = System.DateTime.Now.Hour;				
+		int hour = System.DateTime.Now.Hour;				
 		// Hour is local device time: 0-5 shadow, 6-11 sunny, 12-17 rain, 18-23 snow; a cat whose
 		// weather matches gains 10 extra distance per step.
-		if(n < 6)
+		if(hour < 6)
 		    DataStore.currentAdvWeather = Constants.CAT_WEATHER_SHADOW;
-		else if(n >= 6 && n < 12)
+		else if(hour >= 6 && hour < 12)
 		    DataStore.currentAdvWeather = Constants.CAT_WEATHER_SUNNY;
-		else if(n >= 12 && n < 18)
+		else if(hour >= 12 && hour < 18)
 			DataStore.currentAdvWeather = Constants.CAT_WEATHER_RAIN;
 		else 
 			DataStore.currentAdvWeather = Constants.CAT_WEATHER_SNOW;
@@ -142,13 +142,13 @@ public class ui_Advantage  : MonoBehaviour  {
 		
 		// Stage index is distance in blocks of 500, e.g. 12,400 / 500 = 24 loads stage 24; 30 to
 		// 39 all load 30 and 40 or more load 31, so no index above 31 is ever requested.
-		int nn =  DataStore.userCollectCatData.currentDistance  /  500;
-		if(nn >= 40)
+		int stageIndex =  DataStore.userCollectCatData.currentDistance  /  500;
+		if(stageIndex >= 40)
 			DataStore.loadStageData(31);
-		else if(nn >= 30)
+		else if(stageIndex >= 30)
 			DataStore.loadStageData(30);
 		else 
-			DataStore.loadStageData(nn);
+			DataStore.loadStageData(stageIndex);
 		
 		
 		// Type 5 is the idle prompt; setData is also called mid-adventure, so this overwrites any

@@ -1,7 +1,5 @@
 using System;
 
-using Boo.Lang.Runtime;
-
 using UnityEngine;
 
 /// <summary>
@@ -75,8 +73,8 @@ public class ui_AdvantageResult : MonoBehaviour
 		// Moves the panel down by one screen height, so a repeated init call moves it down again.
 		float y = uiHandler.transform.position.y - Constants.BASE_SCREEN_HEIGHT;
 		Vector3 position = uiHandler.transform.position;
-		float result3 = position.y = y;
-		Vector3 vector3 = uiHandler.transform.position = position;
+		position.y = y;
+		uiHandler.transform.position = position;
 	}
 
 	public virtual void resetData()
@@ -129,17 +127,13 @@ public class ui_AdvantageResult : MonoBehaviour
 	{
 		// Close calls cbFunc with 0 and share calls it with 1; with no callback set, clicks are
 		// ignored.
-		if (OT.Clicked(btnClose) && !RuntimeServices.EqualityOperator(cbFunc, null))
+		if (OT.Clicked(btnClose) && cbFunc != null)
 		{
-			Boo.Lang.ICallable callable = cbFunc;
-			object[] args = new object[1] { 0 };
-			callable.Call(args);
+			cbFunc.Call(new object[] { 0 });
 		}
-		if (OT.Clicked(btnShare) && !RuntimeServices.EqualityOperator(cbFunc, null))
+		if (OT.Clicked(btnShare) && cbFunc != null)
 		{
-			Boo.Lang.ICallable callable = cbFunc;
-			object[] args = new object[1] { 1 };
-			callable.Call(args);
+			cbFunc.Call(new object[] { 1 });
 		}
 	}
 
@@ -269,9 +263,9 @@ public class ui_AdvantageResult : MonoBehaviour
 				// The new uid is one more than the uid of the last cat in the list. With an empty
 				// list, Count - 1 is -1 and this index throws.
 				UserHouseCatDataUnit userHouseCatDataUnit = (UserHouseCatDataUnit)DataStore.userCollectCatData.userHouseCatDataList[DataStore.userCollectCatData.userHouseCatDataList.Count - 1];
-				int num = userHouseCatDataUnit.catUid;
+				int lastUid = userHouseCatDataUnit.catUid;
 				userHouseCatDataUnit = new UserHouseCatDataUnit();
-				userHouseCatDataUnit.catUid = num + 1;
+				userHouseCatDataUnit.catUid = lastUid + 1;
 				userHouseCatDataUnit.catId = 10000;
 				userHouseCatDataUnit.catName = "白喵";
 				DataStore.userCollectCatData.userHouseCatDataList.Add(userHouseCatDataUnit);

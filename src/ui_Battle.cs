@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 using UnityEngine;
 using UnityFB;
@@ -347,14 +346,13 @@ public class ui_Battle : MonoBehaviour {
                 // The rows are cleared before the slide-out so none stay visible during it.
                 clearData();
                 status = Constants.UI_STATUS_MOVING;
-                GameObject invitationTarget = uiBattleInvitation;
                 Hash invitationArgs = new Hash();
                 invitationArgs.Add("x",posHideEnd);
                 invitationArgs.Add("time",0.5f);
                 invitationArgs.Add("easetype","easeOutCubic");
                 invitationArgs.Add("oncomplete","onModeHideFinish");
                 invitationArgs.Add("oncompletetarget",this.gameObject);
-                iTween.MoveTo(invitationTarget,invitationArgs);
+                iTween.MoveTo(uiBattleInvitation,invitationArgs);
                 // OT.Clicked checks these references, so they are pointed back at the rank sheet's
                 // background and close button. Otherwise the closed sheet's objects would still
                 // receive clicks.
@@ -364,14 +362,13 @@ public class ui_Battle : MonoBehaviour {
             else if (currentSheet == 3) {
                 clearData();
                 status = Constants.UI_STATUS_MOVING;
-                GameObject resultTarget = uiBattleResult;
                 Hash resultArgs = new Hash();
                 resultArgs.Add("x",posHideEnd);
                 resultArgs.Add("time",0.5f);
                 resultArgs.Add("easetype","easeOutCubic");
                 resultArgs.Add("oncomplete","onModeHideFinish");
                 resultArgs.Add("oncompletetarget",this.gameObject);
-                iTween.MoveTo(resultTarget,resultArgs);
+                iTween.MoveTo(uiBattleResult,resultArgs);
                 background = OT.ObjectByName("Background_BattleRankBack") as OTSprite;
                 btnCloseBattle = OT.ObjectByName("BTN_CloseBattleRank") as OTSprite;
             }
@@ -394,14 +391,13 @@ public class ui_Battle : MonoBehaviour {
             Vector3 invitationPos = uiBattleInvitation.transform.position;
             invitationPos.x = posHideStart;
             uiBattleInvitation.transform.position = invitationPos;
-            GameObject showInvitationTarget = uiBattleInvitation;
             Hash showInvitationArgs = new Hash();
             showInvitationArgs.Add("x",posShow);
             showInvitationArgs.Add("time",0.5f);
             showInvitationArgs.Add("easetype","easeOutCubic");
             showInvitationArgs.Add("oncomplete","onModeShowFinish");
             showInvitationArgs.Add("oncompletetarget",this.gameObject);
-            iTween.MoveTo(showInvitationTarget,showInvitationArgs);
+            iTween.MoveTo(uiBattleInvitation,showInvitationArgs);
             // While a sheet is open, drag starts and close clicks are taken from its own
             // background and close button.
             background = OT.ObjectByName("Background_BattleInvitationBack") as OTSprite;
@@ -423,14 +419,13 @@ public class ui_Battle : MonoBehaviour {
             Vector3 resultPos = uiBattleResult.transform.position;
             resultPos.x = posHideStart;
             uiBattleResult.transform.position = resultPos;
-            GameObject showResultTarget = uiBattleResult;
             Hash showResultArgs = new Hash();
             showResultArgs.Add("x",posShow);
             showResultArgs.Add("time",0.5f);
             showResultArgs.Add("easetype","easeOutCubic");
             showResultArgs.Add("oncomplete","onModeShowFinish");
             showResultArgs.Add("oncompletetarget",this.gameObject);
-            iTween.MoveTo(showResultTarget,showResultArgs);
+            iTween.MoveTo(uiBattleResult,showResultArgs);
             background = OT.ObjectByName("Background_BattleResultBack") as OTSprite;
             btnCloseBattle = OT.ObjectByName("BTN_CloseBattleResult") as OTSprite;
         }
@@ -518,9 +513,9 @@ public class ui_Battle : MonoBehaviour {
             // the player must wait.
             if (DataStore.updateFriendSendChallengeTime(senderId)) {
                 int stageIndex = UnityEngine.Random.Range(0,DataStore.gameStageDataList.length);
-                int randomValue = UnityEngine.Random.Range(0,3);
+                int stagePercent = UnityEngine.Random.Range(0,3);
                 if (cbFunc != null) {
-                    cbFunc.Call(new object[]{3,senderId,stageIndex,randomValue});
+                    cbFunc.Call(new object[]{3,senderId,stageIndex,stagePercent});
                 }
             }
             else {
@@ -533,15 +528,15 @@ public class ui_Battle : MonoBehaviour {
             string battleData = itemData.data;
             // The data is two integers separated by a comma. For example, "12,3" gives 12 and 3.
             // If there is no comma, IndexOf returns -1 and Substring throws.
-            int firstValue = UnityBuiltins.parseInt(battleData.Substring(0,battleData.IndexOf(",")));
+            int stageId = UnityBuiltins.parseInt(battleData.Substring(0,battleData.IndexOf(",")));
             battleData = battleData.Substring(battleData.IndexOf(",") + 1);
-            int secondValue = UnityBuiltins.parseInt(battleData);
+            int stagePercent = UnityBuiltins.parseInt(battleData);
             DataStore.currentChallengePvpId = itemData.pvpId;
             // The accepted invitation is removed from the stored messages at the entry's itemIndex
             // before the callback receives code 4.
             DataStore.userMessageData.userMessageList.RemoveAt(itemData.itemIndex);
             if (cbFunc != null) {
-                cbFunc.Call(new object[]{4,senderId,firstValue,secondValue});
+                cbFunc.Call(new object[]{4,senderId,stageId,stagePercent});
             }
         }
     }
