@@ -62,7 +62,6 @@ public class ui_FacebookLogin : MonoBehaviour
 
 	public virtual void init()
 	{
-		ui_FacebookLogin uiFacebookLogin = this;
 		iconMask = OT.ObjectByName("Background_Mask") as OTSprite;
 		btnCloseFacebook = OT.ObjectByName("BTN_CloseFacebookLogin") as OTSprite;
 		btnLoginFacebook = OT.ObjectByName("BTN_LoginFacebook") as OTSprite;
@@ -75,14 +74,11 @@ public class ui_FacebookLogin : MonoBehaviour
 		posHide = uiHandler.transform.position.y - Constants.BASE_SCREEN_HEIGHT * 1.1f;
 		// Both finish handlers are called while status is not MOVING, so they do nothing here;
 		// status stays at its default until the first show or hide.
-		uiFacebookLogin.onFacebookLoginShowFinish();
-		uiFacebookLogin.onFacebookLoginHideFinish();
-		float hideY = posHide;
+		onFacebookLoginShowFinish();
+		onFacebookLoginHideFinish();
 		Vector3 position = uiHandler.transform.position;
-		Vector3 scratch = default(Vector3);
-		position.y = (scratch.y = hideY);
-		Vector3 newPosition = position;
-		uiHandler.transform.position = newPosition;
+		position.y = posHide;
+		uiHandler.transform.position = position;
 		currentInput = 0;
 		currentAlpha = 0f;
 		targetAlpha = 0f;
@@ -113,15 +109,11 @@ public class ui_FacebookLogin : MonoBehaviour
 			return;
 		}
 		status = Constants.UI_STATUS_MOVING;
-		float hideY = posHide;
 		Vector3 position = uiHandler.transform.position;
-		Vector3 scratch = default(Vector3);
 		// Starts from the hidden position every time, so the slide-in always covers the full
 		// distance even if the panel was left elsewhere.
-		position.y = (scratch.y = hideY);
-		Vector3 newPosition = position;
-		uiHandler.transform.position = newPosition;
-		GameObject gameObject = uiHandler;
+		position.y = posHide;
+		uiHandler.transform.position = position;
 		Hashtable hashtable = new Hashtable();
 		hashtable.Add("y", posShow);
 		hashtable.Add("time", 0.5f);
@@ -130,7 +122,7 @@ public class ui_FacebookLogin : MonoBehaviour
 		// STANDBY transition and the callback.
 		hashtable.Add("oncomplete", "onFacebookLoginShowFinish");
 		hashtable.Add("oncompletetarget", this.gameObject);
-		iTween.MoveTo(gameObject, hashtable);
+		iTween.MoveTo(uiHandler, hashtable);
 		currentAlpha = 0f;
 		targetAlpha = 0.5f;
 	}
@@ -156,14 +148,13 @@ public class ui_FacebookLogin : MonoBehaviour
 			return;
 		}
 		status = Constants.UI_STATUS_MOVING;
-		GameObject gameObject = uiHandler;
 		Hashtable hashtable = new Hashtable();
 		hashtable.Add("y", posHide);
 		hashtable.Add("time", 0.5f);
 		hashtable.Add("easetype", "easeInOutBack");
 		hashtable.Add("oncomplete", "onFacebookLoginHideFinish");
 		hashtable.Add("oncompletetarget", this.gameObject);
-		iTween.MoveTo(gameObject, hashtable);
+		iTween.MoveTo(uiHandler, hashtable);
 		currentAlpha = 0.5f;
 		targetAlpha = 0f;
 	}
@@ -265,9 +256,9 @@ public class ui_FacebookLogin : MonoBehaviour
 				while (enumerator.MoveNext())
 				{
 					ch = RuntimeServices.UnboxChar(enumerator.Current);
-					if (ch != "\b"[0])
+					if (ch != '\b')
 					{
-						szAccount = RuntimeServices.op_Addition(szAccount, ch);
+						szAccount = szAccount + ch;
 						UnityRuntimeServices.Update(enumerator, ch);
 					}
 					else if (szAccount.Length > 0)
@@ -282,9 +273,9 @@ public class ui_FacebookLogin : MonoBehaviour
 				while (passwordEnumerator.MoveNext())
 				{
 					ch = RuntimeServices.UnboxChar(passwordEnumerator.Current);
-					if (ch != "\b"[0])
+					if (ch != '\b')
 					{
-						szPassword = RuntimeServices.op_Addition(szPassword, ch);
+						szPassword = szPassword + ch;
 						UnityRuntimeServices.Update(passwordEnumerator, ch);
 					}
 					else if (szPassword.Length > 0)
@@ -313,17 +304,16 @@ public class ui_FacebookLogin : MonoBehaviour
 		textPassword.text = string.Empty;
 		for (int i = 0; i < szPassword.Length; i++)
 		{
-			textPassword.text = RuntimeServices.op_Addition(textPassword.text, "*");
+			textPassword.text = textPassword.text + "*";
 		}
 	}
 
 	public virtual void onInitFBConnect()
 	{
-		ui_FacebookLogin uiFacebookLogin = this;
 		FB.Connect(Constants.FACEBOOK_APP_ID, "publish_actions", onFBConnect);
 		// The same frame counter covers connect and login; each FB callback stops it, and a new
 		// start resets the count to zero.
-		uiFacebookLogin.startTimer();
+		startTimer();
 	}
 
 	public virtual void fbLogout()
@@ -333,8 +323,7 @@ public class ui_FacebookLogin : MonoBehaviour
 
 	private void onFBConnect(FBResponse response)
 	{
-		ui_FacebookLogin uiFacebookLogin = this;
-		uiFacebookLogin.stopTimer();
+		stopTimer();
 		if (!string.IsNullOrEmpty(response.error))
 		{
 			FB.Logout(onFBLogout);
@@ -342,7 +331,7 @@ public class ui_FacebookLogin : MonoBehaviour
 		// Runs even after an error and a requested logout, so the branch below still follows
 		// whatever status the library reports.
 		FBLoginStatus loginStatus = FB.GetLoginStatus();
-		Debug.Log(RuntimeServices.op_Addition("CONNECT SUCCESS, LoginStatus = ", loginStatus));
+		Debug.Log("CONNECT SUCCESS, LoginStatus = " + loginStatus);
 		if (loginStatus == FBLoginStatus.Unknown)
 		{
 			Debug.Log("--Waiting for Login--");
@@ -368,8 +357,7 @@ public class ui_FacebookLogin : MonoBehaviour
 
 	private void onFBLogin(FBResponse response)
 	{
-		ui_FacebookLogin uiFacebookLogin = this;
-		uiFacebookLogin.stopTimer();
+		stopTimer();
 		if (!string.IsNullOrEmpty(response.error))
 		{
 			Debug.Log("LOGIN_ERROR");
@@ -424,7 +412,7 @@ public class ui_FacebookLogin : MonoBehaviour
 
 	private void onFBLogout(FBResponse response)
 	{
-		Debug.Log(RuntimeServices.op_Addition("LOGOUT ", Constants.FACEBOOK_APP_ID));
+		Debug.Log("LOGOUT " + Constants.FACEBOOK_APP_ID);
 	}
 
 	private void onFBProfile(FBResponse response)
@@ -444,12 +432,12 @@ public class ui_FacebookLogin : MonoBehaviour
 		if (json["id"] != null)
 		{
 			DataStore.userProfileData.fbId = (string)json["id"];
-			Debug.Log(RuntimeServices.op_Addition("SET FB ID = ", DataStore.userProfileData.fbId));
+			Debug.Log("SET FB ID = " + DataStore.userProfileData.fbId);
 		}
 		if (json["name"] != null)
 		{
 			DataStore.userProfileData.fbName = (string)json["name"];
-			Debug.Log(RuntimeServices.op_Addition("SET FB NAME = ", DataStore.userProfileData.fbName));
+			Debug.Log("SET FB NAME = " + DataStore.userProfileData.fbName);
 		}
 		DataStore.userProfileData.SaveData();
 		FB.API("/me/friends", onFBFriendList);
@@ -457,7 +445,6 @@ public class ui_FacebookLogin : MonoBehaviour
 
 	private void onFBFriendList(FBResponse response)
 	{
-		ui_FacebookLogin uiFacebookLogin = this;
 		if (!string.IsNullOrEmpty(response.error) || string.IsNullOrEmpty(response.result))
 		{
 			Debug.Log("FRIENDLIST ERROR");
@@ -473,7 +460,7 @@ public class ui_FacebookLogin : MonoBehaviour
 		int count = json["data"].Count;
 		for (int i = 0; i < count; i++)
 		{
-			if (!uiFacebookLogin.checkFriendExist((string)json["data"][i]["id"]))
+			if (!checkFriendExist((string)json["data"][i]["id"]))
 			{
 				UserFriendData friendData = new UserFriendData()
 				{
@@ -509,9 +496,8 @@ public class ui_FacebookLogin : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(UserFriendData));
 			}
 			UserFriendData friendData = (UserFriendData)current;
-			UserFriendData friend = friendData;
 			UnityRuntimeServices.Update(enumerator, friendData);
-			if (friend.id == fbId)
+			if (friendData.id == fbId)
 			{
 				return true;
 			}
