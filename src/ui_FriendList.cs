@@ -1,6 +1,5 @@
 using System;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [System.Serializable]
@@ -177,37 +176,37 @@ public class ui_FriendList : MonoBehaviour
 	{
 		// Child objects are named with the item index appended, and Update later finds each check
 		// button by that name, so the names must stay unique per index.
-		GameObject gameObject = new GameObject(RuntimeServices.op_Addition(OBJECT_NAME_MAIN, index.ToString()));
-		gameObject.transform.parent = uiHandler.transform;
-		GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
-		gameObject2.transform.parent = gameObject.transform;
-		OTSprite oTSprite = (OTSprite)gameObject2.GetComponent(typeof(OTSprite));
-		oTSprite.name = RuntimeServices.op_Addition(OBJECT_NAME_BTN_CHECK, index.ToString());
-		GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
-		gameObject3.transform.parent = gameObject.transform;
-		oTSprite = (OTSprite)gameObject3.GetComponent(typeof(OTSprite));
-		oTSprite.name = RuntimeServices.op_Addition(OBJECT_NAME_ICON_BACKGROUND, index.ToString());
-		GameObject gameObject4 = (GameObject)UnityEngine.Object.Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
-		gameObject4.transform.parent = gameObject.transform;
-		oTSprite = (OTSprite)gameObject4.GetComponent(typeof(OTSprite));
-		oTSprite.name = RuntimeServices.op_Addition(OBJECT_NAME_ICON_IMAGE, index.ToString());
-		GameObject gameObject5 = (GameObject)UnityEngine.Object.Instantiate(textPrefab, Vector3.zero, Quaternion.identity);
-		gameObject5.name = RuntimeServices.op_Addition(OBJECT_NAME_TEXT_SENDER, index.ToString());
-		gameObject5.transform.parent = gameObject.transform;
-		TextMesh textMesh = (TextMesh)gameObject5.GetComponent(typeof(TextMesh));
+		GameObject root = new GameObject(OBJECT_NAME_MAIN + index.ToString());
+		root.transform.parent = uiHandler.transform;
+		GameObject btnCheck = (GameObject)UnityEngine.Object.Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
+		btnCheck.transform.parent = root.transform;
+		OTSprite sprite = (OTSprite)btnCheck.GetComponent(typeof(OTSprite));
+		sprite.name = OBJECT_NAME_BTN_CHECK + index.ToString();
+		GameObject iconBackground = (GameObject)UnityEngine.Object.Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
+		iconBackground.transform.parent = root.transform;
+		sprite = (OTSprite)iconBackground.GetComponent(typeof(OTSprite));
+		sprite.name = OBJECT_NAME_ICON_BACKGROUND + index.ToString();
+		GameObject iconImage = (GameObject)UnityEngine.Object.Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
+		iconImage.transform.parent = root.transform;
+		sprite = (OTSprite)iconImage.GetComponent(typeof(OTSprite));
+		sprite.name = OBJECT_NAME_ICON_IMAGE + index.ToString();
+		GameObject textSender = (GameObject)UnityEngine.Object.Instantiate(textPrefab, Vector3.zero, Quaternion.identity);
+		textSender.name = OBJECT_NAME_TEXT_SENDER + index.ToString();
+		textSender.transform.parent = root.transform;
+		TextMesh textMesh = (TextMesh)textSender.GetComponent(typeof(TextMesh));
 		textMesh.text = "Sender Name";
 		textMesh.characterSize = 2f;
-		Vector3 position = gameObject5.transform.position;
+		Vector3 position = textSender.transform.position;
 		position.x = -60f;
-		gameObject5.transform.position = position;
-		position = gameObject5.transform.position;
+		textSender.transform.position = position;
+		position = textSender.transform.position;
 		position.y = 0f;
-		gameObject5.transform.position = position;
-		position = gameObject5.transform.position;
+		textSender.transform.position = position;
+		position = textSender.transform.position;
 		position.z = -3f;
-		gameObject5.transform.position = position;
-		gameObject.AddComponent(typeof(ui_FriendListUnit));
-		friendListItemPool.push(gameObject);
+		textSender.transform.position = position;
+		root.AddComponent(typeof(ui_FriendListUnit));
+		friendListItemPool.push(root);
 	}
 	private void sendRequest()
 	{
@@ -260,7 +259,7 @@ public class ui_FriendList : MonoBehaviour
 						userMessageUnit.type = Constants.WEB_MSG_CMD_SEND_GIFT;
 						userMessageUnit.check = 1;
 						userMessageUnit.sender = text;
-						userMessageUnit.data = RuntimeServices.op_Addition(RuntimeServices.op_Addition(currentGiftId.ToString(), ","), currentGiftQuantity.ToString());
+						userMessageUnit.data = currentGiftId.ToString() + "," + currentGiftQuantity.ToString();
 						DataStore.userMessageData.userMessageList.Add(userMessageUnit);
 						userMessageUnit = new UserMessageUnit();
 						text = string.Empty;
@@ -284,7 +283,7 @@ public class ui_FriendList : MonoBehaviour
 			else if (currentListType == 2)
 			{
 				userMessageUnit.type = Constants.WEB_MSG_CMD_SEND_GIFT;
-				userMessageUnit.data = RuntimeServices.op_Addition(RuntimeServices.op_Addition(currentGiftId.ToString(), ","), currentGiftQuantity.ToString());
+				userMessageUnit.data = currentGiftId.ToString() + "," + currentGiftQuantity.ToString();
 			}
 			userMessageUnit.check = 1;
 			// Each id appended below the limit of fifty is followed by a comma, so the leftover
@@ -331,14 +330,13 @@ public class ui_FriendList : MonoBehaviour
 		Vector3 position = uiHandler.transform.position;
 		position.x = posHideStart;
 		uiHandler.transform.position = position;
-		GameObject gameObject = uiHandler;
 		Hash hash = new Hash();
 		hash.Add("x", posShow);
 		hash.Add("time", 0.5f);
 		hash.Add("easetype", "easeOutCubic");
 		hash.Add("oncomplete", "onFriendListShowFinish");
 		hash.Add("oncompletetarget", this.gameObject);
-		iTween.MoveTo(gameObject, hash);
+		iTween.MoveTo(uiHandler, hash);
 	}
 	private void onFriendListShowFinish()
 	{
@@ -360,14 +358,13 @@ public class ui_FriendList : MonoBehaviour
 			return;
 		}
 		status = Constants.UI_STATUS_MOVING;
-		GameObject gameObject = uiHandler;
 		Hash hash = new Hash();
 		hash.Add("x", posHideEnd);
 		hash.Add("time", 0.5f);
 		hash.Add("easetype", "easeOutCubic");
 		hash.Add("oncomplete", "onFriendListHideFinish");
 		hash.Add("oncompletetarget", this.gameObject);
-		iTween.MoveTo(gameObject, hash);
+		iTween.MoveTo(uiHandler, hash);
 	}
 	private void onFriendListHideFinish()
 	{
@@ -420,7 +417,7 @@ public class ui_FriendList : MonoBehaviour
 		// follow bIsCheckAll, which item clicks can change too.
 		if (bIsCheckAll)
 		{
-			iconCheckAllStatus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR, ICON_ITEM_CHECK_TRUE));
+			iconCheckAllStatus.image = (Texture)Resources.Load(RES_DIR + ICON_ITEM_CHECK_TRUE);
 			Vector2 size = iconCheckAllStatus.size;
 			size.y = 20f;
 			iconCheckAllStatus.size = size;
@@ -430,7 +427,7 @@ public class ui_FriendList : MonoBehaviour
 		}
 		else
 		{
-			iconCheckAllStatus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR, ICON_ITEM_CHECK_FALSE));
+			iconCheckAllStatus.image = (Texture)Resources.Load(RES_DIR + ICON_ITEM_CHECK_FALSE);
 			Vector2 size2 = iconCheckAllStatus.size;
 			size2.y = 20f;
 			iconCheckAllStatus.size = size2;
@@ -525,10 +522,10 @@ public class ui_FriendList : MonoBehaviour
 			shownScale = gameObject.transform.localScale;
 			shownScale.x = 1f;
 			gameObject.transform.localScale = shownScale;
-			OTSprite oTSprite = (OTSprite)OT.ObjectByName(RuntimeServices.op_Addition(OBJECT_NAME_BTN_CHECK, i.ToString()));
-			Vector2 buttonPosition = oTSprite.position;
+			OTSprite btnCheck = (OTSprite)OT.ObjectByName(OBJECT_NAME_BTN_CHECK + i.ToString());
+			Vector2 buttonPosition = btnCheck.position;
 			buttonPosition.x = -177f;
-			oTSprite.position = buttonPosition;
+			btnCheck.position = buttonPosition;
 		}
 	}
 	private void onFriendListListItemResponse(int cmd, int index)
