@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 /// <summary>
 /// One row of the battle list. setData lays out the sprites and texts of row N, and Update spins
 /// the loading picture and reports taps on the action button.
@@ -44,12 +43,11 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
         currentIndex = index;
         // Scene objects are found by base name plus row index, so index 3 looks up
         // "ICON_BattleItemRankIcon3". Each row needs its own set of objects named this way.
-        OTSprite rankicon = (OTSprite )OT.ObjectByName(((string)(OBJECT_NAME_ICON_RANK + currentIndex.ToString())));
-        OTSprite rankicon_bg = (OTSprite )OT.ObjectByName(((string)(OBJECT_NAME_ICON_RANK_BG + currentIndex.ToString())));
+        OTSprite rankicon = (OTSprite)OT.ObjectByName(OBJECT_NAME_ICON_RANK + currentIndex.ToString());
+        OTSprite rankicon_bg = (OTSprite)OT.ObjectByName(OBJECT_NAME_ICON_RANK_BG + currentIndex.ToString());
         ((OTSprite )rankicon).position = new UnityEngine.Vector2(-180, rankicon.position.y);
         ((OTSprite )rankicon).position = new UnityEngine.Vector2(rankicon.position.x, 0);
-        int _switch11 = type;
-        switch(_switch11)
+        switch(type)
         {
         case 1:
             ((OTSprite )rankicon).depth = 4;
@@ -57,7 +55,7 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
             // loads "UI/Battle/rank7". Rank 10 and above hides the badge and its background.
             if (data.rank < 10)
             {
-                (rankicon).image = ((UnityEngine.Texture )UnityEngine.Resources.Load((((string)(RES_BATTLE_DIR + "rank")) + data.rank.ToString())));
+                rankicon.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + "rank" + data.rank.ToString());
                 ((OTSprite )rankicon).size = new UnityEngine.Vector2((float )18.5, rankicon.size.y);
                 ((OTSprite )rankicon).size = new UnityEngine.Vector2(rankicon.size.x, (float )27.5);
                 rankicon.alpha = (float )1;
@@ -65,7 +63,7 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
                 // "UI/Battle/rank2bg".
                 if (data.rank <= 3)
                 {
-                    (rankicon_bg).image = ((UnityEngine.Texture )UnityEngine.Resources.Load((((string)(((string)(RES_BATTLE_DIR + "rank")) + data.rank.ToString())) + "bg")));
+                    rankicon_bg.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + "rank" + data.rank.ToString() + "bg");
                     ((OTSprite )rankicon_bg).position = new UnityEngine.Vector2(-180, rankicon_bg.position.y);
                     ((OTSprite )rankicon_bg).position = new UnityEngine.Vector2(rankicon_bg.position.x, -7);
                     ((OTSprite )rankicon_bg).size = new UnityEngine.Vector2(45, rankicon_bg.size.y);
@@ -97,21 +95,20 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
             ((OTSprite )rankicon).depth = -5;
             break;
         }
-        triggerIcon = (OTSprite )OT.ObjectByName(((string)(OBJECT_NAME_BTN_ACTION + currentIndex.ToString())));
+        triggerIcon = (OTSprite)OT.ObjectByName(OBJECT_NAME_BTN_ACTION + currentIndex.ToString());
         ((OTSprite )triggerIcon).position = new UnityEngine.Vector2(165, triggerIcon.position.y);
         ((OTSprite )triggerIcon).position = new UnityEngine.Vector2(triggerIcon.position.x, 0);
-        int _switch12 = type;
-        switch(_switch12)
+        switch(type)
         {
         case 1:
-            (triggerIcon).image = ((UnityEngine.Texture )UnityEngine.Resources.Load((((string)(RES_BATTLE_DIR + ICON_ITEM_BATTLE)))));
+            triggerIcon.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + ICON_ITEM_BATTLE);
             ((OTSprite )triggerIcon).size = new UnityEngine.Vector2(triggerIcon.size.x, 74);
             ((OTSprite )triggerIcon).size = new UnityEngine.Vector2(triggerIcon.size.y, triggerIcon.size.y);
             ((OTSprite )triggerIcon).depth = 5;
             ((OTSprite )triggerIcon).registerInput = true;
             break;
         case 2:
-            (triggerIcon).image = ((UnityEngine.Texture )UnityEngine.Resources.Load((((string)(RES_BATTLE_DIR + ICON_ITEM_BATTLE)))));
+            triggerIcon.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + ICON_ITEM_BATTLE);
             ((OTSprite )triggerIcon).size = new UnityEngine.Vector2(triggerIcon.size.x, 74);
             ((OTSprite )triggerIcon).size = new UnityEngine.Vector2(triggerIcon.size.y, triggerIcon.size.y);
             ((OTSprite )triggerIcon).depth = -4;
@@ -120,17 +117,16 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
         case 3:
             // result 0 means draw, 1 win and 2 lose. Any other value leaves the image from the
             // earlier use of this row.
-            int _switch13 = data.result;
-            switch(_switch13)
+            switch(data.result)
             {
             case 0:
-                (triggerIcon).image = ((UnityEngine.Texture )UnityEngine.Resources.Load((((string)(RES_BATTLE_DIR + ICON_DRAW_ICON)))));
+                triggerIcon.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + ICON_DRAW_ICON);
                 break;
             case 1:
-                (triggerIcon).image = ((UnityEngine.Texture )UnityEngine.Resources.Load((((string)(RES_BATTLE_DIR + ICON_WIN_ICON)))));
+                triggerIcon.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + ICON_WIN_ICON);
                 break;
             case 2:
-                (triggerIcon).image = ((UnityEngine.Texture )UnityEngine.Resources.Load((((string)(RES_BATTLE_DIR + ICON_LOSE_ICON)))));
+                triggerIcon.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + ICON_LOSE_ICON);
                 break;
             }
             ((OTSprite )triggerIcon).size = new UnityEngine.Vector2(triggerIcon.size.x, 74);
@@ -139,14 +135,13 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
             ((OTSprite )triggerIcon).registerInput = false;
             break;
         }
-        OTSprite back = (OTSprite )OT.ObjectByName(((string)(OBJECT_NAME_ICON_BACKGROUND + currentIndex.ToString())));
-        (back).image = ((UnityEngine.Texture )UnityEngine.Resources.Load((((string)(RES_COMMON_DIR + ICON_ITEM_BACKGROUND)))));
+        OTSprite back = (OTSprite)OT.ObjectByName(OBJECT_NAME_ICON_BACKGROUND + currentIndex.ToString());
+        back.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_COMMON_DIR + ICON_ITEM_BACKGROUND);
         ((OTSprite )back).position = new UnityEngine.Vector2(back.position.x, 0);
         ((OTSprite )back).position = new UnityEngine.Vector2(0, back.position.y);
         ((OTSprite )back).size = new UnityEngine.Vector2((float )418.5, back.size.y);
         ((OTSprite )back).size = new UnityEngine.Vector2(back.size.x, (float )102.5);
-        int _switch14 = type;
-        switch(_switch14)
+        switch(type)
         {
         case 1:
             ((OTSprite )back).depth = 6;
@@ -158,12 +153,11 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
             ((OTSprite )back).depth = -3;
             break;
         }
-        iconFriend = (OTSprite )OT.ObjectByName(((string)(OBJECT_NAME_ICON_IMAGE + currentIndex.ToString())));
-        (iconFriend).image = ((UnityEngine.Texture )UnityEngine.Resources.Load((((string)(RES_COMMON_DIR + ICON_IMAGE_LOADING)))));
+        iconFriend = (OTSprite)OT.ObjectByName(OBJECT_NAME_ICON_IMAGE + currentIndex.ToString());
+        iconFriend.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_COMMON_DIR + ICON_IMAGE_LOADING);
         ((OTSprite )iconFriend).size = new UnityEngine.Vector2(iconFriend.size.x, 40);
         ((OTSprite )iconFriend).size = new UnityEngine.Vector2(iconFriend.size.y, iconFriend.size.y);
-        int _switch15 = type;
-        switch(_switch15)
+        switch(type)
         {
         case 1:
             ((OTSprite )iconFriend).position = new UnityEngine.Vector2(-118, iconFriend.position.y);
@@ -181,14 +175,13 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
             ((OTSprite )iconFriend).depth = -5;
             break;
         }
-        OTSprite icon_point = (OTSprite )OT.ObjectByName(((string)(OBJECT_NAME_ICON_POINT + currentIndex.ToString())));
+        OTSprite icon_point = (OTSprite)OT.ObjectByName(OBJECT_NAME_ICON_POINT + currentIndex.ToString());
         ((OTSprite )icon_point).position = new UnityEngine.Vector2(-56, icon_point.position.y);
         ((OTSprite )icon_point).position = new UnityEngine.Vector2(icon_point.position.x, -24);
-        int _switch16 = type;
-        switch(_switch16)
+        switch(type)
         {
         case 1:
-            (icon_point).image = ((UnityEngine.Texture )UnityEngine.Resources.Load((((string)(RES_BATTLE_DIR + ICON_POINT_TYPE)))));
+            icon_point.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + ICON_POINT_TYPE);
             ((OTSprite )icon_point).size = new UnityEngine.Vector2(icon_point.size.x, 32);
             ((OTSprite )icon_point).size = new UnityEngine.Vector2(icon_point.size.y, icon_point.size.y);
             icon_point.alpha = (float )1;
@@ -203,42 +196,40 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
             ((OTSprite )icon_point).depth = -4;
             break;
         }
-        UnityEngine.TextMesh textSenderName = (UnityEngine.TextMesh )UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()))).GetComponent(typeof(UnityEngine.TextMesh));
-        UnityEngine.TextMesh textMessage = (UnityEngine.TextMesh )UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()))).GetComponent(typeof(UnityEngine.TextMesh));
-        UnityEngine.TextMesh textTime = (UnityEngine.TextMesh )UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()))).GetComponent(typeof(UnityEngine.TextMesh));
-        int _switch17 = type;
-        switch(_switch17)
+        UnityEngine.TextMesh textSenderName = (UnityEngine.TextMesh)UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()).GetComponent(typeof(UnityEngine.TextMesh));
+        UnityEngine.TextMesh textMessage = (UnityEngine.TextMesh)UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()).GetComponent(typeof(UnityEngine.TextMesh));
+        UnityEngine.TextMesh textTime = (UnityEngine.TextMesh)UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()).GetComponent(typeof(UnityEngine.TextMesh));
+        switch(type)
         {
         case 1:
             // These set world positions, so the X and Z values are absolute and do not depend on
             // any parent transform.
-            setPositionX(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()))).transform, -70);
-            setPositionX(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()))).transform, -70);
-            setPositionX(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()))).transform, -40);
-            setPositionZ(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()))).transform, 5);
-            setPositionZ(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()))).transform, 5);
-            setPositionZ(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()))).transform, 5);
+            setPositionX(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()).transform, -70);
+            setPositionX(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()).transform, -70);
+            setPositionX(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()).transform, -40);
+            setPositionZ(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()).transform, 5);
+            setPositionZ(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()).transform, 5);
+            setPositionZ(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()).transform, 5);
             break;
         case 2:
-            setPositionX(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()))).transform, -136);
-            setPositionX(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()))).transform, -136);
-            setPositionX(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()))).transform, -136);
-            setPositionZ(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()))).transform, -4);
-            setPositionZ(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()))).transform, -4);
-            setPositionZ(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()))).transform, -4);
+            setPositionX(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()).transform, -136);
+            setPositionX(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()).transform, -136);
+            setPositionX(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()).transform, -136);
+            setPositionZ(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()).transform, -4);
+            setPositionZ(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()).transform, -4);
+            setPositionZ(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()).transform, -4);
             break;
         case 3:
-            setPositionX(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()))).transform, -136);
-            setPositionX(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()))).transform, -136);
-            setPositionX(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()))).transform, -136);
-            setPositionZ(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()))).transform, -4);
-            setPositionZ(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()))).transform, -4);
-            setPositionZ(UnityEngine.GameObject.Find(((string)(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()))).transform, -4);
+            setPositionX(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()).transform, -136);
+            setPositionX(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()).transform, -136);
+            setPositionX(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()).transform, -136);
+            setPositionZ(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()).transform, -4);
+            setPositionZ(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_MESSAGE + currentIndex.ToString()).transform, -4);
+            setPositionZ(UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_TIME + currentIndex.ToString()).transform, -4);
             break;
         }
         textSenderName.text = data.senderName;
-        int _switch18 = type;
-        switch(_switch18)
+        switch(type)
         {
         case 1:
             // Type 1 puts the points in the time field and shows no message. Types 2 and 3 show
@@ -258,11 +249,11 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
         // The cache is checked by the sender's image id first. A hit skips the download and the
         // spinner.
         currentImage = data.senderImage;
-        UnityEngine.Texture2D friendImage = (UnityEngine.Texture2D )DataStore.getFriendIconByID(data.senderImage);
+        UnityEngine.Texture2D friendImage = DataStore.getFriendIconByID(data.senderImage);
         if (friendImage != null)
         {
             bIsLoading = false;
-            (iconFriend).image = ((UnityEngine.Texture )friendImage);
+            iconFriend.image = friendImage;
             ((OTSprite )iconFriend).rotation = 0;
             // The picture is shown at 60 by 60 whether it came from the cache or from the 80 by 80
             // download.
@@ -302,7 +293,7 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
     /// </summary>
     private System.Collections.IEnumerator loadFBImage(string uid)
     {
-        string url = (((string)("https://graph.facebook.com/" + uid)) + "/picture?width=80&height=80");
+        string url = "https://graph.facebook.com/" + uid + "/picture?width=80&height=80";
         UnityEngine.WWW www = new UnityEngine.WWW(url);
         yield return www;
         // On error only a log line is written. bIsLoading stays true, so the loading icon keeps
@@ -315,7 +306,7 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
         else if (uid == currentImage)
         {
             bIsLoading = false;
-            (iconFriend).image = ((UnityEngine.Texture )www.texture);
+            iconFriend.image = www.texture;
             ((OTSprite )iconFriend).rotation = 0;
             int jpgSize = 60;
             ((OTSprite )iconFriend).size = new UnityEngine.Vector2(iconFriend.size.x, jpgSize);
@@ -339,10 +330,10 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
             ((OTSprite )iconFriend).rotation += 1;
         }
         // OT.Clicked fires only while registerInput is on, which means types 1 and 2.
-        if (OT.Clicked(((OTObject )triggerIcon)))
+        if (OT.Clicked(triggerIcon))
         {
             // The callback receives 1 and the row index as its two arguments.
-            cbFunc.Call(new object[]{(int )1, (int )currentIndex});
+            cbFunc.Call(new object[]{1, currentIndex});
         }
     }
 
