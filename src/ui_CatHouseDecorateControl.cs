@@ -856,374 +856,188 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 		{
 		case 50401:
 		{
-			float num = 65.5f;
-			Vector2 size = this.iconTempDecorate.size;
-			float num2 = size.x = num;
-			Vector2 vector = this.iconTempDecorate.size = size;
-			int num3 = 66;
-			Vector2 size2 = this.iconTempDecorate.size;
-			float num4 = size2.y = num3;
-			Vector2 vector2 = this.iconTempDecorate.size = size2;
+			this.iconTempDecorate.size = new Vector2(65.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 66);
 		}
 			break;
 		case 50402:
 		{
-			float num5 = 84.5f;
-			Vector2 size3 = this.iconTempDecorate.size;
-			float num6 = size3.x = num5;
-			Vector2 vector3 = this.iconTempDecorate.size = size3;
-			int num7 = 68;
-			Vector2 size4 = this.iconTempDecorate.size;
-			float num8 = size4.y = num7;
-			Vector2 vector4 = this.iconTempDecorate.size = size4;
+			this.iconTempDecorate.size = new Vector2(84.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 68);
 		}
 			break;
 		case 50403:
 		{
-			float num9 = 219.5f;
-			Vector2 size5 = this.iconTempDecorate.size;
-			float num10 = size5.x = num9;
-			Vector2 vector5 = this.iconTempDecorate.size = size5;
-			int num11 = 254;
-			Vector2 size6 = this.iconTempDecorate.size;
-			float num12 = size6.y = num11;
-			Vector2 vector6 = this.iconTempDecorate.size = size6;
+			this.iconTempDecorate.size = new Vector2(219.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 254);
 		}
 			break;
 		case 50404:
 		{
-			float num13 = 251.5f;
-			Vector2 size7 = this.iconTempDecorate.size;
-			float num14 = size7.x = num13;
-			Vector2 vector7 = this.iconTempDecorate.size = size7;
-			float num15 = 269.5f;
-			Vector2 size8 = this.iconTempDecorate.size;
-			float num16 = size8.y = num15;
-			Vector2 vector8 = this.iconTempDecorate.size = size8;
+			this.iconTempDecorate.size = new Vector2(251.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 269.5f);
 		}
 			break;
 		case 50405:
 		{
-			float num17 = 211.5f;
-			Vector2 size9 = this.iconTempDecorate.size;
-			float num18 = size9.x = num17;
-			Vector2 vector9 = this.iconTempDecorate.size = size9;
-			int num19 = 195;
-			Vector2 size10 = this.iconTempDecorate.size;
-			float num20 = size10.y = num19;
-			Vector2 vector10 = this.iconTempDecorate.size = size10;
+			this.iconTempDecorate.size = new Vector2(211.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 195);
 		}
 			break;
 		case 50406:
 		{
-			float num21 = 99.5f;
-			Vector2 size11 = this.iconTempDecorate.size;
-			float num22 = size11.x = num21;
-			Vector2 vector11 = this.iconTempDecorate.size = size11;
-			float num23 = 69.5f;
-			Vector2 size12 = this.iconTempDecorate.size;
-			float num24 = size12.y = num23;
-			Vector2 vector12 = this.iconTempDecorate.size = size12;
+			this.iconTempDecorate.size = new Vector2(99.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 69.5f);
 		}
 			break;
 		case 50407:
 		{
-			int num25 = 44;
-			Vector2 size13 = this.iconTempDecorate.size;
-			float num26 = size13.x = num25;
-			Vector2 vector13 = this.iconTempDecorate.size = size13;
-			float num27 = 64.5f;
-			Vector2 size14 = this.iconTempDecorate.size;
-			float num28 = size14.y = num27;
-			Vector2 vector14 = this.iconTempDecorate.size = size14;
+			this.iconTempDecorate.size = new Vector2(44, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 64.5f);
 		}
 			break;
 		case 50408:
 		{
-			float num29 = 89.5f;
-			Vector2 size15 = this.iconTempDecorate.size;
-			float num30 = size15.x = num29;
-			Vector2 vector15 = this.iconTempDecorate.size = size15;
-			float num31 = 71.5f;
-			Vector2 size16 = this.iconTempDecorate.size;
-			float num32 = size16.y = num31;
-			Vector2 vector16 = this.iconTempDecorate.size = size16;
+			this.iconTempDecorate.size = new Vector2(89.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 71.5f);
 		}
 			break;
 		case 50409:
 		{
-			float num33 = 89.5f;
-			Vector2 size17 = this.iconTempDecorate.size;
-			float num34 = size17.x = num33;
-			Vector2 vector17 = this.iconTempDecorate.size = size17;
-			float num35 = 71.5f;
-			Vector2 size18 = this.iconTempDecorate.size;
-			float num36 = size18.y = num35;
-			Vector2 vector18 = this.iconTempDecorate.size = size18;
+			this.iconTempDecorate.size = new Vector2(89.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 71.5f);
 		}
 			break;
 		case 50410:
 		{
-			float num37 = 89.5f;
-			Vector2 size19 = this.iconTempDecorate.size;
-			float num38 = size19.x = num37;
-			Vector2 vector19 = this.iconTempDecorate.size = size19;
-			float num39 = 71.5f;
-			Vector2 size20 = this.iconTempDecorate.size;
-			float num40 = size20.y = num39;
-			Vector2 vector20 = this.iconTempDecorate.size = size20;
+			this.iconTempDecorate.size = new Vector2(89.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 71.5f);
 		}
 			break;
 		case 50411:
 		{
-			float num41 = 89.5f;
-			Vector2 size21 = this.iconTempDecorate.size;
-			float num42 = size21.x = num41;
-			Vector2 vector21 = this.iconTempDecorate.size = size21;
-			float num43 = 71.5f;
-			Vector2 size22 = this.iconTempDecorate.size;
-			float num44 = size22.y = num43;
-			Vector2 vector22 = this.iconTempDecorate.size = size22;
+			this.iconTempDecorate.size = new Vector2(89.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 71.5f);
 		}
 			break;
 		case 50412:
 		{
-			float num45 = 95.5f;
-			Vector2 size23 = this.iconTempDecorate.size;
-			float num46 = size23.x = num45;
-			Vector2 vector23 = this.iconTempDecorate.size = size23;
-			float num47 = 111.5f;
-			Vector2 size24 = this.iconTempDecorate.size;
-			float num48 = size24.y = num47;
-			Vector2 vector24 = this.iconTempDecorate.size = size24;
+			this.iconTempDecorate.size = new Vector2(95.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 111.5f);
 		}
 			break;
 		case 50413:
 		{
-			int num49 = 186;
-			Vector2 size25 = this.iconTempDecorate.size;
-			float num50 = size25.x = num49;
-			Vector2 vector25 = this.iconTempDecorate.size = size25;
-			float num51 = 97.5f;
-			Vector2 size26 = this.iconTempDecorate.size;
-			float num52 = size26.y = num51;
-			Vector2 vector26 = this.iconTempDecorate.size = size26;
+			this.iconTempDecorate.size = new Vector2(186, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 97.5f);
 		}
 			break;
 		case 50414:
 		{
-			float num53 = 69.5f;
-			Vector2 size27 = this.iconTempDecorate.size;
-			float num54 = size27.x = num53;
-			Vector2 vector27 = this.iconTempDecorate.size = size27;
-			float num55 = 66.5f;
-			Vector2 size28 = this.iconTempDecorate.size;
-			float num56 = size28.y = num55;
-			Vector2 vector28 = this.iconTempDecorate.size = size28;
+			this.iconTempDecorate.size = new Vector2(69.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 66.5f);
 		}
 			break;
 		case 50415:
 		{
-			int num57 = 339;
-			Vector2 size29 = this.iconTempDecorate.size;
-			float num58 = size29.x = num57;
-			Vector2 vector29 = this.iconTempDecorate.size = size29;
-			int num59 = 189;
-			Vector2 size30 = this.iconTempDecorate.size;
-			float num60 = size30.y = num59;
-			Vector2 vector30 = this.iconTempDecorate.size = size30;
+			this.iconTempDecorate.size = new Vector2(339, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 189);
 		}
 			break;
 		case 50416:
 		{
-			int num61 = 349;
-			Vector2 size31 = this.iconTempDecorate.size;
-			float num62 = size31.x = num61;
-			Vector2 vector31 = this.iconTempDecorate.size = size31;
-			int num63 = 173;
-			Vector2 size32 = this.iconTempDecorate.size;
-			float num64 = size32.y = num63;
-			Vector2 vector32 = this.iconTempDecorate.size = size32;
+			this.iconTempDecorate.size = new Vector2(349, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 173);
 		}
 			break;
 		case 50417:
 		{
-			int num65 = 66;
-			Vector2 size33 = this.iconTempDecorate.size;
-			float num66 = size33.x = num65;
-			Vector2 vector33 = this.iconTempDecorate.size = size33;
-			float num67 = 63.5f;
-			Vector2 size34 = this.iconTempDecorate.size;
-			float num68 = size34.y = num67;
-			Vector2 vector34 = this.iconTempDecorate.size = size34;
+			this.iconTempDecorate.size = new Vector2(66, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 63.5f);
 		}
 			break;
 		case 50418:
 		{
-			int num69 = 62;
-			Vector2 size35 = this.iconTempDecorate.size;
-			float num70 = size35.x = num69;
-			Vector2 vector35 = this.iconTempDecorate.size = size35;
-			int num71 = 63;
-			Vector2 size36 = this.iconTempDecorate.size;
-			float num72 = size36.y = num71;
-			Vector2 vector36 = this.iconTempDecorate.size = size36;
+			this.iconTempDecorate.size = new Vector2(62, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 63);
 		}
 			break;
 		case 50419:
 		{
-			int num73 = 275;
-			Vector2 size37 = this.iconTempDecorate.size;
-			float num74 = size37.x = num73;
-			Vector2 vector37 = this.iconTempDecorate.size = size37;
-			float num75 = 260.5f;
-			Vector2 size38 = this.iconTempDecorate.size;
-			float num76 = size38.y = num75;
-			Vector2 vector38 = this.iconTempDecorate.size = size38;
+			this.iconTempDecorate.size = new Vector2(275, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 260.5f);
 		}
 			break;
 		case 50420:
 		{
-			int num77 = 62;
-			Vector2 size39 = this.iconTempDecorate.size;
-			float num78 = size39.x = num77;
-			Vector2 vector39 = this.iconTempDecorate.size = size39;
-			float num79 = 60.5f;
-			Vector2 size40 = this.iconTempDecorate.size;
-			float num80 = size40.y = num79;
-			Vector2 vector40 = this.iconTempDecorate.size = size40;
+			this.iconTempDecorate.size = new Vector2(62, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 60.5f);
 		}
 			break;
 		case 50421:
 		{
-			int num81 = 62;
-			Vector2 size41 = this.iconTempDecorate.size;
-			float num82 = size41.x = num81;
-			Vector2 vector41 = this.iconTempDecorate.size = size41;
-			float num83 = 60.5f;
-			Vector2 size42 = this.iconTempDecorate.size;
-			float num84 = size42.y = num83;
-			Vector2 vector42 = this.iconTempDecorate.size = size42;
+			this.iconTempDecorate.size = new Vector2(62, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 60.5f);
 		}
 			break;
 		case 50422:
 		{
-			float num85 = 92.5f;
-			Vector2 size43 = this.iconTempDecorate.size;
-			float num86 = size43.x = num85;
-			Vector2 vector43 = this.iconTempDecorate.size = size43;
-			float num87 = 163.5f;
-			Vector2 size44 = this.iconTempDecorate.size;
-			float num88 = size44.y = num87;
-			Vector2 vector44 = this.iconTempDecorate.size = size44;
+			this.iconTempDecorate.size = new Vector2(92.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 163.5f);
 		}
 			break;
 		case 50423:
 		{
-			int num89 = 96;
-			Vector2 size45 = this.iconTempDecorate.size;
-			float num90 = size45.x = num89;
-			Vector2 vector45 = this.iconTempDecorate.size = size45;
-			int num91 = 82;
-			Vector2 size46 = this.iconTempDecorate.size;
-			float num92 = size46.y = num91;
-			Vector2 vector46 = this.iconTempDecorate.size = size46;
+			this.iconTempDecorate.size = new Vector2(96, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 82);
 		}
 			break;
 		case 50424:
 		{
-			int num93 = 96;
-			Vector2 size47 = this.iconTempDecorate.size;
-			float num94 = size47.x = num93;
-			Vector2 vector47 = this.iconTempDecorate.size = size47;
-			int num95 = 82;
-			Vector2 size48 = this.iconTempDecorate.size;
-			float num96 = size48.y = num95;
-			Vector2 vector48 = this.iconTempDecorate.size = size48;
+			this.iconTempDecorate.size = new Vector2(96, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 82);
 		}
 			break;
 		case 50425:
 		{
-			float num97 = 82.5f;
-			Vector2 size49 = this.iconTempDecorate.size;
-			float num98 = size49.x = num97;
-			Vector2 vector49 = this.iconTempDecorate.size = size49;
-			int num99 = 175;
-			Vector2 size50 = this.iconTempDecorate.size;
-			float num100 = size50.y = num99;
-			Vector2 vector50 = this.iconTempDecorate.size = size50;
+			this.iconTempDecorate.size = new Vector2(82.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 175);
 		}
 			break;
 		case 50426:
 		{
-			float num101 = 82.5f;
-			Vector2 size51 = this.iconTempDecorate.size;
-			float num102 = size51.x = num101;
-			Vector2 vector51 = this.iconTempDecorate.size = size51;
-			int num103 = 175;
-			Vector2 size52 = this.iconTempDecorate.size;
-			float num104 = size52.y = num103;
-			Vector2 vector52 = this.iconTempDecorate.size = size52;
+			this.iconTempDecorate.size = new Vector2(82.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 175);
 		}
 			break;
 		case 50427:
 		{
-			float num105 = 287.5f;
-			Vector2 size53 = this.iconTempDecorate.size;
-			float num106 = size53.x = num105;
-			Vector2 vector53 = this.iconTempDecorate.size = size53;
-			int num107 = 219;
-			Vector2 size54 = this.iconTempDecorate.size;
-			float num108 = size54.y = num107;
-			Vector2 vector54 = this.iconTempDecorate.size = size54;
+			this.iconTempDecorate.size = new Vector2(287.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 219);
 		}
 			break;
 		case 50428:
 		{
-			float num109 = 287.5f;
-			Vector2 size55 = this.iconTempDecorate.size;
-			float num110 = size55.x = num109;
-			Vector2 vector55 = this.iconTempDecorate.size = size55;
-			int num111 = 219;
-			Vector2 size56 = this.iconTempDecorate.size;
-			float num112 = size56.y = num111;
-			Vector2 vector56 = this.iconTempDecorate.size = size56;
+			this.iconTempDecorate.size = new Vector2(287.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 219);
 		}
 			break;
 		case 50701:
 		{
-			float num113 = 89.5f;
-			Vector2 size57 = this.iconTempDecorate.size;
-			float num114 = size57.x = num113;
-			Vector2 vector57 = this.iconTempDecorate.size = size57;
-			float num115 = 71.5f;
-			Vector2 size58 = this.iconTempDecorate.size;
-			float num116 = size58.y = num115;
-			Vector2 vector58 = this.iconTempDecorate.size = size58;
+			this.iconTempDecorate.size = new Vector2(89.5f, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 71.5f);
 		}
 			break;
 		case 50702:
 		{
-			int num117 = 96;
-			Vector2 size59 = this.iconTempDecorate.size;
-			float num118 = size59.x = num117;
-			Vector2 vector59 = this.iconTempDecorate.size = size59;
-			int num119 = 82;
-			Vector2 size60 = this.iconTempDecorate.size;
-			float num120 = size60.y = num119;
-			Vector2 vector60 = this.iconTempDecorate.size = size60;
+			this.iconTempDecorate.size = new Vector2(96, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 82);
 		}
 			break;
 		case 50703:
 		{
-			int num121 = 42;
-			Vector2 size61 = this.iconTempDecorate.size;
-			float num122 = size61.x = num121;
-			Vector2 vector61 = this.iconTempDecorate.size = size61;
-			float num123 = 34.5f;
-			Vector2 size62 = this.iconTempDecorate.size;
-			float num124 = size62.y = num123;
-			Vector2 vector62 = this.iconTempDecorate.size = size62;
+			this.iconTempDecorate.size = new Vector2(42, this.iconTempDecorate.size.y);
+			this.iconTempDecorate.size = new Vector2(this.iconTempDecorate.size.x, 34.5f);
 		}
 			break;
 		}
