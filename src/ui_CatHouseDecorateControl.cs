@@ -1,6 +1,5 @@
 using System;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -93,7 +92,6 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 	/// </summary>
 	public virtual void init()
 	{
-		ui_CatHouseDecorateControl uiCatHouseDecorateControl = this;
 		this.background = ((OT.ObjectByName("Background_CatHouseDecorateControlDrag") as OTSprite));
 		this.btnClose = (OT.ObjectByName("BTN_CloseCatHouseDecorate") as OTSprite);
 		this.btnSheetBackground = (OT.ObjectByName("BTN_DecorateSheetBackground") as OTSprite);
@@ -111,13 +109,12 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 		// position. The panel's position in the scene at init is taken as the shown position.
 		this.posHideStart = this.uiHandler.transform.position.y - Constants.BASE_SCREEN_HEIGHT;
 		this.posHideEnd = this.uiHandler.transform.position.y + Constants.BASE_SCREEN_HEIGHT;
-		uiCatHouseDecorateControl.onDecorateControlShowFinish();
-		uiCatHouseDecorateControl.onDecorateControlHideFinish();
+		this.onDecorateControlShowFinish();
+		this.onDecorateControlHideFinish();
 		// The panel starts parked at the entry position, off screen.
-		float y = this.posHideStart;
 		Vector3 position = this.uiHandler.transform.position;
-		float num = position.y = y;
-		Vector3 vector = this.uiHandler.transform.position = position;
+		position.y = this.posHideStart;
+		this.uiHandler.transform.position = position;
 		this.decorateItemPool = new UnityScript.Lang.Array();
 		this.showItemList = new UnityScript.Lang.Array();
 		this.dataList = new UnityScript.Lang.Array();
@@ -146,14 +143,12 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 		while (j < num)
 		{
 			gameObject = (this.decorateItemPool[j] as GameObject);
-			float num2 = 0f;
 			Vector3 localScale = gameObject.transform.localScale;
-			float num3 = localScale.y = num2;
-			Vector3 vector = gameObject.transform.localScale = localScale;
-			float num4 = num2;
+			localScale.y = 0f;
+			gameObject.transform.localScale = localScale;
 			Vector3 localScale2 = gameObject.transform.localScale;
-			float num5 = localScale2.x = num4;
-			Vector3 vector2 = gameObject.transform.localScale = localScale2;
+			localScale2.x = 0f;
+			gameObject.transform.localScale = localScale2;
 			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).cbFunc = null;
 			j++;
 		}
@@ -165,14 +160,13 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 	/// </summary>
 	public virtual void setList(int type, UnityScript.Lang.Array data)
 	{
-		ui_CatHouseDecorateControl uiCatHouseDecorateControl = this;
 		this.currentSheet = type;
 		this.dataList = data;
 		GameObject gameObject = null;
 		UserItemUnit userItemUnit = null;
 		int num = 0;
 		int i = 0;
-		uiCatHouseDecorateControl.clearData();
+		this.clearData();
 		num = this.dataList.length;
 		int num2 = 0;
 		while (num2 < num)
@@ -181,28 +175,24 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 			// createDecorateItem(i). That keeps the object names and indices in step.
 			if (num2 >= this.decorateItemPool.length)
 			{
-				uiCatHouseDecorateControl.createDecorateItem(num2);
+				this.createDecorateItem(num2);
 			}
 			gameObject = (this.decorateItemPool[num2] as GameObject);
-			int num3 = 1;
 			Vector3 localScale = gameObject.transform.localScale;
-			float num4 = localScale.y = num3;
-			Vector3 vector = gameObject.transform.localScale = localScale;
-			int num5 = num3;
+			localScale.y = 1;
+			gameObject.transform.localScale = localScale;
 			Vector3 localScale2 = gameObject.transform.localScale;
-			float num6 = localScale2.x = num5;
-			Vector3 vector2 = gameObject.transform.localScale = localScale2;
+			localScale2.x = 1;
+			gameObject.transform.localScale = localScale2;
 			// Items are laid out 90 units apart from x = -200 at a fixed y of -355. For example,
 			// item 0 sits at -200 and item 3 at -200 + 270 = 70. The scroll limits in Update use
 			// the same -200/200 bounds.
-			int num7 = this.SHOW_BASE_X * -1 + num2 * 90;
 			Vector3 position = gameObject.transform.position;
-			float num8 = position.x = num7;
-			Vector3 vector3 = gameObject.transform.position = position;
-			int num9 = -355;
+			position.x = this.SHOW_BASE_X * -1 + num2 * 90;
+			gameObject.transform.position = position;
 			Vector3 position2 = gameObject.transform.position;
-			float num10 = position2.y = num9;
-			Vector3 vector4 = gameObject.transform.position = position2;
+			position2.y = -355;
+			gameObject.transform.position = position2;
 			userItemUnit = this.dataList[num2] as UserItemUnit;
 			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).setData(num2, this.currentSheet, userItemUnit);
 			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).cbFunc = Callable.From(onDecorateListItemResponse);
@@ -213,11 +203,10 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 			this.showItemList.push(gameObject);
 			num2++;
 		}
-		int num11 = this.currentSheet;
 		// Only the background sheet pre-marks an entry: the one matching the house's current
 		// background. The loop stops at the first match, so a repeated itemId marks only its first
 		// occurrence.
-		if (num11 == Constants.CAT_DECORATE_SHEET_BACKGROUND)
+		if (this.currentSheet == Constants.CAT_DECORATE_SHEET_BACKGROUND)
 		{
 			num = this.dataList.length;
 			int j = 0;
@@ -226,7 +215,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 				userItemUnit = (this.dataList[j] as UserItemUnit);
 				if (userItemUnit.itemId == DataStore.userCollectCatData.setCatHouseBackground)
 				{
-					GameObject gameObject2 = RuntimeServices.Coerce(this.showItemList[j], typeof(GameObject)) as GameObject;
+					GameObject gameObject2 = this.showItemList[j] as GameObject;
 					((ui_DecorateListUnit)gameObject2.GetComponent(typeof(ui_DecorateListUnit))).markSelected(true);
 					break;
 				}
@@ -235,7 +224,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 		}
 		// Switching sheets always drops back to the sheet and close buttons. The selection index
 		// itself is not reset here; the sheet buttons refuse to switch while a selection exists.
-		uiCatHouseDecorateControl.setControlVisible(false);
+		this.setControlVisible(false);
 	}
 
 	/// <summary>
@@ -244,54 +233,46 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 	/// </summary>
 	private void createDecorateItem(int index)
 	{
-		GameObject gameObject = new GameObject(RuntimeServices.op_Addition(this.OBJECT_NAME, index.ToString()));
+		GameObject gameObject = new GameObject(this.OBJECT_NAME + index.ToString());
 		gameObject.transform.parent = this.uiHandler.transform;
 		GameObject gameObject2 = UnityEngine.Object.Instantiate(this.objectPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 		gameObject2.transform.parent = gameObject.transform;
 		OTSprite component = gameObject2.GetComponent(typeof(OTSprite)) as OTSprite;
-		((OTObject)component).name = RuntimeServices.op_Addition(this.OBJECT_NAME_ICON_IMAGE, index.ToString());
-		GameObject gameObject3 = new GameObject(RuntimeServices.op_Addition(this.OBJECT_NAME_ICON_NUMBER, index.ToString()));
+		component.name = this.OBJECT_NAME_ICON_IMAGE + index.ToString();
+		GameObject gameObject3 = new GameObject(this.OBJECT_NAME_ICON_NUMBER + index.ToString());
 		gameObject3.transform.parent = gameObject.transform;
 		GameObject gameObject4 = UnityEngine.Object.Instantiate(this.objectPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 		gameObject4.transform.parent = gameObject3.transform;
 		OTSprite component2 = gameObject4.GetComponent(typeof(OTSprite)) as OTSprite;
-		((OTObject)component2).name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.OBJECT_NAME_ICON_NUMBER_UNIT, index.ToString()), "_10");
-		int num = 5;
+		component2.name = this.OBJECT_NAME_ICON_NUMBER_UNIT + index.ToString() + "_10";
 		Vector2 position = ((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).position;
-		float num2 = position.x = num;
-		Vector2 vector = ((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).position = position;
-		int num3 = -25;
+		position.x = 5;
+		((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).position = position;
 		Vector2 position2 = ((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).position;
-		float num4 = position2.y = num3;
-		Vector2 vector2 = ((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).position = position2;
-		int num5 = 20;
+		position2.y = -25;
+		((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).position = position2;
 		Vector2 size = ((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).size;
-		float num6 = size.y = num5;
-		Vector2 vector3 = ((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).size = size;
-		int num7 = num5;
+		size.y = 20;
+		((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).size = size;
 		Vector2 size2 = ((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).size;
-		float num8 = size2.x = num7;
-		Vector2 vector4 = ((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).size = size2;
+		size2.x = 20;
+		((OTSprite)gameObject4.GetComponent(typeof(OTSprite))).size = size2;
 		GameObject gameObject5 = UnityEngine.Object.Instantiate(this.objectPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 		gameObject5.transform.parent = gameObject3.transform;
 		OTSprite component3 = gameObject5.GetComponent(typeof(OTSprite)) as OTSprite;
-		((OTObject)component3).name = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.OBJECT_NAME_ICON_NUMBER_UNIT, index.ToString()), "_1");
-		int num9 = 25;
+		component3.name = this.OBJECT_NAME_ICON_NUMBER_UNIT + index.ToString() + "_1";
 		Vector2 position3 = ((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).position;
-		float num10 = position3.x = num9;
-		Vector2 vector5 = ((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).position = position3;
-		int num11 = -25;
+		position3.x = 25;
+		((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).position = position3;
 		Vector2 position4 = ((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).position;
-		float num12 = position4.y = num11;
-		Vector2 vector6 = ((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).position = position4;
-		int num13 = 20;
+		position4.y = -25;
+		((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).position = position4;
 		Vector2 size3 = ((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).size;
-		float num14 = size3.y = num13;
-		Vector2 vector7 = ((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).size = size3;
-		int num15 = num13;
+		size3.y = 20;
+		((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).size = size3;
 		Vector2 size4 = ((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).size;
-		float num16 = size4.x = num15;
-		Vector2 vector8 = ((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).size = size4;
+		size4.x = 20;
+		((OTSprite)gameObject5.GetComponent(typeof(OTSprite))).size = size4;
 		gameObject3.AddComponent(typeof(uiItem_NumIcon2));
 		gameObject.AddComponent(typeof(ui_DecorateListUnit));
 		this.decorateItemPool.push(gameObject);
@@ -345,24 +326,21 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 	/// </summary>
 	private void setTempDecorateObject(bool show, int id, Vector2 pos)
 	{
-		ui_CatHouseDecorateControl uiCatHouseDecorateControl = this;
 		if (show)
 		{
 			this.iconTempDecorateBlock.alpha = 1f;
 			((OTObject)this.iconTempDecorateBlock).registerInput = true;
 			this.iconTempDecorate.alpha = 1f;
-			this.iconTempDecorate.image = (Resources.Load(RuntimeServices.op_Addition(this.RES_DECORATE_DIR, id.ToString())) as Texture);
+			this.iconTempDecorate.image = (Resources.Load(this.RES_DECORATE_DIR + id.ToString()) as Texture);
 			// The size comes from setSize. An id it does not list keeps whatever size the previous
 			// preview had.
-			uiCatHouseDecorateControl.setSize(id);
-			float x = pos.x;
+			this.setSize(id);
 			Vector3 position = this.uiTempDecorate.transform.position;
-			float num = position.x = x;
-			Vector3 vector = this.uiTempDecorate.transform.position = position;
-			float y = pos.y;
+			position.x = pos.x;
+			this.uiTempDecorate.transform.position = position;
 			Vector3 position2 = this.uiTempDecorate.transform.position;
-			float num2 = position2.y = y;
-			Vector3 vector2 = this.uiTempDecorate.transform.position = position2;
+			position2.y = pos.y;
+			this.uiTempDecorate.transform.position = position2;
 		}
 		else
 		{
@@ -383,10 +361,9 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 		this.status = Constants.UI_STATUS_MOVING;
 		// The panel is snapped to the start position before every show, so it always enters from
 		// the same side. It hides by continuing to the opposite side, posHideEnd.
-		float y = this.posHideStart;
 		Vector3 position = this.uiHandler.transform.position;
-		float num = position.y = y;
-		Vector3 vector = this.uiHandler.transform.position = position;
+		position.y = this.posHideStart;
+		this.uiHandler.transform.position = position;
 		iTween.MoveTo(this.uiHandler, new Hash
 		{
 			{
@@ -493,7 +470,6 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 
 	public virtual void Update()
 	{
-		ui_CatHouseDecorateControl uiCatHouseDecorateControl = this;
 		// Close is refused while an item is selected. It is also ignored during a slide.
 		if (OT.Clicked(this.btnClose) && this.currentSelectObjIndex == -1)
 		{
@@ -548,10 +524,9 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 				while (num < this.showItemList.length)
 				{
 					gameObject = (this.showItemList[num] as GameObject);
-					float num4 = gameObject.transform.position.x - ((float)this.mouseStartX - Input.mousePosition.x);
 					Vector3 position4 = gameObject.transform.position;
-					float num5 = position4.x = num4;
-					Vector3 vector2 = gameObject.transform.position = position4;
+					position4.x -= (float)this.mouseStartX - Input.mousePosition.x;
+					gameObject.transform.position = position4;
 					num++;
 				}
 				this.mouseStartX = (int)Input.mousePosition.x;
@@ -567,10 +542,9 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 				while (num < this.showItemList.length)
 				{
 					gameObject = (this.showItemList[num] as GameObject);
-					float num2 = gameObject.transform.position.x - ((float)this.mouseStartX - Input.mousePosition.x);
 					Vector3 position3 = gameObject.transform.position;
-					float num3 = position3.x = num2;
-					Vector3 vector = gameObject.transform.position = position3;
+					position3.x -= (float)this.mouseStartX - Input.mousePosition.x;
+					gameObject.transform.position = position3;
 					num++;
 				}
 				this.mouseStartX = (int)Input.mousePosition.x;
@@ -591,14 +565,12 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 			// Screen pixels are converted to coordinates centred on the screen. The width and
 			// height are halved with integer division. For example, mouse x 600 on a 1024-wide
 			// screen gives 600 - 512 = 88.
-			float num6 = Input.mousePosition.x - (float)(Screen.width / 2);
 			Vector3 position5 = this.uiTempDecorate.transform.position;
-			float num7 = position5.x = num6;
-			Vector3 vector3 = this.uiTempDecorate.transform.position = position5;
-			float y = Input.mousePosition.y - (float)(Screen.height / 2);
+			position5.x = Input.mousePosition.x - (float)(Screen.width / 2);
+			this.uiTempDecorate.transform.position = position5;
 			Vector3 position6 = this.uiTempDecorate.transform.position;
-			float num8 = position6.y = y;
-			Vector3 vector4 = this.uiTempDecorate.transform.position = position6;
+			position6.y = Input.mousePosition.y - (float)(Screen.height / 2);
+			this.uiTempDecorate.transform.position = position6;
 		}
 		UserItemUnit userItemUnit = null;
 		// Delete, Done and Cancel all need an active selection, because dataList is indexed with
@@ -608,8 +580,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 		{
 			Debug.Log("btnSetDelete");
 			userItemUnit = (this.dataList[this.currentSelectObjIndex] as UserItemUnit);
-			int num9 = this.currentSheet;
-			if (num9 == Constants.CAT_DECORATE_SHEET_BACKGROUND)
+			if (this.currentSheet == Constants.CAT_DECORATE_SHEET_BACKGROUND)
 			{
 				if (this.cbFunc != null)
 				{
@@ -622,7 +593,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 					});
 				}
 			}
-			else if (num9 == Constants.CAT_DECORATE_SHEET_BACKPACK)
+			else if (this.currentSheet == Constants.CAT_DECORATE_SHEET_BACKPACK)
 			{
 				if (this.cbFunc != null)
 				{
@@ -635,7 +606,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 					});
 				}
 			}
-			else if (num9 == Constants.CAT_DECORATE_SHEET_CURRENT && this.cbFunc != null)
+			else if (this.currentSheet == Constants.CAT_DECORATE_SHEET_CURRENT && this.cbFunc != null)
 			{
 				// Placed items on the current sheet are identified by itemUid. Background and
 				// backpack entries are identified by itemId.
@@ -648,17 +619,16 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 				});
 			}
 			this.currentSelectObjIndex = -1;
-			uiCatHouseDecorateControl.setTempDecorateObject(false, 0, Vector2.zero);
-			uiCatHouseDecorateControl.setControlVisible(false);
+			this.setTempDecorateObject(false, 0, Vector2.zero);
+			this.setControlVisible(false);
 		}
 		if (OT.Clicked(this.btnSetDone) && this.currentSelectObjIndex != -1)
 		{
 			Debug.Log("btnSetDone");
 			userItemUnit = (this.dataList[this.currentSelectObjIndex] as UserItemUnit);
-			int num10 = this.currentSheet;
 			// A background choice is sent with Vector2.zero. Backpack and placed items report
 			// where the preview was dragged to.
-			if (num10 == Constants.CAT_DECORATE_SHEET_BACKGROUND)
+			if (this.currentSheet == Constants.CAT_DECORATE_SHEET_BACKGROUND)
 			{
 				if (this.cbFunc != null)
 				{
@@ -671,7 +641,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 					});
 				}
 			}
-			else if (num10 == Constants.CAT_DECORATE_SHEET_BACKPACK)
+			else if (this.currentSheet == Constants.CAT_DECORATE_SHEET_BACKPACK)
 			{
 				if (this.cbFunc != null)
 				{
@@ -684,7 +654,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 					});
 				}
 			}
-			else if (num10 == Constants.CAT_DECORATE_SHEET_CURRENT && this.cbFunc != null)
+			else if (this.currentSheet == Constants.CAT_DECORATE_SHEET_CURRENT && this.cbFunc != null)
 			{
 				this.cbFunc.Call(new object[]
 				{
@@ -695,17 +665,16 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 				});
 			}
 			this.currentSelectObjIndex = -1;
-			uiCatHouseDecorateControl.setTempDecorateObject(false, 0, Vector2.zero);
-			uiCatHouseDecorateControl.setControlVisible(false);
+			this.setTempDecorateObject(false, 0, Vector2.zero);
+			this.setControlVisible(false);
 		}
 		if (OT.Clicked(this.btnSetCancel) && this.currentSelectObjIndex != -1)
 		{
 			Debug.Log("btnSetCancel");
 			userItemUnit = (this.dataList[this.currentSelectObjIndex] as UserItemUnit);
-			int num11 = this.currentSheet;
 			// Cancel on the background sheet sends 0 in place of an id. On the backpack sheet no
 			// callback is made at all. Only a placed item reports its uid and position back.
-			if (num11 == Constants.CAT_DECORATE_SHEET_BACKGROUND)
+			if (this.currentSheet == Constants.CAT_DECORATE_SHEET_BACKGROUND)
 			{
 				if (this.cbFunc != null)
 				{
@@ -718,9 +687,9 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 					});
 				}
 			}
-			else if (num11 != Constants.CAT_DECORATE_SHEET_BACKPACK)
+			else if (this.currentSheet != Constants.CAT_DECORATE_SHEET_BACKPACK)
 			{
-				if (num11 == Constants.CAT_DECORATE_SHEET_CURRENT && this.cbFunc != null)
+				if (this.currentSheet == Constants.CAT_DECORATE_SHEET_CURRENT && this.cbFunc != null)
 				{
 					this.cbFunc.Call(new object[]
 					{
@@ -732,8 +701,8 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 				}
 			}
 			this.currentSelectObjIndex = -1;
-			uiCatHouseDecorateControl.setTempDecorateObject(false, 0, Vector2.zero);
-			uiCatHouseDecorateControl.setControlVisible(false);
+			this.setTempDecorateObject(false, 0, Vector2.zero);
+			this.setControlVisible(false);
 		}
 		// The sheet buttons do nothing while the panel is sliding, while that sheet is already
 		// shown, or while an item is selected. The returns also end this frame's Update.
@@ -749,7 +718,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 			}
 			if (this.currentSelectObjIndex == -1)
 			{
-				uiCatHouseDecorateControl.setList(Constants.CAT_DECORATE_SHEET_BACKGROUND, DataStore.getDecorateList_Background());
+				this.setList(Constants.CAT_DECORATE_SHEET_BACKGROUND, DataStore.getDecorateList_Background());
 			}
 		}
 		if (OT.Clicked(this.btnSheetBackpackDecorate))
@@ -764,7 +733,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 			}
 			if (this.currentSelectObjIndex == -1)
 			{
-				uiCatHouseDecorateControl.setList(Constants.CAT_DECORATE_SHEET_BACKPACK, DataStore.getDecorateList_Backpack());
+				this.setList(Constants.CAT_DECORATE_SHEET_BACKPACK, DataStore.getDecorateList_Backpack());
 			}
 		}
 		if (OT.Clicked(this.btnSheetCurrentDecorate))
@@ -779,7 +748,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 			}
 			if (this.currentSelectObjIndex == -1)
 			{
-				uiCatHouseDecorateControl.setList(Constants.CAT_DECORATE_SHEET_CURRENT, DataStore.getDecorateList_Current());
+				this.setList(Constants.CAT_DECORATE_SHEET_CURRENT, DataStore.getDecorateList_Current());
 			}
 		}
 	}
@@ -790,30 +759,28 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 	/// </summary>
 	private void onDecorateListItemResponse(int cmd, int param)
 	{
-		ui_CatHouseDecorateControl uiCatHouseDecorateControl = this;
 		GameObject gameObject = null;
 		UserItemUnit userItemUnit = null;
 		int num = this.showItemList.length;
 		for (int i = 0; i < num; i++)
 		{
-			gameObject = (RuntimeServices.Coerce(this.showItemList[i], typeof(GameObject)) as GameObject);
+			gameObject = (this.showItemList[i] as GameObject);
 			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).markSelected(false);
 		}
-		gameObject = (RuntimeServices.Coerce(this.showItemList[param], typeof(GameObject)) as GameObject);
+		gameObject = (this.showItemList[param] as GameObject);
 		((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).markSelected(true);
 		this.currentSelectObjIndex = param;
 		userItemUnit = (this.dataList[param] as UserItemUnit);
-		int num2 = this.currentSheet;
 		// Background picks go straight to the caller (code 3) with no preview. Backpack items get
 		// a preview starting at (1, 1). Placed items get a preview at their saved position and
 		// notify the caller with code 7 and their uid.
-		if (num2 != Constants.CAT_DECORATE_SHEET_BACKGROUND)
+		if (this.currentSheet != Constants.CAT_DECORATE_SHEET_BACKGROUND)
 		{
-			if (num2 != Constants.CAT_DECORATE_SHEET_BACKPACK)
+			if (this.currentSheet != Constants.CAT_DECORATE_SHEET_BACKPACK)
 			{
-				if (num2 == Constants.CAT_DECORATE_SHEET_CURRENT)
+				if (this.currentSheet == Constants.CAT_DECORATE_SHEET_CURRENT)
 				{
-					uiCatHouseDecorateControl.setTempDecorateObject(true, userItemUnit.itemId, new Vector2(userItemUnit.posX, userItemUnit.posY));
+					this.setTempDecorateObject(true, userItemUnit.itemId, new Vector2(userItemUnit.posX, userItemUnit.posY));
 					if (this.cbFunc != null)
 					{
 						this.cbFunc.Call(new object[]
@@ -828,7 +795,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 			}
 			else
 			{
-				uiCatHouseDecorateControl.setTempDecorateObject(true, userItemUnit.itemId, new Vector2(1f, 1f));
+				this.setTempDecorateObject(true, userItemUnit.itemId, new Vector2(1f, 1f));
 			}
 		}
 		else if (this.cbFunc != null)
@@ -843,7 +810,7 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 		}
 		// Any pick swaps the sheet buttons for Delete, Done and Cancel, including on the
 		// background sheet, where no preview appears.
-		uiCatHouseDecorateControl.setControlVisible(true);
+		this.setControlVisible(true);
 	}
 
 	/// <summary>
