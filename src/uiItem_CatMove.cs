@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -89,14 +88,14 @@ public class uiItem_CatMove : MonoBehaviour
         iconCat.alpha = 0;
 
         currentCatId = catId;
-        iconCat.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(CAT_DIR, "cat"), currentCatId.ToString()), "0"));
+        iconCat.image = (Texture)Resources.Load(CAT_DIR + "cat" + currentCatId.ToString() + "0");
 
         // Position is a struct property, so each axis is changed on a copy and written back.
         Vector2 vector = iconCat.position;
-        float num = vector.x = posX;
-        Vector2 vector2 = iconCat.position = vector;
-        vector2.y = posY;
-        Vector2 vector3 = iconCat.position = vector2;
+        vector.x = posX;
+        iconCat.position = vector;
+        vector.y = posY;
+        iconCat.position = vector;
         // basePosX and basePosY anchor the shake, the landing height and the default move bounds.
         basePosX = iconCat.position.x;
         basePosY = iconCat.position.y;
@@ -115,10 +114,10 @@ public class uiItem_CatMove : MonoBehaviour
     public virtual void setSize(float x, float y)
     {
         Vector2 vector = iconCat.size;
-        float num = vector.x = x;
-        Vector2 vector2 = iconCat.size = vector;
-        vector2.y = y;
-        Vector2 vector3 = iconCat.size = vector2;
+        vector.x = x;
+        iconCat.size = vector;
+        vector.y = y;
+        iconCat.size = vector;
     }
 
     /// <summary>
@@ -157,7 +156,7 @@ public class uiItem_CatMove : MonoBehaviour
 
     public virtual void setCatFace(int face)
     {
-        iconCat.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(CAT_DIR, "cat"), currentCatId.ToString()), face.ToString()));
+        iconCat.image = (Texture)Resources.Load(CAT_DIR + "cat" + currentCatId.ToString() + face.ToString());
     }
 
     public virtual void actionStop()
@@ -175,8 +174,8 @@ public class uiItem_CatMove : MonoBehaviour
     {
         setCatFace(Constants.CAT_FACE_NORMAL);
         Vector2 vector = iconCat.position;
-        float num = vector.y = basePosY;
-        Vector2 vector2 = iconCat.position = vector;
+        vector.y = basePosY;
+        iconCat.position = vector;
         rotateSpeed = 0.1f;
         rotateAddSpeed = 0.01f;
         rotateTarget = 2;
@@ -191,8 +190,8 @@ public class uiItem_CatMove : MonoBehaviour
     {
         setCatFace(Constants.CAT_FACE_NORMAL);
         Vector2 vector = iconCat.position;
-        float num = vector.y = basePosY;
-        Vector2 vector2 = iconCat.position = vector;
+        vector.y = basePosY;
+        iconCat.position = vector;
         rotateSpeed = 0.1f;
         rotateAddSpeed = 0.01f;
         rotateTarget = 2;
@@ -208,8 +207,8 @@ public class uiItem_CatMove : MonoBehaviour
     {
         setCatFace(Constants.CAT_FACE_HAPPY);
         Vector2 vector = iconCat.position;
-        float num = vector.y = basePosY;
-        Vector2 vector2 = iconCat.position = vector;
+        vector.y = basePosY;
+        iconCat.position = vector;
         verticleSpeed = 5;
         verticleAddSpeed = (float)-0.5;
         jumpCount = 0;
@@ -225,8 +224,8 @@ public class uiItem_CatMove : MonoBehaviour
     {
         actionStop();
         Vector2 vector = iconCat.position;
-        float num = vector.x = startX;
-        Vector2 vector2 = iconCat.position = vector;
+        vector.x = startX;
+        iconCat.position = vector;
         basePosX = iconCat.position.x;
         horizonSpeed = 3;
         horizonTarget = targetX;
@@ -252,8 +251,8 @@ public class uiItem_CatMove : MonoBehaviour
     {
         actionSwingJump();
         Vector2 vector = iconCat.position;
-        float num = vector.x = startX;
-        Vector2 vector2 = iconCat.position = vector;
+        vector.x = startX;
+        iconCat.position = vector;
         basePosX = iconCat.position.x;
         horizonSpeed = 1;
         horizonTarget = targetX;
@@ -288,8 +287,8 @@ public class uiItem_CatMove : MonoBehaviour
     {
         actionSwingJump();
         Vector2 vector = iconCat.position;
-        float num = vector.x = startX;
-        Vector2 vector2 = iconCat.position = vector;
+        vector.x = startX;
+        iconCat.position = vector;
         basePosX = iconCat.position.x;
         horizonSpeed = 1;
         horizonTarget = targetX;
@@ -318,7 +317,6 @@ public class uiItem_CatMove : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        uiItem_CatMove catMove = this;
         if (bIsFading)
         {
             if (!(iconCat.alpha >= alphaTarget) && !(alphaSpeed <= 0))
@@ -328,7 +326,7 @@ public class uiItem_CatMove : MonoBehaviour
                 {
                     iconCat.alpha = alphaTarget;
                     bIsFading = false;
-                    if (!RuntimeServices.EqualityOperator(afterFading, null))
+                    if (afterFading != null)
                     {
                         afterFading.Call(new object[0]);
                         afterFading = null;
@@ -342,7 +340,7 @@ public class uiItem_CatMove : MonoBehaviour
                 {
                     iconCat.alpha = alphaTarget;
                     bIsFading = false;
-                    if (!RuntimeServices.EqualityOperator(afterFading, null))
+                    if (afterFading != null)
                     {
                         afterFading.Call(new object[0]);
                         afterFading = null;
@@ -365,47 +363,43 @@ public class uiItem_CatMove : MonoBehaviour
                 // step then snaps it to basePosX + 5.
                 if (iconCat.position.x == basePosX + 5)
                 {
-                    float num = basePosX - 5;
                     Vector2 vector = iconCat.position;
-                    float num2 = vector.x = num;
-                    Vector2 vector2 = iconCat.position = vector;
+                    vector.x = basePosX - 5;
+                    iconCat.position = vector;
                 }
                 else
                 {
-                    float num3 = basePosX + 5;
                     Vector2 vector3 = iconCat.position;
-                    float num4 = vector3.x = num3;
-                    Vector2 vector4 = iconCat.position = vector3;
+                    vector3.x = basePosX + 5;
+                    iconCat.position = vector3;
                 }
             }
 
             if (shakeCount >= 40)
             {
-                float num5 = basePosX;
                 Vector2 vector5 = iconCat.position;
-                float num6 = vector5.x = num5;
-                Vector2 vector6 = iconCat.position = vector5;
+                vector5.x = basePosX;
+                iconCat.position = vector5;
                 bIsShaking = false;
             }
         }
 
-        int num7 = status;
-        if (num7 == Constants.CAT_MOVE_TYPE_SWING)
+        if (status == Constants.CAT_MOVE_TYPE_SWING)
         {
-            catMove.swing();
+            swing();
         }
-        else if (num7 == Constants.CAT_MOVE_TYPE_SWING_JUMP)
+        else if (status == Constants.CAT_MOVE_TYPE_SWING_JUMP)
         {
-            catMove.swing();
-            catMove.jumping();
+            swing();
+            jumping();
         }
-        else if (num7 == Constants.CAT_MOVE_TYPE_JUMP)
+        else if (status == Constants.CAT_MOVE_TYPE_JUMP)
         {
-            catMove.jumpingHigh();
+            jumpingHigh();
         }
 
         // Runs in every mode. It does nothing once horizonSpeed is 0.
-        catMove.moving();
+        moving();
     }
 
     private void swing()
@@ -427,11 +421,9 @@ public class uiItem_CatMove : MonoBehaviour
 
     private void jumping()
     {
-        float num = iconCat.position.y + verticleSpeed;
         Vector2 vector = iconCat.position;
-        float num2;
-        float num3 = num2 = (vector.y = num);
-        Vector2 vector2 = iconCat.position = vector;
+        vector.y += verticleSpeed;
+        iconCat.position = vector;
         verticleSpeed += verticleAddSpeed;
         // A landing is any frame where y drops to basePosY or below. Without a stop request, the
         // hop restarts from basePosY.
@@ -442,12 +434,12 @@ public class uiItem_CatMove : MonoBehaviour
             if (bStopJumping)
             {
                 bStopJumping = false;
-                if (!RuntimeServices.EqualityOperator(afterAction, null))
+                if (afterAction != null)
                 {
                     afterAction.Call(new object[0]);
                 }
 
-                if (!RuntimeServices.EqualityOperator(cbFunc, null))
+                if (cbFunc != null)
                 {
                     cbFunc.Call(new object[0]);
                     cbFunc = null;
@@ -455,10 +447,9 @@ public class uiItem_CatMove : MonoBehaviour
             }
             else
             {
-                float num4 = basePosY;
                 Vector2 vector3 = iconCat.position;
-                float num5 = vector3.y = num4;
-                Vector2 vector4 = iconCat.position = vector3;
+                vector3.y = basePosY;
+                iconCat.position = vector3;
                 verticleSpeed = 3;
                 verticleAddSpeed = (float)-0.5;
             }
@@ -467,18 +458,15 @@ public class uiItem_CatMove : MonoBehaviour
 
     private void jumpingHigh()
     {
-        float num = iconCat.position.y + verticleSpeed;
         Vector2 vector = iconCat.position;
-        float num2;
-        float num3 = num2 = (vector.y = num);
-        Vector2 vector2 = iconCat.position = vector;
+        vector.y += verticleSpeed;
+        iconCat.position = vector;
         verticleSpeed += verticleAddSpeed;
         if (!(iconCat.position.y > basePosY))
         {
-            float num4 = basePosY;
             Vector2 vector3 = iconCat.position;
-            float num5 = vector3.y = num4;
-            Vector2 vector4 = iconCat.position = vector3;
+            vector3.y = basePosY;
+            iconCat.position = vector3;
             verticleSpeed = 5;
             verticleAddSpeed = (float)-0.5;
             jumpCount++;
@@ -500,22 +488,19 @@ public class uiItem_CatMove : MonoBehaviour
         // then snapped exactly to horizonTarget.
         if (!(iconCat.position.x >= horizonTarget))
         {
-            float num = iconCat.position.x + horizonSpeed;
             Vector2 vector = iconCat.position;
-            float num2;
-            float num3 = num2 = (vector.x = num);
-            Vector2 vector2 = iconCat.position = vector;
+            vector.x += horizonSpeed;
+            iconCat.position = vector;
             if (!(iconCat.position.x + horizonSpeed < horizonTarget))
             {
-                float num4 = horizonTarget;
                 Vector2 vector3 = iconCat.position;
-                float num5 = vector3.x = num4;
-                Vector2 vector4 = iconCat.position = vector3;
+                vector3.x = horizonTarget;
+                iconCat.position = vector3;
                 horizonSpeed = 0;
                 if (bReachTarget)
                 {
                     bReachTarget = false;
-                    if (!RuntimeServices.EqualityOperator(afterAction, null))
+                    if (afterAction != null)
                     {
                         afterAction.Call(new object[0]);
                     }
@@ -524,21 +509,19 @@ public class uiItem_CatMove : MonoBehaviour
         }
         else
         {
-            float num6 = iconCat.position.x - horizonSpeed;
             Vector2 vector5 = iconCat.position;
-            float num7 = vector5.x = num6;
-            Vector2 vector6 = iconCat.position = vector5;
+            vector5.x -= horizonSpeed;
+            iconCat.position = vector5;
             if (!(iconCat.position.x + horizonSpeed > horizonTarget))
             {
-                float num8 = horizonTarget;
                 Vector2 vector7 = iconCat.position;
-                float num9 = vector7.x = num8;
-                Vector2 vector8 = iconCat.position = vector7;
+                vector7.x = horizonTarget;
+                iconCat.position = vector7;
                 horizonSpeed = 0;
                 if (bReachTarget)
                 {
                     bReachTarget = false;
-                    if (!RuntimeServices.EqualityOperator(afterAction, null))
+                    if (afterAction != null)
                     {
                         afterAction.Call(new object[0]);
                     }
