@@ -1,5 +1,4 @@
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -119,16 +118,12 @@ public class ui_CatHouseCatUnit : MonoBehaviour
   /// </summary>
   public virtual void clearData()
   {
-    int num1 = 0;
-    ((OTObject) this.triggerIcon).size = new Vector2(((OTObject) this.triggerIcon).size.x, num1);
-    int num2 = num1;
-    ((OTObject) this.triggerIcon).size = new Vector2(num2, ((OTObject) this.triggerIcon).size.y);
+    ((OTObject) this.triggerIcon).size = new Vector2(((OTObject) this.triggerIcon).size.x, 0.0f);
+    ((OTObject) this.triggerIcon).size = new Vector2(0.0f, ((OTObject) this.triggerIcon).size.y);
     ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, 0.0f);
     ((OTObject) this.iconBubble).size = new Vector2(0.0f, ((OTObject) this.iconBubble).size.y);
-    int num3 = 0;
-    ((OTObject) this.iconShadow).size = new Vector2(((OTObject) this.iconShadow).size.x, num3);
-    int num4 = num3;
-    ((OTObject) this.iconShadow).size = new Vector2(num4, ((OTObject) this.iconShadow).size.y);
+    ((OTObject) this.iconShadow).size = new Vector2(((OTObject) this.iconShadow).size.x, 0.0f);
+    ((OTObject) this.iconShadow).size = new Vector2(0.0f, ((OTObject) this.iconShadow).size.y);
     ((OTObject) this.triggerIcon).registerInput = false;
     this.catStatus = 0;
   }
@@ -139,68 +134,56 @@ public class ui_CatHouseCatUnit : MonoBehaviour
   /// </summary>
   public virtual void setBubble(int type)
   {
-    ui_CatHouseCatUnit catHouseCatUnit = this;
     ++this.bubbleCount;
-    int num1 = type;
-    if (num1 == Constants.CAT_BUBBLE_HEART)
+    if (type == Constants.CAT_BUBBLE_HEART)
     {
       Texture texture = (Texture) Resources.Load(this.RES_CAT_DIR + "cat" + (object) this.currentCatData.catId + "1");
       this.triggerIcon.image = texture;
       Texture image = (Texture) Resources.Load(this.ICON_BUBBLE_HEART);
       this.iconBubble.image = image;
-      int num2 = 75;
-      ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, (float) num2);
-      int num3 = num2;
-      ((OTObject) this.iconBubble).size = new Vector2((float) num3, ((OTObject) this.iconBubble).size.y);
+      ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, 75f);
+      ((OTObject) this.iconBubble).size = new Vector2(75f, ((OTObject) this.iconBubble).size.y);
       // Each call starts its own coroutine; a bubble set after it cancels this clear.
-      catHouseCatUnit.StartCoroutine_Auto(catHouseCatUnit.clearBubble(2));
+      this.StartCoroutine_Auto(this.clearBubble(2));
     }
-    else if (num1 == Constants.CAT_BUBBLE_THIRSTY)
+    else if (type == Constants.CAT_BUBBLE_THIRSTY)
     {
       Texture texture = (Texture) Resources.Load(this.RES_CAT_DIR + "cat" + (object) this.currentCatData.catId + "2");
       this.triggerIcon.image = texture;
       Texture image = (Texture) Resources.Load(this.ICON_BUBBLE_THIRSTY);
       this.iconBubble.image = image;
-      int num2 = 75;
-      ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, (float) num2);
-      int num3 = num2;
-      ((OTObject) this.iconBubble).size = new Vector2((float) num3, ((OTObject) this.iconBubble).size.y);
+      ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, 75f);
+      ((OTObject) this.iconBubble).size = new Vector2(75f, ((OTObject) this.iconBubble).size.y);
     }
-    else if (num1 == Constants.CAT_BUBBLE_HUNGRY)
+    else if (type == Constants.CAT_BUBBLE_HUNGRY)
     {
       Texture texture = (Texture) Resources.Load(this.RES_CAT_DIR + "cat" + (object) this.currentCatData.catId + "2");
       this.triggerIcon.image = texture;
       Texture image = (Texture) Resources.Load(this.ICON_BUBBLE_HUNGRY);
       this.iconBubble.image = image;
-      int num2 = 75;
-      ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, (float) num2);
-      int num3 = num2;
-      ((OTObject) this.iconBubble).size = new Vector2((float) num3, ((OTObject) this.iconBubble).size.y);
+      ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, 75f);
+      ((OTObject) this.iconBubble).size = new Vector2(75f, ((OTObject) this.iconBubble).size.y);
     }
-    else if (num1 == Constants.CAT_BUBBLE_ANGRY)
+    else if (type == Constants.CAT_BUBBLE_ANGRY)
     {
       Texture texture = (Texture) Resources.Load(this.RES_CAT_DIR + "cat" + (object) this.currentCatData.catId + "0");
       this.triggerIcon.image = texture;
       Texture image = (Texture) Resources.Load(this.ICON_BUBBLE_ANGRY);
       this.iconBubble.image = image;
-      int num2 = 75;
-      ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, (float) num2);
-      int num3 = num2;
-      ((OTObject) this.iconBubble).size = new Vector2((float) num3, ((OTObject) this.iconBubble).size.y);
+      ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, 75f);
+      ((OTObject) this.iconBubble).size = new Vector2(75f, ((OTObject) this.iconBubble).size.y);
     }
     else
     {
-      if (num1 != Constants.CAT_BUBBLE_STRONG)
+      if (type != Constants.CAT_BUBBLE_STRONG)
         return;
       Texture texture = (Texture) Resources.Load(this.RES_CAT_DIR + "cat" + (object) this.currentCatData.catId + "0");
       this.triggerIcon.image = texture;
       Texture image = (Texture) Resources.Load(this.ICON_BUBBLE_STRONG);
       this.iconBubble.image = image;
-      int num2 = 75;
-      ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, (float) num2);
-      int num3 = num2;
-      ((OTObject) this.iconBubble).size = new Vector2((float) num3, ((OTObject) this.iconBubble).size.y);
-      catHouseCatUnit.StartCoroutine_Auto(catHouseCatUnit.clearBubble(2));
+      ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, 75f);
+      ((OTObject) this.iconBubble).size = new Vector2(75f, ((OTObject) this.iconBubble).size.y);
+      this.StartCoroutine_Auto(this.clearBubble(2));
     }
   }
 
@@ -215,10 +198,8 @@ public class ui_CatHouseCatUnit : MonoBehaviour
       yield break;
     Texture texture = (Texture) Resources.Load(this.RES_CAT_DIR + "cat" + (object) this.currentCatData.catId + "0");
     this.triggerIcon.image = texture;
-    int num1 = 0;
-    ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, (float) num1);
-    int num2 = num1;
-    ((OTObject) this.iconBubble).size = new Vector2((float) num2, ((OTObject) this.iconBubble).size.y);
+    ((OTObject) this.iconBubble).size = new Vector2(((OTObject) this.iconBubble).size.x, 0.0f);
+    ((OTObject) this.iconBubble).size = new Vector2(0.0f, ((OTObject) this.iconBubble).size.y);
   }
 
   /// <summary>
@@ -257,18 +238,17 @@ public class ui_CatHouseCatUnit : MonoBehaviour
 
   public virtual void Update()
   {
-    ui_CatHouseCatUnit catHouseCatUnit = this;
     if (this.catStatus == 0)
       return;
     // The callback receives action 1 and this cat's index.
-    if (OT.Clicked((OTObject) this.triggerIcon) && !RuntimeServices.EqualityOperator((object) this.cbFunc, (object) null))
+    if (OT.Clicked((OTObject) this.triggerIcon) && this.cbFunc != null)
       this.cbFunc.Call(new object[] { (object) 1, (object) this.currentIndex });
     // Once the count reaches its limit, the decision frame picks a new target and skips movement.
     // A cat that arrived at a bowl (status 3) goes back to wandering and shows a heart.
     if (this.currentCount >= this.countToDecide)
     {
       this.currentCount = 0;
-      catHouseCatUnit.makeDecide();
+      this.makeDecide();
       if (this.catStatus == 3)
       {
         this.catStatus = 1;
@@ -279,7 +259,7 @@ public class ui_CatHouseCatUnit : MonoBehaviour
     {
       if (this.catStatus == 1 || this.catStatus == 3)
         ++this.currentCount;
-      catHouseCatUnit.moveAction();
+      this.moveAction();
     }
     // Rotation rocks back and forth while moving. Speed 0.2 reverses near 4 and 356 degrees, so
     // the tilt stays roughly within ±4 degrees of upright.
