@@ -1,5 +1,4 @@
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 
@@ -47,21 +46,21 @@ public class ui_CatHouseControl : MonoBehaviour
     // This is Unix time in seconds. One unit of food or water is lost per full 21600 s (6 h) since
     // it was added, so 13 h takes away 2.
     double totalSeconds = (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
-    int num1 = (int) ((totalSeconds - (double) DataStore.userCollectCatData.addFoodTime) / 21600.0);
+    int foodSlot = (int) ((totalSeconds - (double) DataStore.userCollectCatData.addFoodTime) / 21600.0);
     // addFoodTime moves on by the whole periods taken, so calling setData again does not count
     // the same hours a second time.
-    DataStore.userCollectCatData.numFood = DataStore.userCollectCatData.numFood - num1;
+    DataStore.userCollectCatData.numFood = DataStore.userCollectCatData.numFood - foodSlot;
     if (DataStore.userCollectCatData.numFood <= 0)
       DataStore.userCollectCatData.numFood = 0;
-    DataStore.userCollectCatData.addFoodTime = DataStore.userCollectCatData.addFoodTime + 21600.0 * (double) num1;
+    DataStore.userCollectCatData.addFoodTime = DataStore.userCollectCatData.addFoodTime + 21600.0 * (double) foodSlot;
     // The icon name ends in the level, so level 3 loads "UI/CatHouse/iconCatFood3". A level
     // without a matching resource gives a null image.
     this.iconCatFood.image = (Texture) Resources.Load(this.CAT_FOOD_ICON + (object) DataStore.userCollectCatData.numFood);
-    int num2 = (int) ((totalSeconds - (double) DataStore.userCollectCatData.addWaterTime) / 21600.0);
-    DataStore.userCollectCatData.numWater = DataStore.userCollectCatData.numWater - num2;
+    int waterSlot = (int) ((totalSeconds - (double) DataStore.userCollectCatData.addWaterTime) / 21600.0);
+    DataStore.userCollectCatData.numWater = DataStore.userCollectCatData.numWater - waterSlot;
     if (DataStore.userCollectCatData.numWater <= 0)
       DataStore.userCollectCatData.numWater = 0;
-    DataStore.userCollectCatData.addWaterTime = DataStore.userCollectCatData.addWaterTime + 21600.0 * (double) num2;
+    DataStore.userCollectCatData.addWaterTime = DataStore.userCollectCatData.addWaterTime + 21600.0 * (double) waterSlot;
     this.iconCatWater.image = (Texture) Resources.Load(this.CAT_WATER_ICON + (object) DataStore.userCollectCatData.numWater);
   }
 
@@ -71,19 +70,19 @@ public class ui_CatHouseControl : MonoBehaviour
   /// </summary>
   public virtual void Update()
   {
-    if (OT.Clicked((OTObject) this.btnClose) && !RuntimeServices.EqualityOperator((object) this.cbFunc, (object) null))
+    if (OT.Clicked((OTObject) this.btnClose) && this.cbFunc != null)
       this.cbFunc.Call(new object[] { (object) 0, (object) 0 });
-    if (OT.Clicked((OTObject) this.btnDecorate) && !RuntimeServices.EqualityOperator((object) this.cbFunc, (object) null))
+    if (OT.Clicked((OTObject) this.btnDecorate) && this.cbFunc != null)
       this.cbFunc.Call(new object[] { (object) 5, (object) 0 });
-    if (OT.Clicked((OTObject) this.btnClean) && !RuntimeServices.EqualityOperator((object) this.cbFunc, (object) null))
+    if (OT.Clicked((OTObject) this.btnClean) && this.cbFunc != null)
       this.cbFunc.Call(new object[] { (object) 3, (object) 0 });
-    if (OT.Clicked((OTObject) this.btnCollect) && !RuntimeServices.EqualityOperator((object) this.cbFunc, (object) null))
+    if (OT.Clicked((OTObject) this.btnCollect) && this.cbFunc != null)
       this.cbFunc.Call(new object[] { (object) 4, (object) 0 });
-    if (OT.Clicked((OTObject) this.btnCamera) && !RuntimeServices.EqualityOperator((object) this.cbFunc, (object) null))
+    if (OT.Clicked((OTObject) this.btnCamera) && this.cbFunc != null)
       this.cbFunc.Call(new object[] { (object) 6, (object) 0 });
-    if (OT.Clicked((OTObject) this.btnAddCatFood) && !RuntimeServices.EqualityOperator((object) this.cbFunc, (object) null))
+    if (OT.Clicked((OTObject) this.btnAddCatFood) && this.cbFunc != null)
       this.cbFunc.Call(new object[] { (object) 1, (object) 0 });
-    if (OT.Clicked((OTObject) this.btnAddCatWater) && !RuntimeServices.EqualityOperator((object) this.cbFunc, (object) null))
+    if (OT.Clicked((OTObject) this.btnAddCatWater) && this.cbFunc != null)
       this.cbFunc.Call(new object[] { (object) 2, (object) 0 });
   }
 }
