@@ -38,14 +38,12 @@ public class uiItem_NumSetter : UnityEngine.MonoBehaviour
 
 	public virtual void reset()
 	{
-		uiItem_NumSetter self = this;
 		setNumber = 0;
-		self.setData();
+		setData();
 	}
 
 	public virtual void Update()
 	{
-		uiItem_NumSetter self = this;
 		if (bIsInit)
 		{
 			if (OT.Clicked((global::OTObject)btnIncrease))
@@ -56,7 +54,7 @@ public class uiItem_NumSetter : UnityEngine.MonoBehaviour
 				{
 					setNumber++;
 				}
-				self.setData();
+				setData();
 			}
 			if (OT.Clicked((global::OTObject)btnDecrease))
 			{
@@ -85,14 +83,14 @@ public class uiItem_NumSetter : UnityEngine.MonoBehaviour
 						setNumber = DataStore.userBackpackData.userItemList[blockCode].number;
 					}
 				}
-				self.setData();
+				setData();
 			}
 		}
 	}
 
 	private void setData()
 	{
-		iconNumber.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(RES_NAME, setNumber.ToString()));
+		iconNumber.image = (global::UnityEngine.Texture)global::UnityEngine.Resources.Load(RES_NAME + setNumber.ToString());
 	}
 
 	public virtual void Main()

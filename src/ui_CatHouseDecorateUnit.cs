@@ -27,8 +27,6 @@ public class ui_CatHouseDecorateUnit : MonoBehaviour
 	/// Calling this again on the same slot replaces the shown item.
 	/// </summary>
 	public virtual void setData(int index, UserItemUnit data) {
-		ui_CatHouseDecorateUnit iu;
-		iu = this;
 		currentIndex = index;
 		currentData = data;
 
@@ -45,7 +43,7 @@ public class ui_CatHouseDecorateUnit : MonoBehaviour
 		triggerIcon.depth = 45;
 		// Size is applied by item id after the picture is set. Ids not listed in setSize keep
 		// whatever size the sprite already had.
-		iu.setSize(currentData.itemId);
+		setSize(currentData.itemId);
 		((OTObject)triggerIcon).position = new Vector2(currentData.posX, ((OTObject)triggerIcon).position.y);
 		((OTObject)triggerIcon).position = new Vector2(((OTObject)triggerIcon).position.x, currentData.posY);
 	}
