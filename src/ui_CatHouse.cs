@@ -212,7 +212,7 @@ public class ui_CatHouse : MonoBehaviour
 				{
 					case -1:
 					{
-						Application.LoadLevel(2);
+						Application.LoadLevel(Constants.GAME_SCENE_STAGEMAP);
 						break;
 					}
 				}
