@@ -125,12 +125,12 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 	private void clearData()
 	{
 		GameObject gameObject = null;
-		int num = 0;
+		int count = 0;
 		int i = 0;
 		// The count is read once before popping. Popping shrinks length, so testing length in the
 		// loop would empty only about half the list.
-		num = this.showItemList.length;
-		while (i < num)
+		count = this.showItemList.length;
+		while (i < count)
 		{
 			this.showItemList.pop();
 			i++;
@@ -138,9 +138,9 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 		// The pool is never shrunk or destroyed. Each pooled item is hidden by scaling it to zero,
 		// and its callback is cleared so a hidden item cannot report a pick. setList later reuses
 		// these objects by index.
-		num = this.decorateItemPool.length;
+		count = this.decorateItemPool.length;
 		int j = 0;
-		while (j < num)
+		while (j < count)
 		{
 			gameObject = (this.decorateItemPool[j] as GameObject);
 			Vector3 localScale = gameObject.transform.localScale;
@@ -164,20 +164,19 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 		this.dataList = data;
 		GameObject gameObject = null;
 		UserItemUnit userItemUnit = null;
-		int num = 0;
+		int count = 0;
 		int i = 0;
 		this.clearData();
-		num = this.dataList.length;
-		int num2 = 0;
-		while (num2 < num)
+		count = this.dataList.length;
+		while (i < count)
 		{
 			// The pool grows only by one at this exact index, so pool slot i always belongs to
 			// createDecorateItem(i). That keeps the object names and indices in step.
-			if (num2 >= this.decorateItemPool.length)
+			if (i >= this.decorateItemPool.length)
 			{
-				this.createDecorateItem(num2);
+				this.createDecorateItem(i);
 			}
-			gameObject = (this.decorateItemPool[num2] as GameObject);
+			gameObject = (this.decorateItemPool[i] as GameObject);
 			Vector3 localScale = gameObject.transform.localScale;
 			localScale.y = 1;
 			gameObject.transform.localScale = localScale;
@@ -188,29 +187,29 @@ public class ui_CatHouseDecorateControl : MonoBehaviour
 			// item 0 sits at -200 and item 3 at -200 + 270 = 70. The scroll limits in Update use
 			// the same -200/200 bounds.
 			Vector3 position = gameObject.transform.position;
-			position.x = this.SHOW_BASE_X * -1 + num2 * 90;
+			position.x = this.SHOW_BASE_X * -1 + i * 90;
 			gameObject.transform.position = position;
 			Vector3 position2 = gameObject.transform.position;
 			position2.y = -355;
 			gameObject.transform.position = position2;
-			userItemUnit = this.dataList[num2] as UserItemUnit;
-			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).setData(num2, this.currentSheet, userItemUnit);
+			userItemUnit = this.dataList[i] as UserItemUnit;
+			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).setData(i, this.currentSheet, userItemUnit);
 			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).cbFunc = Callable.From(onDecorateListItemResponse);
 			((ui_DecorateListUnit)gameObject.GetComponent(typeof(ui_DecorateListUnit))).markSelected(false);
 			// showItemList index i always matches dataList index i. onDecorateListItemResponse and
 			// the background highlight below both index one list with a position taken from the
 			// other.
 			this.showItemList.push(gameObject);
-			num2++;
+			i++;
 		}
 		// Only the background sheet pre-marks an entry: the one matching the house's current
 		// background. The loop stops at the first match, so a repeated itemId marks only its first
 		// occurrence.
 		if (this.currentSheet == Constants.CAT_DECORATE_SHEET_BACKGROUND)
 		{
-			num = this.dataList.length;
+			count = this.dataList.length;
 			int j = 0;
-			while (j < num)
+			while (j < count)
 			{
 				userItemUnit = (this.dataList[j] as UserItemUnit);
 				if (userItemUnit.itemId == DataStore.userCollectCatData.setCatHouseBackground)
