@@ -135,7 +135,7 @@ public class ui_CatHouse : MonoBehaviour
 			}
 			
 			index = 0;
-			int num = 1;
+			int round = 1;
 			int total;
 			// Adds one full round of per-type production for each slot, checking the total before
 			// every single type; once the five counters pass 30 no more is added, but the round in
@@ -152,8 +152,8 @@ public class ui_CatHouse : MonoBehaviour
 				if(index > 4)
 				{
 					index = 0;
-					num++;
-					if(num > slot)
+					round++;
+					if(round > slot)
 					{
 						break;
 					}
