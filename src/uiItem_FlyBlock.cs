@@ -17,10 +17,9 @@ public class uiItem_FlyBlock : MonoBehaviour
 
     public virtual void init(int color)
     {
-        uiItem_FlyBlock flyBlock = this;
         // Resets the flags before iconBlock is assigned; onFlyFinish checks for null, which makes
         // the early call possible.
-        flyBlock.onFlyFinish();
+        onFlyFinish();
         iconBlock = (OTSprite)transform.GetComponent(typeof(OTSprite));
         // Colours outside 0 to 4 keep the previous texture.
         switch (color)
@@ -42,14 +41,12 @@ public class uiItem_FlyBlock : MonoBehaviour
                 break;
         }
 
-        int num = 75;
-        Vector2 vector = iconBlock.size;
-        float num2 = vector.x = num;
-        Vector2 vector2 = iconBlock.size = vector;
-        num = 75;
-        Vector2 vector3 = iconBlock.size;
-        float num3 = vector3.y = num;
-        Vector2 vector4 = iconBlock.size = vector3;
+        Vector2 size = iconBlock.size;
+        size.x = 75;
+        iconBlock.size = size;
+        size = iconBlock.size;
+        size.y = 75;
+        iconBlock.size = size;
         iconBlock.alpha = 0;
     }
 
@@ -62,24 +59,21 @@ public class uiItem_FlyBlock : MonoBehaviour
         bIsScaling = true;
         bIsAlphaing = true;
         iconBlock.alpha = 1;
-        float x = startPos.x;
         Vector3 position = transform.position;
-        float x2 = position.x = x;
-        Vector3 vector = transform.position = position;
-        float y = startPos.y;
-        Vector3 position2 = transform.position;
-        float y2 = position2.y = y;
-        Vector3 vector2 = transform.position = position2;
+        position.x = startPos.x;
+        transform.position = position;
+        position = transform.position;
+        position.y = startPos.y;
+        transform.position = position;
         bIsFlying = true;
-        GameObject gameObject = this.gameObject;
         Hash args = new Hash();
-        ((Hashtable)args).Add((object)"x", (object)targetPos.x);
-        ((Hashtable)args).Add((object)"y", (object)targetPos.y);
-        ((Hashtable)args).Add((object)"time", (object)0.5f);
-        ((Hashtable)args).Add((object)"easetype", (object)"easeOutCubic");
-        ((Hashtable)args).Add((object)"oncomplete", (object)"onFlyFinish");
-        ((Hashtable)args).Add((object)"oncompletetarget", (object)this.gameObject);
-        iTween.MoveTo(gameObject, (Hashtable)args);
+        args.Add("x", targetPos.x);
+        args.Add("y", targetPos.y);
+        args.Add("time", 0.5f);
+        args.Add("easetype", "easeOutCubic");
+        args.Add("oncomplete", "onFlyFinish");
+        args.Add("oncompletetarget", gameObject);
+        iTween.MoveTo(gameObject, args);
     }
 
     private void onFlyFinish()
@@ -100,15 +94,12 @@ public class uiItem_FlyBlock : MonoBehaviour
         {
             if (bIsScaling)
             {
-                float num = iconBlock.size.x - 1;
-                Vector2 vector = iconBlock.size;
-                float num2;
-                float num3 = num2 = (vector.x = num);
-                Vector2 vector2 = iconBlock.size = vector;
-                float num4 = iconBlock.size.y - 1;
-                Vector2 vector3 = iconBlock.size;
-                float num5 = vector3.y = num4;
-                Vector2 vector4 = iconBlock.size = vector3;
+                Vector2 size = iconBlock.size;
+                size.x = iconBlock.size.x - 1;
+                iconBlock.size = size;
+                size = iconBlock.size;
+                size.y = iconBlock.size.y - 1;
+                iconBlock.size = size;
             }
 
             if (bIsAlphaing)
