@@ -44,7 +44,7 @@ public class ui_Game_Banner : MonoBehaviour {
 		this.btnUseItem = ((OTSprite)(GameObject.Find("BTN_UseItem").GetComponent(typeof(OTSprite))));
 		this.iconUseItemNumber = ((OTSprite)(GameObject.Find("ICON_UseItemNumber").GetComponent(typeof(OTSprite))));
 		// The item count stays hidden until updateItem finds stock.
-		this.iconUseItemNumber.alpha = ((float)0);
+		this.iconUseItemNumber.alpha = 0;
 		this.iconProgressMask = ((OTSprite)(GameObject.Find("ICON_ProgressMask").GetComponent(typeof(OTSprite))));
 		this.iconProgressBar = ((OTSprite)(GameObject.Find("ICON_ProgressBar").GetComponent(typeof(OTSprite))));
 		this.iconSkillMask = ((OTSprite)(GameObject.Find("ICON_SkillMask").GetComponent(typeof(OTSprite))));
@@ -59,10 +59,10 @@ public class ui_Game_Banner : MonoBehaviour {
 		this.mainType = data.levelType;
 		int levelType = this.mainType;
 		if (levelType == Constants.GAME_MAIN_TYPE_TIME) {
-			this.iconMainType.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_DIR, "iconTextTime"))));
+			this.iconMainType.image = ((Texture)(Resources.Load(this.RES_DIR + "iconTextTime")));
 		}
 		else if (levelType == Constants.GAME_MAIN_TYPE_STEP) {
-			this.iconMainType.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_DIR, "iconTextMove"))));
+			this.iconMainType.image = ((Texture)(Resources.Load(this.RES_DIR + "iconTextMove")));
 		}
 		this.updateMainValue(data.levelTypeValue);
 		int length = data.objectList.length;
@@ -83,19 +83,19 @@ public class ui_Game_Banner : MonoBehaviour {
 		// "0", "4", "5". Values of 1000 or more put the hundreds count in the first sprite name,
 		// e.g. 1234 asks for "12".
 		if (val >= 100) {
-			this.iconMainValue1.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_NAME_MAIN_VALUE, (val / 100).ToString()))));
+			this.iconMainValue1.image = ((Texture)(Resources.Load(this.RES_NAME_MAIN_VALUE + (val / 100).ToString())));
 			val %= 100;
 		}
 		else {
-			this.iconMainValue1.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_NAME_MAIN_VALUE, "0"))));
+			this.iconMainValue1.image = ((Texture)(Resources.Load(this.RES_NAME_MAIN_VALUE + "0")));
 			val %= 100;
 		}
 		if (val >= 10) {
-			this.iconMainValue2.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_NAME_MAIN_VALUE, (val / 10).ToString()))));
+			this.iconMainValue2.image = ((Texture)(Resources.Load(this.RES_NAME_MAIN_VALUE + (val / 10).ToString())));
 			val %= 10;
 		}
 		else {
-			this.iconMainValue2.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_NAME_MAIN_VALUE, "0"))));
+			this.iconMainValue2.image = ((Texture)(Resources.Load(this.RES_NAME_MAIN_VALUE + "0")));
 			val %= 10;
 		}
 		// A negative value leaves the first two digits at "0", and this clamp sets the last to "0"
@@ -103,7 +103,7 @@ public class ui_Game_Banner : MonoBehaviour {
 		if (val < 0) {
 			val = 0;
 		}
-		this.iconMainValue3.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_NAME_MAIN_VALUE, System.Convert.ToString(val)))));
+		this.iconMainValue3.image = ((Texture)(Resources.Load(this.RES_NAME_MAIN_VALUE + System.Convert.ToString(val))));
 	}
 
 	/// <summary>
@@ -112,14 +112,13 @@ public class ui_Game_Banner : MonoBehaviour {
 	/// </summary>
 	public virtual void updateProgress(float val) {
 		this.actorProgressCurrent.setNumber((int)val, false);
-		float num = (float)((this.FULL_PROGRESS_SIZE_X - ((val / this.progressTarget) * this.FULL_PROGRESS_SIZE_X)));
-		if (!(num > 0)) {
-			num = 0;
+		float maskWidth = this.FULL_PROGRESS_SIZE_X - ((val / this.progressTarget) * this.FULL_PROGRESS_SIZE_X);
+		if (!(maskWidth > 0)) {
+			maskWidth = 0;
 		}
-		Vector2 vector = this.iconProgressMask.size;
-		float num2;
-		vector.x = (num2 = num);
-		this.iconProgressMask.size = vector;
+		Vector2 size = this.iconProgressMask.size;
+		size.x = maskWidth;
+		this.iconProgressMask.size = size;
 	}
 
 	public virtual void updateUseSkill(float val, float target) {
@@ -130,11 +129,10 @@ public class ui_Game_Banner : MonoBehaviour {
 		}
 		this.actorSkillCurrent.setNumber((int)val, false);
 		this.actorSkillTarget.setNumber((int)target, false);
-		float num = (float)((this.FULL_SKILL_SIZE_X - ((val / target) * this.FULL_SKILL_SIZE_X)));
-		Vector2 vector = this.iconSkillMask.size;
-		float num2;
-		vector.x = (num2 = num);
-		this.iconSkillMask.size = vector;
+		float maskWidth = this.FULL_SKILL_SIZE_X - ((val / target) * this.FULL_SKILL_SIZE_X);
+		Vector2 size = this.iconSkillMask.size;
+		size.x = maskWidth;
+		this.iconSkillMask.size = size;
 	}
 
 	/// <summary>
@@ -156,13 +154,13 @@ public class ui_Game_Banner : MonoBehaviour {
 					UnityRuntimeServices.Update(enumerator, userItemUnit);
 					this.actorUseItemNumber.setNumber(this.useItemNumber, true);
 					if (userItemUnit.number <= 0) {
-						this.iconUseItemNumber.alpha = ((float)0);
+						this.iconUseItemNumber.alpha = 0;
 						this.actorUseItemNumber.setHide();
-						this.btnUseItem.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_NAME_USE_ITEM, "Off"))));
+						this.btnUseItem.image = ((Texture)(Resources.Load(this.RES_NAME_USE_ITEM + "Off")));
 					}
 					else {
-						this.iconUseItemNumber.alpha = ((float)1);
-						this.btnUseItem.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_NAME_USE_ITEM, "Available"))));
+						this.iconUseItemNumber.alpha = 1;
+						this.btnUseItem.image = ((Texture)(Resources.Load(this.RES_NAME_USE_ITEM + "Available")));
 					}
 					break;
 				}
@@ -187,8 +185,8 @@ public class ui_Game_Banner : MonoBehaviour {
 			}
 			if (this.bIsUsingItem) {
 				this.bIsUsingItem = false;
-				this.btnUseItem.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_NAME_USE_ITEM, "Available"))));
-				if (!RuntimeServices.EqualityOperator(this.cbFunc, null)) {
+				this.btnUseItem.image = ((Texture)(Resources.Load(this.RES_NAME_USE_ITEM + "Available")));
+				if (this.cbFunc != null) {
 					this.cbFunc.Call(new object[]{
 						0
 					});
@@ -196,8 +194,8 @@ public class ui_Game_Banner : MonoBehaviour {
 			}
 			else {
 				this.bIsUsingItem = true;
-				this.btnUseItem.image = ((Texture)(Resources.Load(RuntimeServices.op_Addition(this.RES_NAME_USE_ITEM, "On"))));
-				if (!RuntimeServices.EqualityOperator(this.cbFunc, null)) {
+				this.btnUseItem.image = ((Texture)(Resources.Load(this.RES_NAME_USE_ITEM + "On")));
+				if (this.cbFunc != null) {
 					this.cbFunc.Call(new object[]{
 						Constants.GAME_SKILL_CLEAR_ONE_BLOCK
 					});
