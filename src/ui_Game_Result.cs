@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -104,17 +103,17 @@ public class ui_Game_Result : MonoBehaviour
     /// </summary>
     public virtual void init()
     {
-        actorGetBlockNumber0 = (uiItem_NumIcon2)(object)uiGetBlockNumber0.GetComponent(typeof(uiItem_NumIcon2));
+        actorGetBlockNumber0 = (uiItem_NumIcon2)uiGetBlockNumber0.GetComponent(typeof(uiItem_NumIcon2));
         actorGetBlockNumber0.init("ICON_GetBlockNumber0");
-        actorGetBlockNumber1 = (uiItem_NumIcon2)(object)uiGetBlockNumber1.GetComponent(typeof(uiItem_NumIcon2));
+        actorGetBlockNumber1 = (uiItem_NumIcon2)uiGetBlockNumber1.GetComponent(typeof(uiItem_NumIcon2));
         actorGetBlockNumber1.init("ICON_GetBlockNumber1");
-        actorGetBlockNumber2 = (uiItem_NumIcon2)(object)uiGetBlockNumber2.GetComponent(typeof(uiItem_NumIcon2));
+        actorGetBlockNumber2 = (uiItem_NumIcon2)uiGetBlockNumber2.GetComponent(typeof(uiItem_NumIcon2));
         actorGetBlockNumber2.init("ICON_GetBlockNumber2");
-        actorGetBlockNumber3 = (uiItem_NumIcon2)(object)uiGetBlockNumber3.GetComponent(typeof(uiItem_NumIcon2));
+        actorGetBlockNumber3 = (uiItem_NumIcon2)uiGetBlockNumber3.GetComponent(typeof(uiItem_NumIcon2));
         actorGetBlockNumber3.init("ICON_GetBlockNumber3");
-        actorGetBlockNumber4 = (uiItem_NumIcon2)(object)uiGetBlockNumber4.GetComponent(typeof(uiItem_NumIcon2));
+        actorGetBlockNumber4 = (uiItem_NumIcon2)uiGetBlockNumber4.GetComponent(typeof(uiItem_NumIcon2));
         actorGetBlockNumber4.init("ICON_GetBlockNumber4");
-        actorGetBonusNumber = (uiItem_NumIcon2)(object)uiGetBonusNumber.GetComponent(typeof(uiItem_NumIcon2));
+        actorGetBonusNumber = (uiItem_NumIcon2)uiGetBonusNumber.GetComponent(typeof(uiItem_NumIcon2));
         actorGetBonusNumber.init("ICON_GetBonusNumber");
         btnAccept = OT.ObjectByName("BTN_AcceptResult") as OTSprite;
         iconBonus = OT.ObjectByName("ICON_GetBonus") as OTSprite;
@@ -260,19 +259,19 @@ public class ui_Game_Result : MonoBehaviour
             switch (blockIndex)
             {
                 case 0:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "red"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "red");
                     break;
                 case 1:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "green"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "green");
                     break;
                 case 2:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "orange"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "orange");
                     break;
                 case 3:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "purple"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "purple");
                     break;
                 case 4:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "yellow"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "yellow");
                     break;
             }
 
@@ -284,19 +283,19 @@ public class ui_Game_Result : MonoBehaviour
             switch (blockIndex)
             {
                 case 0:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "red"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "red");
                     break;
                 case 1:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "green"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "green");
                     break;
                 case 2:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "orange"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "orange");
                     break;
                 case 3:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "purple"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "purple");
                     break;
                 case 4:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "yellow"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "yellow");
                     break;
             }
 
@@ -308,19 +307,19 @@ public class ui_Game_Result : MonoBehaviour
             switch (blockIndex)
             {
                 case 0:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "red"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "red");
                     break;
                 case 1:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "green"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "green");
                     break;
                 case 2:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "orange"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "orange");
                     break;
                 case 3:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "purple"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "purple");
                     break;
                 case 4:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "yellow"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "yellow");
                     break;
             }
 
@@ -397,19 +396,19 @@ public class ui_Game_Result : MonoBehaviour
             switch (blockIndex)
             {
                 case 0:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "red"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "red");
                     break;
                 case 1:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "green"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "green");
                     break;
                 case 2:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "orange"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "orange");
                     break;
                 case 3:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "purple"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "purple");
                     break;
                 case 4:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "yellow"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "yellow");
                     break;
             }
 
@@ -421,19 +420,19 @@ public class ui_Game_Result : MonoBehaviour
             switch (blockIndex)
             {
                 case 0:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "red"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "red");
                     break;
                 case 1:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "green"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "green");
                     break;
                 case 2:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "orange"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "orange");
                     break;
                 case 3:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "purple"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "purple");
                     break;
                 case 4:
-                    iconBonus.image = (Texture)Resources.Load(RuntimeServices.op_Addition(RES_DIR_BLOCK, "yellow"));
+                    iconBonus.image = (Texture)Resources.Load(RES_DIR_BLOCK + "yellow");
                     break;
             }
 
@@ -471,7 +470,7 @@ public class ui_Game_Result : MonoBehaviour
                 return;
             }
 
-            if ((object)cbFunc != null)
+            if (cbFunc != null)
             {
                 cbFunc.Call(new object[2] { 0, 0 });
             }

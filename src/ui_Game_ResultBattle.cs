@@ -42,11 +42,11 @@ public class ui_Game_ResultBattle : MonoBehaviour
 
     public virtual void init()
     {
-        actorBattleScroeEarn = (uiItem_NumIcon6)(object)uiBattleScroeEarn.GetComponent(typeof(uiItem_NumIcon6));
+        actorBattleScroeEarn = (uiItem_NumIcon6)uiBattleScroeEarn.GetComponent(typeof(uiItem_NumIcon6));
         actorBattleScroeEarn.init("ICON_BattleScoreEarn");
-        actorBattleScroeBonus = (uiItem_NumIcon6)(object)uiBattleScroeBonus.GetComponent(typeof(uiItem_NumIcon6));
+        actorBattleScroeBonus = (uiItem_NumIcon6)uiBattleScroeBonus.GetComponent(typeof(uiItem_NumIcon6));
         actorBattleScroeBonus.init("ICON_BattleScoreBonus");
-        actorBattleScroeTotal = (uiItem_NumIcon6)(object)uiBattleScroeTotal.GetComponent(typeof(uiItem_NumIcon6));
+        actorBattleScroeTotal = (uiItem_NumIcon6)uiBattleScroeTotal.GetComponent(typeof(uiItem_NumIcon6));
         actorBattleScroeTotal.init("ICON_BattleScoreTotal");
         btnClose = OT.ObjectByName("BTN_CloseResultBattle") as OTSprite;
         btnShare = OT.ObjectByName("BTN_ShareResultBattle") as OTSprite;
@@ -88,7 +88,7 @@ public class ui_Game_ResultBattle : MonoBehaviour
                 return;
             }
 
-            if ((object)cbFunc != null)
+            if (cbFunc != null)
             {
                 cbFunc.Call(new object[2] { 0, 0 });
             }
@@ -103,7 +103,7 @@ public class ui_Game_ResultBattle : MonoBehaviour
                 return;
             }
 
-            if ((object)cbFunc != null)
+            if (cbFunc != null)
             {
                 cbFunc.Call(new object[2] { 1, 0 });
             }
