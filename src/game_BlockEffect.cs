@@ -59,7 +59,7 @@ public class game_BlockEffect : MonoBehaviour
 
         // The finished event reports effectId to reportFunc, so the owner can tell which cell is
         // free again.
-        if (!(reportFunc == null))
+        if (reportFunc != null)
             reportFunc.Call(new object[] { effectId });
     }
 
@@ -80,7 +80,7 @@ public class game_BlockEffect : MonoBehaviour
         effectAni.Play("Clear_Red");
 
         // cbFunc fires at the end of every line-style effect, so clears can chain.
-        if (!(cbFunc == null))
+        if (cbFunc != null)
             cbFunc.Call(new object[0]);
     }
 

@@ -20,7 +20,6 @@ public class ui_Game_StartEnd : MonoBehaviour
 	private float targetAlpha;
 	public virtual void  init()
 	{
-		ui_Game_StartEnd self = this;
 		icon = OT.ObjectByName("ICON_StartEnd") as OTSprite;
 		posShow = uiHandler.transform.position.x;
 		// Hidden positions sit 1.1 screen widths off each side, so the banner enters from the left
@@ -35,8 +34,8 @@ public class ui_Game_StartEnd : MonoBehaviour
 		handlerPos.x = posHideEnd * Constants.OT_TWEEN_SCALE_RATE;
 		uiHandler.transform.position = handlerPos;
 		// Status is STANDBY here, so both finish handlers return without calling cbFunc.
-		self.onStartEndShowFinish();
-		self.onStartEndHideFinish();
+		onStartEndShowFinish();
+		onStartEndHideFinish();
 	}
 	
 	public virtual void  setData(int type)
@@ -91,15 +90,14 @@ public class ui_Game_StartEnd : MonoBehaviour
 	{
 		// The cast to int truncates this to 1, so the wait is one second, not 1.5.
 		float waitTime = 1.5f;
-		ui_Game_StartEnd self = this;
 		if (status == Constants.UI_STATUS_MOVING)
 		{
 			status = Constants.UI_STATUS_STANDBY;
-			if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(cbFunc, null))
+			if (cbFunc != null)
 			{
 				// cbFunc is read again after the wait, so a callback swapped or cleared in the
 				// meantime affects the call.
-				StartCoroutine_Auto(self.onWait((int) waitTime));
+				StartCoroutine_Auto(onWait((int) waitTime));
 			}
 		}
 	}
@@ -114,7 +112,7 @@ public class ui_Game_StartEnd : MonoBehaviour
 		if (status == Constants.UI_STATUS_MOVING)
 		{
 			status = Constants.UI_STATUS_CLOSE;
-			if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(cbFunc, null))
+			if (cbFunc != null)
 			{
 				cbFunc.Call(new object[]{2});
 				// The icon is hidden only when a callback is set.
