@@ -353,7 +353,7 @@ public class game_BlockUnit : MonoBehaviour
             _colorCode = Random.Range(0, 5);
         else
             _colorCode = color;
-        setBlockIcon((string)Boo.Lang.Runtime.RuntimeServices.Coerce(game_Main.blockIconList[_colorCode], typeof(string)));
+        setBlockIcon((string)game_Main.blockIconList[_colorCode]);
 
         // setColor can run before or after the ice rank is set up, so the thawed target code is
         // worked out again here to match the colour just picked.

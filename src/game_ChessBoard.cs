@@ -193,9 +193,9 @@ public class game_ChessBoard : MonoBehaviour {
 				return;
 			}
 
-			if((int)DataStore.userProfileData.newbieStep != -1){
+			if(DataStore.userProfileData.newbieStep != -1){
 				// Check Newbie Guide Step 21
-				if((int)DataStore.userProfileData.newbieStep == 21){
+				if(DataStore.userProfileData.newbieStep == 21){
 					
 		
 						// Step 21 of the guide accepts only a drag toward lower screen y. Any
@@ -237,7 +237,7 @@ public class game_ChessBoard : MonoBehaviour {
 				}
 
 				// Check Newbie Guide Step 24
-				else if((int)DataStore.userProfileData.newbieStep == 24){
+				else if(DataStore.userProfileData.newbieStep == 24){
 					
 						// Step 24 of the guide accepts only a drag to the right.
 						if (Input.mousePosition.x > (mouseStartX + Constants.MOUSE_SWITCH_SENSITIVITY)){
@@ -421,9 +421,9 @@ public class game_ChessBoard : MonoBehaviour {
 		if (type == Constants.BLOCK_RESPONSE_MOUSEDOWN) {
 			if (status == Constants.CHESS_STATUS_GAME_PROCESSING) {
 
-				if((int)DataStore.userProfileData.newbieStep != -1){
+				if(DataStore.userProfileData.newbieStep != -1){
 					// Only the Guided Block Can Be Hit in Newbie Guide Step 21 and 24
-					if((int)DataStore.userProfileData.newbieStep == 21 && x == 4 && y == 4){
+					if(DataStore.userProfileData.newbieStep == 21 && x == 4 && y == 4){
 						Debug.Log("Trigger Newbie 21");
 						game_Main.newbieGuildStep();
 						
@@ -434,7 +434,7 @@ public class game_ChessBoard : MonoBehaviour {
 
 						mouseStartX = ((int)Input.mousePosition.x);
 						mouseStartY = ((int)Input.mousePosition.y);
-					} else if((int)DataStore.userProfileData.newbieStep == 24 && x == 4 && y == 3){
+					} else if(DataStore.userProfileData.newbieStep == 24 && x == 4 && y == 3){
 						Debug.Log("Trigger Newbie 24");
 						game_Main.newbieGuildStep();
 
@@ -995,7 +995,7 @@ public class game_ChessBoard : MonoBehaviour {
 
 		for (int i = 0; i < Constants.NUM_BLOCK_HORIZON; i++) {
 			for (int j = 0; j < Constants.NUM_BLOCK_VERTICLE; j++) {
-				if(((game_BlockUnit)((GameObject)(chessBoardData[i, j])).GetComponent(typeof(game_BlockUnit))).blockCode / 100 == 1){
+				if(((game_BlockUnit)chessBoardData[i, j].GetComponent(typeof(game_BlockUnit))).blockCode / 100 == 1){
 					((game_BlockUnit)(chessBoardData [i, j].GetComponent (typeof(game_BlockUnit)))).markAsClear ();
 					((game_BlockUnit)(chessBoardData [i, j].GetComponent (typeof(game_BlockUnit)))).setClearEffect (Constants.BLOCK_CLEAR_EFFECT_NORMAL, 0);
 
