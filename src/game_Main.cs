@@ -152,17 +152,17 @@ public class game_Main : MonoBehaviour{
 			// Challenge mode picks the level by currentChallengePercent. 0 and 1 use the first two
 			// normal levels and 2 uses the first boss level. Any other value leaves
 			// currentLevelData from the last round.
-			i = DataStore.currentChallengePercent;
+			int percent = DataStore.currentChallengePercent;
 			
-			if (i == 0) {
+			if (percent == 0) {
 				currentLevelData	= (GameLevelData)DataStore.currentAdvStageData.badCatLevelList[0];
 				DataStore.currentEnemyCat = currentLevelData.catId;
 			}
-			else if (i == 1) {
+			else if (percent == 1) {
 				currentLevelData	= (GameLevelData)DataStore.currentAdvStageData.badCatLevelList[1];
 				DataStore.currentEnemyCat = currentLevelData.catId;
 			}
-			else if (i == 2) {
+			else if (percent == 2) {
 				currentLevelData	= (GameLevelData)DataStore.currentAdvStageData.bossLevelList[0];
 				// Random.Range with ints excludes the upper bound, so the enemy cat is 80001,
 				// 80002 or 80003.
@@ -277,7 +277,7 @@ public class game_Main : MonoBehaviour{
 		MissionObjectData	objectUnit;
 		
 		int		i, j, length;
-		int		key;
+		int		count;
 		
 		//Block
 		
@@ -294,9 +294,9 @@ public class game_Main : MonoBehaviour{
 			
 			if (objectUnit.objectType == Constants.GAME_OBJECT_TYPE_BLOCK_CLEAR) {
 			
-				key			= objectUnit.objectValue.length;
+				count		= objectUnit.objectValue.length;
 				
-				for (j=0; j<key; j++) {
+				for (j=0; j<count; j++) {
 					blockUnit	= objectUnit.objectValue[j] as BlockDictData;
 				
 					//Unit
@@ -488,10 +488,10 @@ public class game_Main : MonoBehaviour{
 	public static bool checkIfGameIsEnd(){
 		
 		if (gameType == Constants.GAME_MAIN_TYPE_TIME) {
-			return gameTimer <= 0 ? true : false;
+			return gameTimer <= 0;
 		}
 		else if (gameType == Constants.GAME_MAIN_TYPE_STEP) {
-			return gameStep <= 0 ? true : false;
+			return gameStep <= 0;
 		}
 			
 		return false;
@@ -511,7 +511,7 @@ public class game_Main : MonoBehaviour{
 		
 		szFail							= string.Empty;
 		
-		//####PORCESS
+		//####PROCESS
 		l								= currentLevelData.objectList.length;
 		
 		for (i=0; i<l; i++) {
@@ -586,7 +586,7 @@ public class game_Main : MonoBehaviour{
 			// The scene only changes when the player chose to leave. The same callback also fires
 			// after other hides.
 			if (status == Constants.GAME_STATUS_LEAVE) {
-				Application.LoadLevel(2);
+				Application.LoadLevel(Constants.GAME_SCENE_STAGEMAP);
 			}
 			break;
 		case 2:
