@@ -25,7 +25,7 @@ public class gameLogic_PreClear : MonoBehaviour
         this.initBlockChecked();
         // The limit caps chain reactions at 10 passes. A chain that keeps re-queueing cells beyond
         // that makes this method return false and stops the resolution.
-        for (int wide = 0; wide < 10; wide++)
+        for (int pass = 0; pass < 10; pass++)
         {
             this.doPreClearCheck();
             if (this.checkHasAllChecked())
@@ -71,7 +71,7 @@ public class gameLogic_PreClear : MonoBehaviour
         int clearType;
         int i;
         bool bIsFound;
-        int z;
+        int direction;
         int j;
         int u;
         int y;
@@ -258,18 +258,17 @@ public class gameLogic_PreClear : MonoBehaviour
                 {
                     // The line direction comes from lineWay. A value of 1 means horizontal, and
                     // any other non-zero value is treated as vertical.
-                    int p;
                     if (((game_BlockUnit) game_ChessBoard.chessBoardData[u, y].GetComponent(typeof(game_BlockUnit))).lineWay == 0)
                     {
                         // With integer arguments Random.Range excludes the upper bound, so this
                         // picks 1 or 2 with equal odds.
-                        p = UnityEngine.Random.Range(1, 3);
+                        direction = UnityEngine.Random.Range(1, 3);
                     }
                     else
                     {
-                        p = ((game_BlockUnit) game_ChessBoard.chessBoardData[u, y].GetComponent(typeof(game_BlockUnit))).lineWay;
+                        direction = ((game_BlockUnit) game_ChessBoard.chessBoardData[u, y].GetComponent(typeof(game_BlockUnit))).lineWay;
                     }
-                    if (p == 1)			//horizon
+                    if (direction == 1)			//horizon
                     {
                         // Looks for any cell in the row that is not already special-cleared. If
                         // the whole row is already cleared, the blast runs along the column
@@ -371,13 +370,13 @@ public class gameLogic_PreClear : MonoBehaviour
                     // 1 means horizontal, and anything else means vertical.
                     if (((game_BlockUnit) game_ChessBoard.chessBoardData[u, y].GetComponent(typeof(game_BlockUnit))).lineWay == 0)
                     {
-                        z = UnityEngine.Random.Range(1, 3);
+                        direction = UnityEngine.Random.Range(1, 3);
                     }
                     else
                     {
-                        z = ((game_BlockUnit) game_ChessBoard.chessBoardData[u, y].GetComponent(typeof(game_BlockUnit))).lineWay;
+                        direction = ((game_BlockUnit) game_ChessBoard.chessBoardData[u, y].GetComponent(typeof(game_BlockUnit))).lineWay;
                     }
-                    if (z == 1)			//horizon
+                    if (direction == 1)			//horizon
                     {
                         // The fallback test looks only at the centre row or column. A triple blast
                         // still switches direction if only that line is fully cleared, even when

@@ -27,25 +27,25 @@ public class ui_Game_BlockBattle : MonoBehaviour {
 	public virtual void fireBlockToPos(Vector2 start, Vector2 target, int color) {
 		
 		GameObject getObj = null;
-		int result = flyBlockPool.Count;
-		bool bNeeded = false;
+		int count = flyBlockPool.Count;
+		bool bFound = false;
 		
 		// Takes the first block that is not flying; a block counts as free again once its
 		// bIsFlying flag is cleared.
-		for (int i = 0, limit = result; i < limit; i++) {
+		for (int i = 0, limit = count; i < limit; i++) {
 			getObj = flyBlockPool[i];
 			if ((getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).bIsFlying == true) {
 				continue;
 			}else{
 				(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).init(color);
 				(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).actionFlyToPos_saDec(start, target);
-				bNeeded = true;
+				bFound = true;
 				break;
 			}
 		}
 		
 		// Every pooled block is busy, so the pool grows by one and never shrinks.
-		if (!bNeeded) {
+		if (!bFound) {
 			createBlock();
 			// createBlock appends, so the new block is always the last entry.
 			getObj = flyBlockPool[flyBlockPool.Count-1];
@@ -58,23 +58,23 @@ public class ui_Game_BlockBattle : MonoBehaviour {
 	public virtual void earnBlockToCat(Vector2 start, Vector2 target, int color) {
 
 		GameObject getObj = null;
-		int result = flyBlockPool.Count;
-		bool bNeeded = false;
+		int count = flyBlockPool.Count;
+		bool bFound = false;
 		
-		for (int i = 0, limit = result; i < limit; i++) {
+		for (int i = 0, limit = count; i < limit; i++) {
 			getObj = flyBlockPool[i];
 			if ((getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).bIsFlying == true) {
 				continue;
 			}else{
 				(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).init(color);
 				(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).actionFlyToPos_saDec(start, target);
-				bNeeded = true;
+				bFound = true;
 				break;
 			}
 		}
 		
 		// Same pool growth as fireBlockToPos; only the flight action differs.
-		if (!bNeeded) {
+		if (!bFound) {
 			createBlock();
 			getObj = flyBlockPool[flyBlockPool.Count-1];
 			(getObj.GetComponent(typeof(uiItem_FlyBlock)) as uiItem_FlyBlock).init(color);

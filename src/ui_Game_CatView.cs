@@ -137,18 +137,18 @@ public class ui_Game_CatView : MonoBehaviour {
     int size = levelData.objectList.length;
     for (int i=0;i<size;i++)
     {
-      MissionObjectData dict = levelData.objectList[i] as MissionObjectData;
-      if (dict.objectType == Constants.GAME_OBJECT_TYPE_BLOCK_CLEAR)
+      MissionObjectData objectUnit = levelData.objectList[i] as MissionObjectData;
+      if (objectUnit.objectType == Constants.GAME_OBJECT_TYPE_BLOCK_CLEAR)
       {
-        int size2 = dict.objectValue.length;
+        int size2 = objectUnit.objectValue.length;
         for (int i2=0;i2<size2;i2++)
         {
-          BlockDictData dict2 = dict.objectValue[i2] as BlockDictData;
+          BlockDictData blockUnit = objectUnit.objectValue[i2] as BlockDictData;
           switch (i2)
           {
             case 0:
-              catCode0 = dict2.code;
-              catNumber0 = dict2.number;
+              catCode0 = blockUnit.code;
+              catNumber0 = blockUnit.number;
               // The little-cat sprite id is 90000 plus the block code, so block code 3 shows cat
               // 90003.
               actorLittleCat0.init(90000+catCode0,POS_ENEMY_CAT_X-60,POS_BASE_Y);
@@ -157,16 +157,16 @@ public class ui_Game_CatView : MonoBehaviour {
             break;
 
             case 1:
-              catCode1 = dict2.code;
-              catNumber1 = dict2.number;
+              catCode1 = blockUnit.code;
+              catNumber1 = blockUnit.number;
               actorLittleCat1.init(90000+catCode1,POS_ENEMY_CAT_X+60,POS_BASE_Y);
               actorLittleCat1.actionCatFadeInThenNormal(0,1,0.02f);
               actorLittleCatNumber1.setNumber(catNumber1,true);
             break;
 
             case 2:
-              catCode2 = dict2.code;
-              catNumber2 = dict2.number;
+              catCode2 = blockUnit.code;
+              catNumber2 = blockUnit.number;
               actorLittleCat2.init(90000+catCode2,POS_ENEMY_CAT_X-100,POS_BASE_Y+40);
               actorLittleCat2.actionCatFadeInThenNormal(0,1,0.02f);
               actorLittleCatNumber2.setNumber(catNumber2,true);
