@@ -12,7 +12,7 @@ public class game_ChessBoard : MonoBehaviour {
 	public GameObject goChessBoard;
 
 	// Game Logic
-	private gameLogic_Basic gameLogic;
+	private gameLogic_Basic gameLogicBasic;
 	private gameLogic_Can gameLogicCan;
 	private gameLogic_PreClear gameLogicPreClear;
 	private gameLogic_Skill gameLogicSkill;
@@ -90,7 +90,7 @@ public class game_ChessBoard : MonoBehaviour {
 			int j = 0;
 
 			// Get Game Logic
-			gameLogic = (gameLogic_Basic)this.gameObject.GetComponent (typeof(gameLogic_Basic));
+			gameLogicBasic = (gameLogic_Basic)this.gameObject.GetComponent (typeof(gameLogic_Basic));
 			gameLogicCan = (gameLogic_Can)this.gameObject.GetComponent (typeof(gameLogic_Can));
 			gameLogicPreClear = (gameLogic_PreClear)this.gameObject.GetComponent (typeof(gameLogic_PreClear));
 			// Pre-clear logic plays its effects through this board's pool.
@@ -161,7 +161,7 @@ public class game_ChessBoard : MonoBehaviour {
 	void checkAndSortChessBoard(){
 		for (int i = 0; i < Constants.NUM_BLOCK_HORIZON; i++) {
 			for (int j = 0; j < Constants.NUM_BLOCK_VERTICLE; j++) {
-				if (gameLogic.checkBlockClear (i, j, false)) {
+				if (gameLogicBasic.checkBlockClear (i, j, false)) {
 					if ((((game_BlockUnit)chessBoardData [i, j].GetComponent (typeof(game_BlockUnit))).blockCode % 10) == 0) {
 						((game_BlockUnit)chessBoardData [i, j].GetComponent (typeof(game_BlockUnit))).setColor (Constants.BLOCK_COLOR_RANDOM);
 						// After a recolour the scan starts over from cell (0,0) (j is -1 so the
@@ -495,7 +495,7 @@ public class game_ChessBoard : MonoBehaviour {
 				// Has Clear Block
 				if (checkHasClearBlock ()) {
 					if (gameLogicPreClear.preClearCheck ()) {
-						gameLogic.doClearBlock ();
+						gameLogicBasic.doClearBlock ();
 					}
 					return;
 				} 
@@ -549,10 +549,10 @@ public class game_ChessBoard : MonoBehaviour {
 					else {
 						// Both cells are checked, with no short-circuit, so matches on either side
 						// get marked.
-						if (gameLogic.checkBlockClear (currentBlockX, currentBlockY, true))
+						if (gameLogicBasic.checkBlockClear (currentBlockX, currentBlockY, true))
 							bClearResult = true;
 						
-						if (gameLogic.checkBlockClear (switchBlockX, switchBlockY, true))
+						if (gameLogicBasic.checkBlockClear (switchBlockX, switchBlockY, true))
 							bClearResult = true;
 						
 						// Reset Other Effect Flag
@@ -563,7 +563,7 @@ public class game_ChessBoard : MonoBehaviour {
 					if (bClearResult) {
 						// Switch is Success
 						if (gameLogicPreClear.preClearCheck ()) {
-							gameLogic.doClearBlock ();
+							gameLogicBasic.doClearBlock ();
 
 							status = Constants.CHESS_STATUS_CLEAR_AND_FALLING;
 							game_Main.status = Constants.GAME_STATUS_PROCESS;
@@ -867,7 +867,7 @@ public class game_ChessBoard : MonoBehaviour {
 	/// </summary>
 	void onSkillEffectFinish(){
 		if (gameLogicPreClear.preClearCheck ()) {
-			gameLogic.doClearBlock ();
+			gameLogicBasic.doClearBlock ();
 
 			status = Constants.CHESS_STATUS_CLEAR_AND_FALLING;
 			game_Main.status = Constants.GAME_STATUS_PROCESS;
@@ -898,7 +898,7 @@ public class game_ChessBoard : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 
 		if (gameLogicPreClear.preClearCheck ()) {
-			gameLogic.doClearBlock ();
+			gameLogicBasic.doClearBlock ();
 
 			status = Constants.CHESS_STATUS_CLEAR_AND_FALLING;
 			game_Main.status = Constants.GAME_STATUS_PROCESS;
@@ -924,7 +924,7 @@ public class game_ChessBoard : MonoBehaviour {
 						else
 							((game_BlockUnit)chessBoardData [i, j].GetComponent (typeof(game_BlockUnit))).status = Constants.BLOCK_STATUS_STANDBY;
 					} else {
-						if (gameLogic.checkBlockClear (i, j, true))
+						if (gameLogicBasic.checkBlockClear (i, j, true))
 							doClear = true;
 						else
 							((game_BlockUnit)chessBoardData [i, j].GetComponent (typeof(game_BlockUnit))).status = Constants.BLOCK_STATUS_STANDBY;
@@ -942,7 +942,7 @@ public class game_ChessBoard : MonoBehaviour {
 
 			// Check Whether CAN Is On
 			if (gameLogicPreClear.preClearCheck ())
-				gameLogic.doClearBlock ();
+				gameLogicBasic.doClearBlock ();
 
 		} else {
 			// If blocks are still settling, the check runs again. Otherwise the round ends.
@@ -962,7 +962,7 @@ public class game_ChessBoard : MonoBehaviour {
 				}
 
 				// Check Can Play or Not
-				if (gameLogic.checkCanPlay() == false) {
+				if (gameLogicBasic.checkCanPlay() == false) {
 					game_Main.gameStep++;
 					status = Constants.CHESS_STATUS_CLEAR_AND_FALLING;
 
@@ -1000,7 +1000,7 @@ public class game_ChessBoard : MonoBehaviour {
 					((game_BlockUnit)(chessBoardData [i, j].GetComponent (typeof(game_BlockUnit)))).setClearEffect (Constants.BLOCK_CLEAR_EFFECT_NORMAL, 0);
 
 					if (gameLogicPreClear.preClearCheck ()) {
-						gameLogic.doClearBlock ();
+						gameLogicBasic.doClearBlock ();
 
 						status = Constants.CHESS_STATUS_CLEAR_AND_FALLING;
 						cbBlockResponse (Constants.BLOCK_RESPONSE_MOVE_FINISH, 0, 0);
