@@ -504,7 +504,7 @@ public class game_Main : MonoBehaviour{
 	/// </summary>
 	private static bool processGameResult(){
 		
-		int i, j, k, l;
+		int i, j, count, length;
 		
 		MissionObjectData		objectUnit;
 		BlockDictData			blockUnit		= null;
@@ -512,9 +512,9 @@ public class game_Main : MonoBehaviour{
 		szFail							= string.Empty;
 		
 		//####PROCESS
-		l								= currentLevelData.objectList.length;
+		length							= currentLevelData.objectList.length;
 		
-		for (i=0; i<l; i++) {
+		for (i=0; i<length; i++) {
 			objectUnit					= currentLevelData.objectList[i] as MissionObjectData;
 			
 			if (objectUnit.objectType == Constants.GAME_OBJECT_TYPE_SCORE) {
@@ -526,10 +526,10 @@ public class game_Main : MonoBehaviour{
 			}
 			else if (objectUnit.objectType == Constants.GAME_OBJECT_TYPE_BLOCK_CLEAR) {
 				
-				k						= objectUnit.objectValue.length;
+				count					= objectUnit.objectValue.length;
 				
 				
-				for (j=0; j<k; j++) {
+				for (j=0; j<count; j++) {
 					blockUnit			= objectUnit.objectValue[j] as BlockDictData;
 					
 					if (blockUnit.number > 0) {
@@ -540,10 +540,10 @@ public class game_Main : MonoBehaviour{
 			}
 			else if (objectUnit.objectType == Constants.GAME_OBJECT_TYPE_CREATE_BLOCK) {
 				
-				k						= objectUnit.objectValue.length;
+				count					= objectUnit.objectValue.length;
 				
 				
-				for (j=0; j<k; j++) {
+				for (j=0; j<count; j++) {
 					blockUnit			= objectUnit.objectValue[j] as BlockDictData;
 					
 					if (blockUnit.number > 0) {
@@ -553,9 +553,9 @@ public class game_Main : MonoBehaviour{
 				
 			}
 			else if (objectUnit.objectType == Constants.GAME_OBJECT_TYPE_NO_BLOCK) {
-				k						= objectUnit.objectValue.length;
+				count					= objectUnit.objectValue.length;
 				
-				for (j=0; j<k; j++) {
+				for (j=0; j<count; j++) {
 					blockUnit			= objectUnit.objectValue[j] as BlockDictData;
 					
 					if (checkHasBlockCode(blockUnit.code)) {

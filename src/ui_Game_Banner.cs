@@ -57,11 +57,10 @@ public class ui_Game_Banner : MonoBehaviour {
 	/// </summary>
 	public virtual void setData(GameLevelData data) {
 		this.mainType = data.levelType;
-		int levelType = this.mainType;
-		if (levelType == Constants.GAME_MAIN_TYPE_TIME) {
+		if (this.mainType == Constants.GAME_MAIN_TYPE_TIME) {
 			this.iconMainType.image = ((Texture)(Resources.Load(this.RES_DIR + "iconTextTime")));
 		}
-		else if (levelType == Constants.GAME_MAIN_TYPE_STEP) {
+		else if (this.mainType == Constants.GAME_MAIN_TYPE_STEP) {
 			this.iconMainType.image = ((Texture)(Resources.Load(this.RES_DIR + "iconTextMove")));
 		}
 		this.updateMainValue(data.levelTypeValue);

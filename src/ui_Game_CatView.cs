@@ -140,11 +140,11 @@ public class ui_Game_CatView : MonoBehaviour {
       MissionObjectData objectUnit = levelData.objectList[i] as MissionObjectData;
       if (objectUnit.objectType == Constants.GAME_OBJECT_TYPE_BLOCK_CLEAR)
       {
-        int size2 = objectUnit.objectValue.length;
-        for (int i2=0;i2<size2;i2++)
+        int blockCount = objectUnit.objectValue.length;
+        for (int j=0;j<blockCount;j++)
         {
-          BlockDictData blockUnit = objectUnit.objectValue[i2] as BlockDictData;
-          switch (i2)
+          BlockDictData blockUnit = objectUnit.objectValue[j] as BlockDictData;
+          switch (j)
           {
             case 0:
               catCode0 = blockUnit.code;
