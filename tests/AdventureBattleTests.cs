@@ -5,7 +5,7 @@ using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
-// The Map's adventure and battle jobs (issue 6) as a person runs them at the Player. Each job ends
+// The Map's adventure and battle jobs as a person runs them at the Player. Each job ends
 // where level 3 is asked for, or on the Map. Other players are simulated by plain HTTP to the server.
 public class AdventureBattleTests : IDisposable
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game scene's jobs (issue 7) as a person runs them at the Player: level 3 reached through the
+// The game scene's jobs as a person runs them at the Player: level 3 reached through the
 // Map's adventure, or loaded with the state the Map sets; blocks are dragged by their sprite names.
 public class BoardTests : IDisposable
 {

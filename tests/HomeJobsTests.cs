@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The Home scene's jobs (issue 4) as a person runs them at the Player, with the server stand-in.
+// The Home scene's jobs as a person runs them at the Player, with the server stand-in.
 public class HomeJobsTests : IDisposable
 {
 	private readonly Play p = new Play();

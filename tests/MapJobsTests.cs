@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// The Map scene's jobs (issue #5), run through the Player's commands after a guest or Facebook start.
+// The Map scene's jobs, run through the Player's commands after a guest or Facebook start.
 public class MapJobsTests : IDisposable
 {
 	private readonly Play play = new Play();
