@@ -37,9 +37,15 @@ public class OTObject : MonoBehaviour
 	public enum Pivot { Center, TopLeft, Top, TopRight, Right, BottomRight, Bottom, BottomLeft, Left }
 	public delegate void ObjectDelegate(OTObject owner);
 
-	public float rotation;
+	float angle;
 	public bool registerInput = true, collidable;
 	public Pivot pivot;
+
+	// Read back in [0, 360), as the engine's angles are.
+	public float rotation {
+		get { return angle; }
+		set { angle = (value % 360 + 360) % 360; }
+	}
 
 	// Orthello's position is the transform's (local when parented); size is its scale; depth is its z.
 	public Vector2 position {
