@@ -19,19 +19,6 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		public static string op_Addition(string lhs, string rhs) { return string.Concat(lhs, rhs); }
-
-		public static string op_Addition(string lhs, object rhs) { return string.Concat(lhs, rhs); }
-
-		public static bool EqualityOperator(object lhs, object rhs)
-		{
-			if (lhs == rhs) return true;
-			if (lhs == null) return rhs.Equals(null);
-			if (rhs == null) return lhs.Equals(null);
-			if (IsNumber(lhs) && IsNumber(rhs)) return Convert.ToDouble(lhs) == Convert.ToDouble(rhs);
-			return lhs.Equals(rhs) || rhs.Equals(lhs);
-		}
-
 		public static object Coerce(object value, Type toType)
 		{
 			if (value == null || toType.IsInstanceOfType(value)) return value;
@@ -44,8 +31,6 @@ namespace Boo.Lang.Runtime
 		}
 
 		public static char UnboxChar(object value) { return ((IConvertible)value).ToChar(null); }
-
-		public static float UnboxSingle(object value) { return ((IConvertible)value).ToSingle(null); }
 
 		static bool IsNumber(object o)
 		{
