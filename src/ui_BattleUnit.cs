@@ -45,74 +45,74 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
         // "ICON_BattleItemRankIcon3". Each row needs its own set of objects named this way.
         OTSprite rankicon = (OTSprite)OT.ObjectByName(OBJECT_NAME_ICON_RANK + currentIndex.ToString());
         OTSprite rankicon_bg = (OTSprite)OT.ObjectByName(OBJECT_NAME_ICON_RANK_BG + currentIndex.ToString());
-        ((OTSprite )rankicon).position = new UnityEngine.Vector2(-180, rankicon.position.y);
-        ((OTSprite )rankicon).position = new UnityEngine.Vector2(rankicon.position.x, 0);
+        rankicon.position = new UnityEngine.Vector2(-180, rankicon.position.y);
+        rankicon.position = new UnityEngine.Vector2(rankicon.position.x, 0);
         switch(type)
         {
         case 1:
-            ((OTSprite )rankicon).depth = 4;
+            rankicon.depth = 4;
             // Only ranks below 10 get a badge, loaded as "UI/Battle/rank" plus the rank, so rank 7
             // loads "UI/Battle/rank7". Rank 10 and above hides the badge and its background.
             if (data.rank < 10)
             {
                 rankicon.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + "rank" + data.rank.ToString());
-                ((OTSprite )rankicon).size = new UnityEngine.Vector2((float )18.5, rankicon.size.y);
-                ((OTSprite )rankicon).size = new UnityEngine.Vector2(rankicon.size.x, (float )27.5);
-                rankicon.alpha = (float )1;
+                rankicon.size = new UnityEngine.Vector2(18.5f, rankicon.size.y);
+                rankicon.size = new UnityEngine.Vector2(rankicon.size.x, 27.5f);
+                rankicon.alpha = 1;
                 // Ranks 1 to 3 also get a background texture with a "bg" suffix, so rank 2 loads
                 // "UI/Battle/rank2bg".
                 if (data.rank <= 3)
                 {
                     rankicon_bg.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + "rank" + data.rank.ToString() + "bg");
-                    ((OTSprite )rankicon_bg).position = new UnityEngine.Vector2(-180, rankicon_bg.position.y);
-                    ((OTSprite )rankicon_bg).position = new UnityEngine.Vector2(rankicon_bg.position.x, -7);
-                    ((OTSprite )rankicon_bg).size = new UnityEngine.Vector2(45, rankicon_bg.size.y);
-                    ((OTSprite )rankicon_bg).size = new UnityEngine.Vector2(rankicon_bg.size.x, (float )61.5);
-                    rankicon_bg.alpha = (float )1;
-                    ((OTSprite )rankicon_bg).depth = 5;
+                    rankicon_bg.position = new UnityEngine.Vector2(-180, rankicon_bg.position.y);
+                    rankicon_bg.position = new UnityEngine.Vector2(rankicon_bg.position.x, -7);
+                    rankicon_bg.size = new UnityEngine.Vector2(45, rankicon_bg.size.y);
+                    rankicon_bg.size = new UnityEngine.Vector2(rankicon_bg.size.x, 61.5f);
+                    rankicon_bg.alpha = 1;
+                    rankicon_bg.depth = 5;
                 }
                 else
                 {
                     // Alpha is reset here because rows are reused. Without it, a background left
                     // from an earlier top-3 rank would stay visible.
-                    rankicon_bg.alpha = (float )0;
+                    rankicon_bg.alpha = 0;
                 }
             }
             else
             {
-                rankicon_bg.alpha = (float )0;
-                rankicon.alpha = (float )0;
+                rankicon_bg.alpha = 0;
+                rankicon.alpha = 0;
             }
             break;
         case 2:
-            rankicon_bg.alpha = (float )0;
-            rankicon.alpha = (float )0;
-            ((OTSprite )rankicon).depth = -5;
+            rankicon_bg.alpha = 0;
+            rankicon.alpha = 0;
+            rankicon.depth = -5;
             break;
         case 3:
-            rankicon_bg.alpha = (float )0;
-            rankicon.alpha = (float )0;
-            ((OTSprite )rankicon).depth = -5;
+            rankicon_bg.alpha = 0;
+            rankicon.alpha = 0;
+            rankicon.depth = -5;
             break;
         }
         triggerIcon = (OTSprite)OT.ObjectByName(OBJECT_NAME_BTN_ACTION + currentIndex.ToString());
-        ((OTSprite )triggerIcon).position = new UnityEngine.Vector2(165, triggerIcon.position.y);
-        ((OTSprite )triggerIcon).position = new UnityEngine.Vector2(triggerIcon.position.x, 0);
+        triggerIcon.position = new UnityEngine.Vector2(165, triggerIcon.position.y);
+        triggerIcon.position = new UnityEngine.Vector2(triggerIcon.position.x, 0);
         switch(type)
         {
         case 1:
             triggerIcon.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + ICON_ITEM_BATTLE);
-            ((OTSprite )triggerIcon).size = new UnityEngine.Vector2(triggerIcon.size.x, 74);
-            ((OTSprite )triggerIcon).size = new UnityEngine.Vector2(triggerIcon.size.y, triggerIcon.size.y);
-            ((OTSprite )triggerIcon).depth = 5;
-            ((OTSprite )triggerIcon).registerInput = true;
+            triggerIcon.size = new UnityEngine.Vector2(triggerIcon.size.x, 74);
+            triggerIcon.size = new UnityEngine.Vector2(triggerIcon.size.y, triggerIcon.size.y);
+            triggerIcon.depth = 5;
+            triggerIcon.registerInput = true;
             break;
         case 2:
             triggerIcon.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + ICON_ITEM_BATTLE);
-            ((OTSprite )triggerIcon).size = new UnityEngine.Vector2(triggerIcon.size.x, 74);
-            ((OTSprite )triggerIcon).size = new UnityEngine.Vector2(triggerIcon.size.y, triggerIcon.size.y);
-            ((OTSprite )triggerIcon).depth = -4;
-            ((OTSprite )triggerIcon).registerInput = true;
+            triggerIcon.size = new UnityEngine.Vector2(triggerIcon.size.x, 74);
+            triggerIcon.size = new UnityEngine.Vector2(triggerIcon.size.y, triggerIcon.size.y);
+            triggerIcon.depth = -4;
+            triggerIcon.registerInput = true;
             break;
         case 3:
             // result 0 means draw, 1 win and 2 lose. Any other value leaves the image from the
@@ -129,71 +129,71 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
                 triggerIcon.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + ICON_LOSE_ICON);
                 break;
             }
-            ((OTSprite )triggerIcon).size = new UnityEngine.Vector2(triggerIcon.size.x, 74);
-            ((OTSprite )triggerIcon).size = new UnityEngine.Vector2(triggerIcon.size.y, triggerIcon.size.y);
-            ((OTSprite )triggerIcon).depth = -4;
-            ((OTSprite )triggerIcon).registerInput = false;
+            triggerIcon.size = new UnityEngine.Vector2(triggerIcon.size.x, 74);
+            triggerIcon.size = new UnityEngine.Vector2(triggerIcon.size.y, triggerIcon.size.y);
+            triggerIcon.depth = -4;
+            triggerIcon.registerInput = false;
             break;
         }
         OTSprite back = (OTSprite)OT.ObjectByName(OBJECT_NAME_ICON_BACKGROUND + currentIndex.ToString());
         back.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_COMMON_DIR + ICON_ITEM_BACKGROUND);
-        ((OTSprite )back).position = new UnityEngine.Vector2(back.position.x, 0);
-        ((OTSprite )back).position = new UnityEngine.Vector2(0, back.position.y);
-        ((OTSprite )back).size = new UnityEngine.Vector2((float )418.5, back.size.y);
-        ((OTSprite )back).size = new UnityEngine.Vector2(back.size.x, (float )102.5);
+        back.position = new UnityEngine.Vector2(back.position.x, 0);
+        back.position = new UnityEngine.Vector2(0, back.position.y);
+        back.size = new UnityEngine.Vector2(418.5f, back.size.y);
+        back.size = new UnityEngine.Vector2(back.size.x, 102.5f);
         switch(type)
         {
         case 1:
-            ((OTSprite )back).depth = 6;
+            back.depth = 6;
             break;
         case 2:
-            ((OTSprite )back).depth = -3;
+            back.depth = -3;
             break;
         case 3:
-            ((OTSprite )back).depth = -3;
+            back.depth = -3;
             break;
         }
         iconFriend = (OTSprite)OT.ObjectByName(OBJECT_NAME_ICON_IMAGE + currentIndex.ToString());
         iconFriend.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_COMMON_DIR + ICON_IMAGE_LOADING);
-        ((OTSprite )iconFriend).size = new UnityEngine.Vector2(iconFriend.size.x, 40);
-        ((OTSprite )iconFriend).size = new UnityEngine.Vector2(iconFriend.size.y, iconFriend.size.y);
+        iconFriend.size = new UnityEngine.Vector2(iconFriend.size.x, 40);
+        iconFriend.size = new UnityEngine.Vector2(iconFriend.size.y, iconFriend.size.y);
         switch(type)
         {
         case 1:
-            ((OTSprite )iconFriend).position = new UnityEngine.Vector2(-118, iconFriend.position.y);
-            ((OTSprite )iconFriend).position = new UnityEngine.Vector2(iconFriend.position.x, 0);
-            ((OTSprite )iconFriend).depth = 4;
+            iconFriend.position = new UnityEngine.Vector2(-118, iconFriend.position.y);
+            iconFriend.position = new UnityEngine.Vector2(iconFriend.position.x, 0);
+            iconFriend.depth = 4;
             break;
         case 2:
-            ((OTSprite )iconFriend).position = new UnityEngine.Vector2(-170, iconFriend.position.y);
-            ((OTSprite )iconFriend).position = new UnityEngine.Vector2(iconFriend.position.x, 0);
-            ((OTSprite )iconFriend).depth = -5;
+            iconFriend.position = new UnityEngine.Vector2(-170, iconFriend.position.y);
+            iconFriend.position = new UnityEngine.Vector2(iconFriend.position.x, 0);
+            iconFriend.depth = -5;
             break;
         case 3:
-            ((OTSprite )iconFriend).position = new UnityEngine.Vector2(-170, iconFriend.position.y);
-            ((OTSprite )iconFriend).position = new UnityEngine.Vector2(iconFriend.position.x, 0);
-            ((OTSprite )iconFriend).depth = -5;
+            iconFriend.position = new UnityEngine.Vector2(-170, iconFriend.position.y);
+            iconFriend.position = new UnityEngine.Vector2(iconFriend.position.x, 0);
+            iconFriend.depth = -5;
             break;
         }
         OTSprite icon_point = (OTSprite)OT.ObjectByName(OBJECT_NAME_ICON_POINT + currentIndex.ToString());
-        ((OTSprite )icon_point).position = new UnityEngine.Vector2(-56, icon_point.position.y);
-        ((OTSprite )icon_point).position = new UnityEngine.Vector2(icon_point.position.x, -24);
+        icon_point.position = new UnityEngine.Vector2(-56, icon_point.position.y);
+        icon_point.position = new UnityEngine.Vector2(icon_point.position.x, -24);
         switch(type)
         {
         case 1:
             icon_point.image = (UnityEngine.Texture)UnityEngine.Resources.Load(RES_BATTLE_DIR + ICON_POINT_TYPE);
-            ((OTSprite )icon_point).size = new UnityEngine.Vector2(icon_point.size.x, 32);
-            ((OTSprite )icon_point).size = new UnityEngine.Vector2(icon_point.size.y, icon_point.size.y);
-            icon_point.alpha = (float )1;
-            ((OTSprite )icon_point).depth = 5;
+            icon_point.size = new UnityEngine.Vector2(icon_point.size.x, 32);
+            icon_point.size = new UnityEngine.Vector2(icon_point.size.y, icon_point.size.y);
+            icon_point.alpha = 1;
+            icon_point.depth = 5;
             break;
         case 2:
-            icon_point.alpha = (float )0;
-            ((OTSprite )icon_point).depth = -4;
+            icon_point.alpha = 0;
+            icon_point.depth = -4;
             break;
         case 3:
-            icon_point.alpha = (float )0;
-            ((OTSprite )icon_point).depth = -4;
+            icon_point.alpha = 0;
+            icon_point.depth = -4;
             break;
         }
         UnityEngine.TextMesh textSenderName = (UnityEngine.TextMesh)UnityEngine.GameObject.Find(OBJECT_NAME_TEXT_SENDER + currentIndex.ToString()).GetComponent(typeof(UnityEngine.TextMesh));
@@ -254,12 +254,12 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
         {
             bIsLoading = false;
             iconFriend.image = friendImage;
-            ((OTSprite )iconFriend).rotation = 0;
+            iconFriend.rotation = 0;
             // The picture is shown at 60 by 60 whether it came from the cache or from the 80 by 80
             // download.
             int jpgSize = 60;
-            ((OTSprite )iconFriend).size = new UnityEngine.Vector2(iconFriend.size.x, jpgSize);
-            ((OTSprite )iconFriend).size = new UnityEngine.Vector2(((float )jpgSize), iconFriend.size.y);
+            iconFriend.size = new UnityEngine.Vector2(iconFriend.size.x, jpgSize);
+            iconFriend.size = new UnityEngine.Vector2(jpgSize, iconFriend.size.y);
         }
         else
         {
@@ -307,10 +307,10 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
         {
             bIsLoading = false;
             iconFriend.image = www.texture;
-            ((OTSprite )iconFriend).rotation = 0;
+            iconFriend.rotation = 0;
             int jpgSize = 60;
-            ((OTSprite )iconFriend).size = new UnityEngine.Vector2(iconFriend.size.x, jpgSize);
-            ((OTSprite )iconFriend).size = new UnityEngine.Vector2(((float )jpgSize), iconFriend.size.y);
+            iconFriend.size = new UnityEngine.Vector2(iconFriend.size.x, jpgSize);
+            iconFriend.size = new UnityEngine.Vector2(jpgSize, iconFriend.size.y);
             // The downloaded texture is added to DataStore.friendIconData. A later setData with
             // the same id then finds it in the cache and does not download again.
             FriendIconData tempFriendIconData = new FriendIconData();
@@ -327,7 +327,7 @@ public class ui_BattleUnit : UnityEngine.MonoBehaviour
     {
         if (bIsLoading)
         {
-            ((OTSprite )iconFriend).rotation += 1;
+            iconFriend.rotation += 1;
         }
         // OT.Clicked fires only while registerInput is on, which means types 1 and 2.
         if (OT.Clicked(triggerIcon))
